@@ -1,0 +1,14 @@
+using System.IO;
+
+namespace Org.BouncyCastle.Utilities.Encoders
+{
+	public interface IEncoder
+	{
+		/// <summary>
+		/// Each method writes into outStream and returns the number of bytes written.
+		/// </summary>
+		int Encode(byte[] data, int off, int length, Stream outStream);
+		int Decode(byte[] data, int off, int length, Stream outStream);
+		int DecodeString(string data, Stream outStream);
+	}
+}

@@ -1,0 +1,12 @@
+namespace XLua.TemplateEngine
+{
+    /// <summary>
+    /// Kinds of template token the lexer tells apart.
+    /// </summary>
+    public enum TokenType
+    {
+        Code,
+        Eval,
+        Text
+    }
+}
