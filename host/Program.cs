@@ -1,2 +1,29 @@
-// The program's start on the engine stand-in: until the engine stand-in lands, it only reports that.
-System.Console.WriteLine("not yet: the engine stand-in is not written");
+// The program's start: applies the command-line settings (see HostSettings), builds the first scene and runs the
+// player on the engine stand-in, one typed command a line on standard input (click, type, key, wait, screen, quit),
+// each answered on standard output; log lines go to standard error. End of input quits too.
+using System;
+using Host;
+using UnityEngine;
+
+HostSettings settings;
+try { settings = HostSettings.Parse(args); }
+catch (ArgumentException e)
+{
+    Console.Error.WriteLine(e.Message);
+    return 2;
+}
+if (settings.ServePort != null)
+{
+    var server = new GameServer.Server();
+    server.Start(settings.ServePort.Value);
+    settings.DistrictListUri ??= "http://127.0.0.1:" + server.Port + GameServer.Server.DistrictListPath;
+    settings.ServerUri ??= server.WebSocketUrl;
+}
+GameHost.Apply(settings);
+GameHost.Start();
+Player.Step(1);
+Console.Out.WriteLine("ready");
+Console.Out.Flush();
+Commands.Run(Console.In, Console.Out);
+Application.Quit();
+return 0;

@@ -2,7 +2,6 @@ using UnityEngine;
 using FensaVel;
 using FensaVel.UI;
 using System.Collections.Generic;
-using IxdeZo.Misc;
 using IxdeZo.UI;
 using IxdeZo.Data;
 

@@ -4,8 +4,6 @@ using IxdeZo.UI;
 using FensaVel;
 using FensaVel.UI;
 using UnityEngine;
-using com.selvera.share;
-using DG.Tweening;
 
 /// <summary>
 /// Popup for editing the guild badge, description, joining rule and minimum power; it listens for

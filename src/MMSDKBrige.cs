@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using IxdeZo;
 using IxdeZo.Data;
-using UI;
-using UI.UIScripts;
 using LitJson;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using FensaVel;
 using FensaVel.UI;
 using IxdeZo.Data;
-using Pathfinding.Serialization.JsonFx;
 using IxdeZo.UI;
 
 /// <summary>

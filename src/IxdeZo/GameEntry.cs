@@ -1,4 +1,3 @@
-using BehaviorDesigner.Runtime;
 using IxdeZo;
 using UnityEngine;
 

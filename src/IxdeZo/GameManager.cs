@@ -2,12 +2,10 @@ using IxdeZo.AB;
 using IxdeZo.Data;
 using IxdeZo.Stage;
 using IxdeZo.Utils;
-using HighlightingSystem;
 using LitJson;
 using FensaVel;
 using FensaVel.Guider;
 using FensaVel.UI;
-using UI.UIScripts;
 using UnityEngine;
 using IxdeZo.Lua;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 using IxdeZo.Data;
-using IxdeZo.Stage.Inspiration;
 using Object = UnityEngine.Object;
 namespace IxdeZo.Data
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DName;
 using IxdeZo.DataInterface;
 
 namespace IxdeZo.Data

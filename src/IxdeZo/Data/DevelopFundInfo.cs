@@ -2,7 +2,6 @@ using System;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 using IxdeZo.Data;
-using IxdeZo.Stage.Inspiration;
 using Object = UnityEngine.Object;
 namespace IxdeZo.Data
 {

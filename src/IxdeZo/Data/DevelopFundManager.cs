@@ -2,14 +2,9 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using System;
 using System.Collections.Generic;
 using IxdeZo.Data;
-using IxdeZo.Managers;
-using Framework;
 using LitJson;
 using FensaVel;
-using FensaVel.Data.Vip;
-using FensaVel.DataEvent;
 using FensaVel.UI;
-using FensaVel.ViewData;
 using XLua;
 
 namespace IxdeZo.Data

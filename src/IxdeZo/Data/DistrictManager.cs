@@ -19,6 +19,8 @@ namespace IxdeZo.Data
         public static List<DistrictData> DistrictList = new List<DistrictData>();
         //本地缓存的大区id
         public static int LocalCachedDisId;
+        //大区列表地址
+        public static string DistrictListUri = "https://districts.example/district/get-district-list";
 
         private static Action<bool, string> onRefreshComplete;
 
@@ -35,7 +37,7 @@ namespace IxdeZo.Data
             // Only the latest callback is kept; a second refresh before the first returns replaces
             // it, and retries reuse it.
             onRefreshComplete = onComplete;
-            var request = new HTTPRequest(new Uri("https://districts.example/district/get-district-list"));
+            var request = new HTTPRequest(new Uri(DistrictListUri));
             request.MethodType = HTTPMethods.Post;
             request.Timeout = new TimeSpan(0, 0, 8);
             request.ConnectTimeout = new TimeSpan(0, 0, 8);

@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
-using Framework;
 using FensaVel;
 
 namespace IxdeZo.Data

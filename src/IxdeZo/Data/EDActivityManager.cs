@@ -2,13 +2,9 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
 using FensaVel;
 using FensaVel.UI;
-using ProtoBuf;
 using System;
 using System.Collections.Generic;
 using IxdeZo.Data;
-using Framework;
-using FensaVel.ViewData;
-using FensaVel.DataEvent;
 using XLua;
 
 namespace IxdeZo.Data

@@ -3,7 +3,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
 using FensaVel;
 using FensaVel.UI;
-using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 using XLua;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Framework;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System.Collections.Generic;
 using FensaVel;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using IxdeZo.Logic.Mail;
 using FensaVel;
 using FensaVel.Guider;
-using IxdeZo.Logic;
 
 namespace IxdeZo.Data
 {

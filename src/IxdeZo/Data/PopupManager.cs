@@ -36,18 +36,18 @@ namespace IxdeZo.Data
         };
 
         public bool IsListening { get; set; }
-        private Camera uiCamera;
+        private UnityEngine.Camera uiCamera;
         /// <summary>
         /// Looked up by name on first use and cached; throws if no object named "UICamera" exists
         /// when the first click arrives.
         /// </summary>
-        Camera UICamera
+        UnityEngine.Camera UICamera
         {
             get
             {
                 if (uiCamera == null)
                 {
-                    uiCamera = GameObject.Find("UICamera").GetComponent<Camera>();
+                    uiCamera = GameObject.Find("UICamera").GetComponent<UnityEngine.Camera>();
                 }
                 return uiCamera;
             }

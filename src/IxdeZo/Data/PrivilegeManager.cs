@@ -4,7 +4,6 @@ using IxdeZo.Data;
 using System;
 using FensaVel;
 using System.Collections.Generic;
-using IxdeZo.Battle;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace IxdeZo.Data

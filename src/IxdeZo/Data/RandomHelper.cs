@@ -1,8 +1,46 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 namespace IxdeZo.Data
 {
+    /// <summary>
+    /// Weighted draws over RandomObject lists: each pick chooses an entry with a chance of its
+    /// Weight over the sum of all weights; picks are independent, so an entry can come more than
+    /// once.
+    /// </summary>
+    public class RandomHelper
+    {
+        public static List<T> GetRandomList<T>(List<T> list, int count) where T : RandomObject
+        {
+            int total = 0;
+            foreach (T item in list)
+            {
+                total += item.Weight;
+            }
+            List<T> result = new List<T>();
+            for (int i = 0; i < count; i++)
+            {
+                int point = UnityEngine.Random.Range(0, total);
+                foreach (T item in list)
+                {
+                    point -= item.Weight;
+                    if (point < 0)
+                    {
+                        result.Add(item);
+                        break;
+                    }
+                }
+            }
+            return result;
+        }
+
+        public static List<T> getTList<T>(List<T> list, int count) where T : RandomObject
+        {
+            return GetRandomList(list, count);
+        }
+    }
+
     /// <summary>
     /// Per-draw-type values keyed by ThisRandomType, where Tence and Once name the ten-draw and
     /// single-draw variants.

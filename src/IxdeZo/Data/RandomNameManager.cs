@@ -7,7 +7,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using SimpleJSON;
 using System;
 
 namespace IxdeZo.Data

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Pathfinding.Serialization.JsonFx;
 using IxdeZo.DataInterface;
 using IxdeZo.Role;
-using IxdeZo.Fight;
 using IxdeZo.Skill;
 using XLua;
 using UnityEngine;

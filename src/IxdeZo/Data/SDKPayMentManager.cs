@@ -4,7 +4,6 @@ using LitJson;
 using System.Collections;
 using UnityEngine;
 using FensaVel;
-using IxdeZo.Config;
 
 namespace IxdeZo.Data
 {

@@ -7,10 +7,6 @@ using IxdeZo.Stage;
 using IxdeZo.Utils;
 using FensaVel.UI;
 using FensaVel;
-using FensaVel.AppState;
-using Ext.UI.Hero.Upgrade;
-using IxdeZo.Battle;
-using IxdeZo.Controllers.World.UI;
 namespace IxdeZo.Data
 {
     [LuaCallCSharp]

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using IxdeZo.Battle;
 using LitJson;
 using FensaVel;
 using FensaVel.Guider;
@@ -28,7 +27,7 @@ namespace IxdeZo.Data
             heroCommonData["Diamond"] = commonData.Diamond;
             heroCommonData["CurrentPower"] = User.Me.CurHero.TotalPower;
             heroCommonData["HeroUUID"] = User.Me.CurHero.HeroUUID;
-            heroCommonData["StageChestData"] = Helper.DBHelper.GetStringFromIntList(commonData.StageChestGetData);
+            heroCommonData["StageChestData"] = FensaVel.Helper.DBHelper.GetStringFromIntList(commonData.StageChestGetData);
             MonoSingleton<ServerManager>.Instance.Send("heroCommonData", heroCommonData);
             
         }

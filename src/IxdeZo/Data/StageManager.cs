@@ -1,7 +1,5 @@
 namespace IxdeZo.Data
 {
-    using Game.Data;
-    using Game.UI;
     using LitJson;
     using FensaVel;
     using System;
@@ -141,7 +139,7 @@ namespace IxdeZo.Data
         {
             // The bonus is a fraction added to one. For example, 200 experience with a 0.25
             // ExtraExp bonus gives 200 × 1.25 = 250.
-            User.Me.CurHero.AddExp((double)(this.CurrentStage.ClearExpBonus * (1f + BonusManager.BonusDic[BonusEnum.ExtraExp])));
+            User.Me.CurHero.AddExp((float)(this.CurrentStage.ClearExpBonus * (1f + BonusManager.BonusDic[BonusEnum.ExtraExp])));
             // Below the statistics maximum, the reward is paid directly and shown in a popup.
             // Otherwise it goes out as a stage chest.
             if ((int)User.Me.CurHero.CurMaxStage < (int)Singleton<GameStatisticsData>.Instance.MaxStage)

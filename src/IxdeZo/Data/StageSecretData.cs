@@ -3,8 +3,6 @@ using UnityEngine;
 using FensaVel;
 using LitJson;
 using FensaVel.UI;
-using FensaVel.UI.MessageBox;
-using DG.Tweening;
 
 namespace IxdeZo.Data
 {

@@ -1,7 +1,6 @@
 namespace IxdeZo.Data
 {
     using FensaVel;
-    using Game.UI;
     using UnityEngine;
     using XLua;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using LitJson;
 using FensaVel.UI;
 using XLua;
-using FensaVel.UI.MessageBox;
 
 namespace IxdeZo.Data
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using LitJson;
 using XLua;
 using FensaVel;
-using Pathfinding.Serialization.JsonFx;
 
 namespace IxdeZo.Data
 {

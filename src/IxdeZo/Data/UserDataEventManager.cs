@@ -1,7 +1,6 @@
 using UnityEngine;
 using IxdeZo;
 using FensaVel;
-using DName;
 using XLua;
 
 namespace IxdeZo.Data
@@ -9,6 +8,22 @@ namespace IxdeZo.Data
 	[LuaCallCSharp, Hotfix]
 	public class UserDataEventManager : Singleton<UserDataEventManager>, IValueChangeEvent
 	{
+		/// <summary>
+		/// Keys passed to OnValueChange; each key's text is its name. UserDataEv names the same keys.
+		/// </summary>
+		public class EventName
+		{
+			public const string GetMagicCard = "GetMagicCard";
+			public const string ReceiveMagicCard = "ReceiveMagicCard";
+			public const string RefreshStoreItem = "RefreshStoreItem";
+			public const string SoldStoreItem = "SoldStoreItem";
+			public const string SellPetItem = "SellPetItem";
+			public const string RecieveAMail = "RecieveAMail";
+			public const string ZeroMail = "ZeroMail";
+			public const string ReceivePurchaseMail = "ReceivePurchaseMail";
+			public const string ReceiveCompensateMail = "ReceiveCompensateMail";
+		}
+
 		/// <summary>
 		/// Shared change notification; raising it with no subscribers does nothing.
 		/// </summary>

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using com.alriro.lib.core;
-using IxdeZo.Map.Message;
 
 namespace IxdeZo.Map
 {

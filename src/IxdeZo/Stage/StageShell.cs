@@ -6,8 +6,6 @@ using IxdeZo.Utils;
 using IxdeZo.Visual;
 using FensaVel.UI;
 using UnityEngine;
-using IxdeZo.Map.FileMap;
-using IxdeZo.Misc;
 using IxdeZo.Role;
 using IxdeZo.Skill;
 using IxdeZo.AI;

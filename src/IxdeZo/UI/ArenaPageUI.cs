@@ -1,5 +1,6 @@
 using UnityEngine;
 using FensaVel.UI;
+using IxdeZo.Data;
 // ReSharper disable once CheckNamespace
 namespace IxdeZo.UI
 {
@@ -55,7 +56,7 @@ namespace IxdeZo.UI
             // Builds the player's own row from live hero data; month card type is shifted down by
             // one and the final argument is passed as 0.
             PvpSimpleInfo  myInfo = new PvpSimpleInfo(me.HeroUUID, User.Me.CurHero.TotalPower, me.UserHeroName, me.HeroType,
-                (int)me.CurLevel, me.CurrentPvpRank, (int)Singleton<MonthCardManager>.Instance.CurrentUserType - 1, (int)Singleton<PrivilegeManager>.Instance.UserPrivilege, (int)Singleton<UpgradeManager>.Instance.currentLevel,0);
+                (int)me.CurLevel, me.CurrentPvpRank, (int)Singleton<MonthCardManager>.Instance.CurrentUserType - 1, (int)Singleton<PrivilegeManager>.Instance.UserPrivilege, (int)Singleton<UpgradeManager>.Instance.currentLevel,0,0);
             // OpponentList must contain at least three entries or these indexers throw.
             Opponent1.GetComponent<OpponentInfoItem>().SetHeroInfo(Singleton<PvpManager>.Instance.OpponentList[0]);
             Opponent2.GetComponent<OpponentInfoItem>().SetHeroInfo(Singleton<PvpManager>.Instance.OpponentList[1]);

@@ -412,7 +412,7 @@ namespace IxdeZo.UI
             // bag cannot grow further, so a message appears instead of the popup.
             if (Singleton<CommonData>.Instance.EnlargeBagCost.ContainsKey((int) User.Me.CurHero.BagCapacity))
             {
-                Singleton<MMUIManager>.Instance.OpenWindow("EnlargeBagPopup", new object[0]);
+                Singleton<MMUIManager>.Instance.OpenWindow("EnlargeBagPopup", MMUIHelper.Hash(new object[0]));
             }
             else
             {
@@ -531,7 +531,7 @@ namespace IxdeZo.UI
                 Singleton<MMUIManager>.Instance.OpenWindow("MeltWindow", MMUIHelper.Hash(new object[] { "From", "Bag" }));
             };
             UIEventListener.VoidDelegate delegate3 = delegate (GameObject go) {
-                Singleton<MMUIManager>.Instance.OpenWindow("JewelGeneratePopup", new object[0]);
+                Singleton<MMUIManager>.Instance.OpenWindow("JewelGeneratePopup", MMUIHelper.Hash(new object[0]));
             };
             UIEventListener.Get(this.btn_equipPage).onClick = new UIEventListener.VoidDelegate(this.SelectPage);
             UIEventListener.Get(this.btn_itemPage).onClick = new UIEventListener.VoidDelegate(this.SelectPage);

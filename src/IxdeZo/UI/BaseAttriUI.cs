@@ -1,7 +1,6 @@
 namespace IxdeZo.UI
 {
     using UnityEngine;
-    using IxdeZo.Base;
     using IxdeZo.Data;
     public class BaseAttriUI : MonoBehaviour
     {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using IxdeZo.Data;
-using ED;
 using FensaVel.UI;
 using FensaVel;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using FensaVel;
-using SimpleFramework;
 using FensaVel.UI;
 using IxdeZo.Data;
 

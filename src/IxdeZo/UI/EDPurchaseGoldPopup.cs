@@ -3,7 +3,6 @@ using System.Collections;
 using FensaVel.UI;
 using FensaVel;
 using UnityEngine.UI;
-using DG.Tweening;
 using IxdeZo.Data;
 
 namespace IxdeZo.UI

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DG.Tweening;
 using IxdeZo.Data;
 using FensaVel;
 using FensaVel.UI;

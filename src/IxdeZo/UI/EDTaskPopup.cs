@@ -3,7 +3,6 @@ using System.Collections;
 using FensaVel.UI;
 using FensaVel;
 using IxdeZo.Data;
-using DG.Tweening;
 
 namespace IxdeZo.UI
 {

@@ -4,8 +4,6 @@ using FensaVel.Guider;
 using IxdeZo.Data;
 using FensaVel.UI;
 using FensaVel;
-using FensaVel.Network;
-using FensaVel.LoadSence;
 namespace IxdeZo.UI
 {
     /// <summary>

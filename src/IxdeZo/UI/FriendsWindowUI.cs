@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using IxdeZo.Data;
 using FensaVel.UI;
-using DG.Tweening;
 namespace IxdeZo.UI
 {
     /// <summary>

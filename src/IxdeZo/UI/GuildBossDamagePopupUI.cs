@@ -3,7 +3,6 @@ using FensaVel.UI;
 using UnityEngine;
 using System.Collections;
 using IxdeZo.Data;
-using DG.Tweening;
 using System.Collections.Generic;
 
 namespace IxdeZo.UI

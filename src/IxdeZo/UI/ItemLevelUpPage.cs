@@ -9,7 +9,7 @@ namespace IxdeZo.UI
     /// <summary>
     /// Levelling page: level, experience toward the next level, and the four feed items.
     /// </summary>
-    public class ItemLevelUpPage : BasePetItemPage, IValueChangeEventListener
+    public class ItemLevelUpPage : BasePetDetailPage, IValueChangeEventListener
     {
         UILabel label_level;
         GameObject btn_levelUp;

@@ -100,7 +100,7 @@ namespace IxdeZo.UI
         {
             // iPhone, and Android with an SDK agent set, go through the SDK; everything else logs
             // in as a guest with the device ID.
-            if (Application.platform == RuntimePlatform.IPhonePlayer || (Application.platform == RuntimePlatform.Android && MonoSingleton<MMSDKBrige>.Instance.AndroidSdkType != AndroidAgentType.None))
+            if (Application.platform == RuntimePlatform.IPhonePlayer || (Application.platform == RuntimePlatform.Android && MonoSingleton<MMSDKBrige>.Instance.AndroidSdkType != MMSDKBrige.AndroidSDKType.None))
             {
                 //小米
                 if (string.IsNullOrEmpty(MonoSingleton<MMSDKBrige>.Instance.SDKUserName))

@@ -1,9 +1,7 @@
 using UnityEngine;
 using IxdeZo.Data;
-using Consts;
 using FensaVel;
 using FensaVel.UI;
-using DorreTor;
 // ReSharper disable once CheckNamespace
 namespace IxdeZo.UI
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using FensaVel.UI;
 using System;
-using DG.Tweening;
 
 namespace IxdeZo.UI
 {

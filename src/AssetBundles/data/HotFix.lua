@@ -1,0 +1,2 @@
+-- HotFix: the Lua patches that LuaBehavManager.DoHotFix runs at start-up. None are shipped.
+return {}
