@@ -190,8 +190,8 @@ namespace GameServer
             var district = new JsonData();
             district["DisId"] = 1;
             district["DisName"] = "1区";
-            // DistrictState as a number; Close is the state the client avoids, this one is open.
-            district["DisState"] = 1;
+            // DistrictState as a number: 0 is Open (the client's enum is Open, Close).
+            district["DisState"] = 0;
             district["DisUrl"] = WebSocketUrl;
             var list = new JsonData();
             list.SetJsonType(JsonType.Array);

@@ -7,8 +7,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public string className { get; }
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
         public T GetStatic<T>(string fieldName) { return default(T); }
         public void Dispose() { }
@@ -42,9 +41,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public static class AudioListener
@@ -85,11 +83,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; }
-    }
+    public class BoxCollider : Collider { }
 
     public static class Physics
     {

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Object and the engine's script attributes: identity, names, the null test of
 // destroyed objects, Instantiate (see Prefab.cs), Destroy, DontDestroyOnLoad, FindObjectOfType.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -52,13 +51,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)PrefabSerializer.Instantiate(original, null); }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)PrefabSerializer.Instantiate(original, parent); }
-
         public static void Destroy(Object obj) { Player.DestroyLater(obj, 0f); }
 
-        public static void Destroy(Object obj, float t) { Player.DestroyLater(obj, t); }
-
-        public static void DestroyImmediate(Object obj) { Player.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -78,19 +72,6 @@ namespace UnityEngine
                     if (type.IsInstanceOfType(c)) return c;
             }
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (GameObject go in GameObject.AllSceneObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (go is T g) list.Add(g);
-                foreach (Component c in go.AllComponents())
-                    if (c is T t) list.Add(t);
-            }
-            return list.ToArray();
         }
     }
 

@@ -8,12 +8,12 @@
 //                                   the next frame (the main-thread hook for BestHTTP and other stand-ins);
 //   Player.HasQuit                  true after Application.Quit has ended the player (OnApplicationQuit sent,
 //                                   objects destroyed, PlayerPrefs saved).
-// A frame: posted actions, a pending scene load, time, FixedUpdate and WaitForFixedUpdate coroutines, pending
+// A frame: posted actions, a pending scene load, time, WaitForFixedUpdate coroutines, pending
 // Start, Update, coroutines waiting for a frame / seconds / an AsyncOperation / another coroutine, InvokeRepeating,
 // LateUpdate, OnGUI, WaitForEndOfFrame coroutines, then the destroys that are due.
-// Scenes: SceneManager.RegisterScene(name, build) registers a builder (the build index is the order of
-// registration); LoadScene/LoadSceneAsync load it at the next frame: the objects of the old scene, except
-// DontDestroyOnLoad ones, are destroyed and then the builder runs.
+// Scenes: SceneManager.RegisterScene(name, build) registers (or replaces) a scene's builder; LoadScene and
+// LoadSceneAsync load it at the next frame: the objects of the old scene, except DontDestroyOnLoad ones, are
+// destroyed and then the builder runs.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -57,8 +57,8 @@ namespace UnityEngine
                 double now = clock.Elapsed.TotalSeconds;
                 Frame((float)Math.Max(now - last, interval));
                 last = now;
-                double wait = last + interval - clock.Elapsed.TotalSeconds;
-                if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(Math.Min(wait, seconds - clock.Elapsed.TotalSeconds + 0.001)));
+                double wait = Math.Min(last + interval, seconds) - clock.Elapsed.TotalSeconds;
+                if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
             }
         }
 
@@ -75,7 +75,6 @@ namespace UnityEngine
                 Time.Advance(unscaledDelta);
                 behaviours.RemoveAll(b => b.isDestroyed);
 
-                foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && b.isActiveAndEnabled) Messages.Send(b, "FixedUpdate");
                 Resume(c => c.wait == Coroutine.Wait.Fixed && c.waitFrame < Time.frameCount);
 
                 for (int pass = 0; pendingStart.Count > 0 && pass < 10; pass++)
@@ -263,18 +262,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
     public static class SceneManager
     {
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
-        static Scene active = new Scene { name = "", buildIndex = -1 };
 
-        // Registers (or replaces) the builder of a scene; the build index is the order of first registration.
+        // Registers (or replaces) the builder of a scene.
         public static void RegisterScene(string name, Action build)
         {
             int i = scenes.FindIndex(s => s.name == name);
@@ -282,11 +274,7 @@ namespace UnityEngine.SceneManagement
             else scenes.Add((name, build));
         }
 
-        public static Scene GetActiveScene() { return active; }
-
         public static void LoadScene(string sceneName) { int i = IndexOf(sceneName); if (i >= 0) Player.RequestScene(i, null); }
-
-        public static void LoadScene(int sceneBuildIndex) { Player.RequestScene(sceneBuildIndex, null); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
@@ -294,13 +282,6 @@ namespace UnityEngine.SceneManagement
             if (i < 0) return null;
             var op = new AsyncOperation();
             Player.RequestScene(i, op);
-            return op;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            var op = new AsyncOperation();
-            Player.RequestScene(sceneBuildIndex, op);
             return op;
         }
 
@@ -313,7 +294,6 @@ namespace UnityEngine.SceneManagement
 
         internal static void Activate(int index)
         {
-            active = new Scene { name = scenes[index].name, buildIndex = index };
             try { scenes[index].build(); }
             catch (Exception e) { Debug.LogException(e); }
         }

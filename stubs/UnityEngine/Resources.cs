@@ -98,7 +98,7 @@ namespace UnityEngine
 
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (unloadAllLoadedObjects) foreach (Object o in assets.Values) Object.DestroyImmediate(o);
+            if (unloadAllLoadedObjects) foreach (Object o in assets.Values) Player.DestroyNow(o);
             assets.Clear();
             isDestroyed = true;
         }

@@ -31,6 +31,7 @@ namespace IxdeZo.Role
         public bool IsDead = false;
 
         private float stunAbleTime = 0;
+        private bool isRecycled = false;
 
         /// <summary>
         /// A hit can stun again only this many seconds after the role's last stun.
@@ -206,6 +207,13 @@ namespace IxdeZo.Role
         /// </summary>
         public virtual void Recycle()
         {
+            // A pet is recycled with its master; a later call for it (ResetGame's copy of the
+            // role list) finds it gone.
+            if (isRecycled)
+            {
+                return;
+            }
+            isRecycled = true;
             RecyclePets();
             RoleManager.Instance.RemoveRole(this);
             RoleBuffManager.Instance.LoseAllBuffs(this);

@@ -10,7 +10,7 @@ namespace IxdeZo.UI
     /// <summary>
     /// Hero creation: the player picks one of the four hero types and a name (a random one is
     /// offered), and the name is screened before AccountManager.CreateHero asks the server. The
-    /// loading screen opens once the server has created the hero.
+    /// loading screen opens with the request, so it is up while the main scene loads.
     /// </summary>
     public class CreateHeroWindowUI : MMUIBaseWindow
     {
@@ -91,19 +91,20 @@ namespace IxdeZo.UI
             }
             else
             {
+                MMUIManager.Instance.OpenWindow("LoadingPopup");
                 AccountManager.Instance.CreateHero(curType, heroName);
             }
         }
 
         /// <summary>
-        /// AccountManager handles the reply first and starts loading the main scene; the loading
-        /// screen then shows its progress. A refused name leaves this window open.
+        /// A refused hero (the server's message is shown by AccountManager) takes the loading
+        /// screen away again, so the player can choose another name.
         /// </summary>
         void OnServerMessage(string eventName, JsonData data)
         {
-            if (eventName == "createHero" && (bool)data["isSuccess"])
+            if (eventName == "createHero" && !(bool)data["isSuccess"])
             {
-                MMUIManager.Instance.OpenWindow("LoadingPopup");
+                MMUIManager.Instance.CloseWindow("LoadingPopup");
             }
         }
     }

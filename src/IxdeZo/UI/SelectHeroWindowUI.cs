@@ -11,7 +11,7 @@ namespace IxdeZo.UI
     /// <summary>
     /// Hero selection: one slot per hero of the account (User.Me.HeroBaseList), a create button in
     /// each free unlocked slot and a lock on the others. Start enters the game with the chosen
-    /// hero through AccountManager.SelectHero; the loading screen opens once the server agrees.
+    /// hero through AccountManager.SelectHero, with the loading screen up while the main scene loads.
     /// </summary>
     public class SelectHeroWindowUI : MMUIBaseWindow
     {
@@ -54,7 +54,11 @@ namespace IxdeZo.UI
                     MMUIManager.Instance.OpenWindow("CreateHeroWindow");
                 };
             }
-            UIEventListener.Get(btn_start).onClick = a => AccountManager.Instance.SelectHero(curHero);
+            UIEventListener.Get(btn_start).onClick = a =>
+            {
+                MMUIManager.Instance.OpenWindow("LoadingPopup");
+                AccountManager.Instance.SelectHero(curHero);
+            };
 
             MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
         }
@@ -95,14 +99,14 @@ namespace IxdeZo.UI
         }
 
         /// <summary>
-        /// AccountManager handles the reply first and starts loading the main scene; the loading
-        /// screen then shows its progress.
+        /// A refused selection takes the loading screen away again (a hero in play elsewhere also
+        /// gets AccountManager's warning).
         /// </summary>
         void OnServerMessage(string eventName, JsonData data)
         {
-            if (eventName == "selectHero" && (bool)data["isSuccess"])
+            if (eventName == "selectHero" && !(bool)data["isSuccess"])
             {
-                MMUIManager.Instance.OpenWindow("LoadingPopup");
+                MMUIManager.Instance.CloseWindow("LoadingPopup");
             }
         }
     }

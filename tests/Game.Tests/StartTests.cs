@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J0 start, J1 log in, J2 create or select a hero and enter the game: through the program as the host
+    /// builds it, against the stand-in server in this process.</summary>
+    public sealed class StartTests : IDisposable
+    {
+        readonly GameServer.Server server = new GameServer.Server();
+        readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        public StartTests()
+        {
+            server.Start(0);
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            if (Directory.Exists(dataPath))
+                Directory.Delete(dataPath, true);
+        }
+
+        GameProcess StartGame()
+        {
+            var game = new GameProcess(server, dataPath);
+            game.WaitFor("LoginWindow");
+            return game;
+        }
+
+        static GameProcess Login(GameProcess game)
+        {
+            game.Send("click btn_quickLogin");
+            return game;
+        }
+
+        [Fact]
+        public void StartShowsTheLoginWindowWithTheDistrictFromTheList()
+        {
+            using (var game = StartGame())
+            {
+                string screen = game.Screen();
+                Assert.Contains("label_disName text=\"1区", screen);
+                Assert.Contains("label_versionName", screen);
+            }
+        }
+
+        [Fact]
+        public void DistrictPageListsTheDistrictsAndQuickLoginLogsInAsAGuest()
+        {
+            using (var game = StartGame())
+            {
+                game.Send("click btn_district");
+                Assert.Contains("DistrictItem(Clone)", game.Screen());
+                game.Send("click DistrictItem(Clone)");
+                game.Send("click btn_close");
+
+                Login(game).WaitFor("CreateHeroWindow");
+                Assert.True(server.State.AccountsByName.ContainsKey("test-device"));
+            }
+        }
+
+        [Fact]
+        public void CreatingAHeroEntersTheMainSceneAndASecondStartSelectsIt()
+        {
+            using (var game = StartGame())
+            {
+                Login(game).WaitFor("CreateHeroWindow");
+                game.Send("click btn_Mage");
+                game.Send("type name_input 勇者");
+                game.Send("click btn_create");
+                string screen = game.WaitFor("MenuFixWindow");
+                Assert.DoesNotContain("LoadingPopup", screen);
+                game.Quit();
+            }
+            var hero = server.State.Heroes.Values.Single();
+            Assert.Equal("勇者", hero.Name);
+            Assert.NotEmpty(hero.Saves);
+
+            using (var game = StartGame())
+            {
+                string select = Login(game).WaitFor("SelectHeroWindow");
+                Assert.Contains("label_name text=\"勇者\"", select);
+                game.Send("click btn_start");
+                string screen = game.WaitFor("FightWindow");
+                Assert.Contains("MenuFixWindow", screen);
+            }
+        }
+
+        [Fact]
+        public void ANameWithAForbiddenWordIsRefused()
+        {
+            using (var game = StartGame())
+            {
+                Login(game).WaitFor("CreateHeroWindow");
+                game.Send("type name_input 我是GM");
+                game.Send("click btn_create");
+                game.WaitFor("ShortPopUpWindow");
+                Assert.Empty(server.State.Heroes);
+                Assert.Contains("CreateHeroWindow", game.Screen());
+            }
+        }
+    }
+}
