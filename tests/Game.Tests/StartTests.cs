@@ -103,5 +103,21 @@ namespace Game.Tests
                 Assert.Contains("CreateHeroWindow", game.Screen());
             }
         }
+
+        [Fact]
+        public void ANameAnotherHeroHasIsRefusedAndThePlayerCanTryAgain()
+        {
+            bool isRegister;
+            server.State.CreateHero(server.State.FindOrCreateAccount("other-device", out isRegister), "Warrior", "勇者", "1");
+            using (var game = StartGame())
+            {
+                Login(game).WaitFor("CreateHeroWindow");
+                game.Send("type name_input 勇者");
+                game.Send("click btn_create");
+                game.WaitFor("名字已被使用");
+                Assert.DoesNotContain("LoadingPopup", game.WaitFor("CreateHeroWindow"));
+                Assert.Single(server.State.Heroes);
+            }
+        }
     }
 }
