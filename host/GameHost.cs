@@ -2,11 +2,13 @@
 // code loads (Splash, then Main) with the engine's SceneManager, applies the settings from the command line and
 // loads the first scene. Tests call the same methods to build the same scenes.
 //
-// The game's own scene components are looked up by name in Assembly-CSharp, so a builder keeps working while a
-// type is still kept out of the build (that object is then built without it) and picks the type up once it is in.
+// The builders add the game's scene components by type and set their public fields directly; only the private
+// [SerializeField] fields that a scene would fill (SplashSceneManager's, BGMManager's) are set through reflection.
 using System;
 using System.Globalization;
 using System.Reflection;
+using IxdeZo;
+using IxdeZo.Data;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -52,17 +54,13 @@ namespace Host
 
     public static class GameHost
     {
-        static Assembly game;
-
-        public static Assembly GameAssembly { get { return game ?? (game = Assembly.Load("Assembly-CSharp")); } }
-
-        // Sets what the settings name; a game field that is not in the build yet is left alone.
+        // Sets what the settings name.
         public static void Apply(HostSettings settings)
         {
             if (settings.DataPath != null) Application.persistentDataPath = settings.DataPath;
             if (settings.DeviceId != null) SystemInfo.deviceUniqueIdentifier = settings.DeviceId;
-            if (settings.DistrictListUri != null) SetStatic("IxdeZo.Data.DistrictManager", "DistrictListUri", settings.DistrictListUri);
-            if (settings.ServerUri != null) SetStatic("IxdeZo.ServerManager", "ServerUri", settings.ServerUri);
+            if (settings.DistrictListUri != null) DistrictManager.DistrictListUri = settings.DistrictListUri;
+            if (settings.ServerUri != null) ServerManager.ServerUri = settings.ServerUri;
         }
 
         public static void RegisterScenes()
@@ -91,12 +89,12 @@ namespace Host
 
             var manager = new GameObject("SplashSceneManager");
             manager.SetActive(false);
-            Component splash = Add(manager, "SplashSceneManager");
+            var splash = manager.AddComponent<SplashSceneManager>();
             Set(splash, "UI", ui);
             Set(splash, "splashImage", splashImage);
             manager.SetActive(true);
 
-            Add(new GameObject("DataAnalysisManager"), "DataAnalysisManager");
+            new GameObject("DataAnalysisManager").AddComponent<DataAnalysisManager>();
         }
 
         // Main: "UIRoot" with GameEntry and the NGUI root and panel, its "UICamera"; the game manager with the cheat
@@ -111,14 +109,14 @@ namespace Host
             camera.transform.SetParent(root.transform);
             camera.AddComponent<UnityEngine.Camera>();
             camera.AddComponent<UICamera>();
-            Component entry = Add(root, "IxdeZo.GameEntry");
-            Set(entry, "DefaultFont", new Font());
-            Set(entry, "VersionName", GetStatic("IxdeZo.GameManager", "LocalVersionName"));
+            var entry = root.AddComponent<GameEntry>();
+            entry.DefaultFont = new Font();
+            entry.VersionName = GameManager.LocalVersionName;
             root.SetActive(true);
 
             var gameManager = new GameObject("GameManager");
-            Add(gameManager, "IxdeZo.GameManager");
-            Add(gameManager, "IxdeZo.CheatDeteManager");
+            gameManager.AddComponent<GameManager>();
+            gameManager.AddComponent<CheatDeteManager>();
 
             var bgm = new GameObject("BGMManager");
             bgm.SetActive(false);
@@ -128,39 +126,17 @@ namespace Host
                 source.transform.SetParent(bgm.transform);
                 source.AddComponent<AudioSource>();
             }
-            Set(Add(bgm, "BGMManager"), "WinBGM", bgm.transform.Find("WinBGM").GetComponent<AudioSource>());
+            Set(bgm.AddComponent<BGMManager>(), "WinBGM", bgm.transform.Find("WinBGM").GetComponent<AudioSource>());
             bgm.SetActive(true);
 
-            Add(new GameObject("MMSDKBrige"), "MMSDKBrige");
-            Add(new GameObject("SDKMessageManager"), "SDKMessageManager");
+            new GameObject("MMSDKBrige").AddComponent<MMSDKBrige>();
+            new GameObject("SDKMessageManager").AddComponent<SDKMessageManager>();
         }
 
-        // Adds the game's component of that full name, if the type is in the build.
-        public static Component Add(GameObject go, string typeName)
+        // Sets a private [SerializeField] field of the component's own type (as a scene's serialized value would).
+        static void Set(object target, string field, object value)
         {
-            Type type = GameAssembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        // Sets a field of any visibility (as a scene's serialized value would); nothing when the component is missing.
-        public static void Set(object target, string field, object value)
-        {
-            if (target == null) return;
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-        }
-
-        static void SetStatic(string typeName, string field, object value)
-        {
-            GameAssembly.GetType(typeName)?.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)?.SetValue(null, value);
-        }
-
-        static object GetStatic(string typeName, string field)
-        {
-            return GameAssembly.GetType(typeName)?.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(null);
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
     }
 }

@@ -30,8 +30,6 @@ namespace BestHTTP.WebSocket
             this.uri = uri;
         }
 
-        public bool IsOpen { get { return socket != null && socket.State == WebSocketState.Open; } }
-
         public void Open()
         {
             if (socket != null)

@@ -15,17 +15,7 @@ public class EventDelegate
     [SerializeField] string mMethodName;
     [NonSerialized] Callback mCallback;
 
-    public EventDelegate() { }
-
     public EventDelegate(Callback call) { mCallback = call; }
-
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-    }
-
-    public bool isValid { get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
 
     public void Execute()
     {

@@ -93,8 +93,6 @@ public abstract class UITweener : MonoBehaviour
 
     public void PlayForward() { Play(true); }
 
-    public void PlayReverse() { Play(false); }
-
     // Plays from the current factor towards the end (forward) or the beginning.
     public void Play(bool forward)
     {

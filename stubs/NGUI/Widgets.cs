@@ -66,8 +66,6 @@ public class UILabel : UIWidget
         set { mText = value ?? ""; ProcessText(); }
     }
 
-    public int fontSize { get { return mFontSize; } set { mFontSize = value; ProcessText(); } }
-
     public override int width { get { return mWidth; } set { mWidth = value; ProcessText(); } }
 
     // The size the text takes when printed with this label's font size, wrapped at its width

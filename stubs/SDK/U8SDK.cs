@@ -50,9 +50,6 @@ public class U8SDKInterface
     public LoginSucHandler OnLoginSuc;
     public LogoutHandler OnLogout;
 
-    /// <summary>The last payment asked for; it stays unpaid.</summary>
-    public U8PayParams LastPay { get; private set; }
-
     public void Login()
     {
         if (OnLoginSuc != null)
@@ -61,7 +58,6 @@ public class U8SDKInterface
 
     public void Pay(U8PayParams data)
     {
-        LastPay = data;
     }
 
     public bool IsSupportAccountCenter()

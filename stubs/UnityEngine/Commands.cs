@@ -9,17 +9,15 @@
 //   Commands.Describe : Func<Component, string>          — `screen`: a short text for one component of an active
 //                                                          object (label text, sprite name, input value, slider
 //                                                          value), or null when it has nothing to show.
-//   Commands.IsUIRoot : Func<GameObject, bool>           — which scene roots `screen` prints (default: objects with
-//                                                          a component whose type is named "UIRoot"; if there is
-//                                                          none, every active scene root).
 // Every registry is a multicast-free single delegate; a later registration replaces the former one.
 //
 // Interpreter: Commands.Execute(string line, TextWriter output) runs one command and answers on output;
 // it returns false for `quit` (and then Application.Quit has ended the player). Commands.Run(TextReader, TextWriter)
 // reads lines until end of input or `quit`. Between commands the player is idle; `wait SECONDS` runs the
 // real-time loop that long (Player.RunFor), `click`/`type`/`key` run one frame after acting, so the effect shows.
-// Commands.FindActive(nameOrPath) finds an active object: a path with '/' from a scene root (the first segment is
-// the root's name), else the first active object of that name (breadth-first over the scene roots).
+// `click` and `type` find their object with GameObject.Find: a path with '/' from a scene root (the first segment is
+// the root's name), else the first active object of that name (breadth-first over the scene roots). `screen` prints
+// the active scene roots with a component whose type is named "UIRoot" (if there is none, every active scene root).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +30,6 @@ namespace UnityEngine
         public static Func<GameObject, bool> Click;
         public static Func<GameObject, string, bool> Type;
         public static Func<Component, string> Describe;
-        public static Func<GameObject, bool> IsUIRoot;
 
         public static void Run(TextReader input, TextWriter output)
         {
@@ -88,7 +85,7 @@ namespace UnityEngine
                 }
                 case "click":
                 {
-                    GameObject go = FindActive(rest);
+                    GameObject go = GameObject.Find(rest);
                     if (go == null) { output.WriteLine("error click: no active object '" + rest + "'"); return true; }
                     if (Click == null || !Click(go)) { output.WriteLine("error click: nothing to click on '" + rest + "'"); return true; }
                     Player.Step(1);
@@ -100,7 +97,7 @@ namespace UnityEngine
                     string target = rest, text = "";
                     int tsp = rest.IndexOf(' ');
                     if (tsp >= 0) { target = rest.Substring(0, tsp); text = rest.Substring(tsp + 1); }
-                    GameObject go = FindActive(target);
+                    GameObject go = GameObject.Find(target);
                     if (go == null) { output.WriteLine("error type: no active object '" + target + "'"); return true; }
                     if (Type == null || !Type(go, text)) { output.WriteLine("error type: no input on '" + target + "'"); return true; }
                     Player.Step(1);
@@ -113,14 +110,11 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject FindActive(string nameOrPath) { return GameObject.Find(nameOrPath); }
-
         public static string Screenshot()
         {
             var sb = new StringBuilder();
             List<GameObject> roots = GameObject.SceneRoots();
-            Func<GameObject, bool> isRoot = IsUIRoot ?? (go => go.HasComponentNamed("UIRoot"));
-            var shown = roots.FindAll(go => go.activeInHierarchy && isRoot(go));
+            var shown = roots.FindAll(go => go.activeInHierarchy && go.HasComponentNamed("UIRoot"));
             if (shown.Count == 0) shown = roots.FindAll(go => go.activeInHierarchy);
             foreach (GameObject root in shown) Print(root.transform, 0, sb);
             return sb.ToString();

@@ -54,14 +54,14 @@ namespace UnityEngine
     {
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray(new Vector3(position.x, position.y, 0), Vector3.forward); }
+        public Ray ScreenPointToRay(Vector3 position) { return new Ray(); }
     }
 
     public class Renderer : Component
     {
         Material m_material;
         public int sortingOrder { get; set; }
-        public Material material { get { return m_material ?? (m_material = new Material()); } set { m_material = value; } }
+        public Material material { get { return m_material ?? (m_material = new Material()); } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -114,10 +114,8 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
+    public class Image : Behaviour
     {
         public Color color { get; set; } = Color.white;
     }
-
-    public class Image : Graphic { }
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool dontDestroyOnLoad;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool asset)
@@ -138,7 +136,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             Component c = CreateComponent(type);
             if (c is MonoBehaviour mb && activeInHierarchy) mb.Activated();
@@ -187,8 +185,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
@@ -233,19 +229,12 @@ namespace UnityEngine
             set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; }
         }
 
-        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
         public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
     }
-
-    public enum Space { World = 0, Self = 1 }
 
     public class Transform : Component, IEnumerable
     {
@@ -379,15 +368,13 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name).Length > 0; }
-
         // Calls the message; a method with one parameter gets the value. Returns whether the script has it.
         // An exception is logged, as Unity does, and does not stop the caller.
-        internal static bool Send(MonoBehaviour mb, string name, object value = null, bool hasValue = false)
+        internal static bool Send(MonoBehaviour mb, string name, object value = null)
         {
             MethodInfo[] ms = Find(mb.GetType(), name);
             if (ms.Length == 0) return false;
-            MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == ((hasValue || value != null) ? 1 : 0)) ?? ms[0];
+            MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == (value != null ? 1 : 0)) ?? ms[0];
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
             try

@@ -21,7 +21,7 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
-        // Paces Player.RunFor / Player.Run; -1 (unset) runs at 60 frames a second.
+        // Paces Player.RunFor; -1 (unset) runs at 60 frames a second.
         public static int targetFrameRate { get; set; } = -1;
 
         // The game output directory, where the game project copies AssetBundles/ (AssetBundleManager loads
@@ -48,12 +48,7 @@ namespace UnityEngine
         public static void Quit() { Player.RequestQuit(); }
     }
 
-    public interface ILogger
-    {
-        bool logEnabled { get; set; }
-    }
-
-    public class Logger : ILogger
+    public class Logger
     {
         public bool logEnabled { get; set; } = true;
     }
@@ -61,7 +56,7 @@ namespace UnityEngine
     // Log lines go to standard error; Debug.logger.logEnabled = false silences them.
     public static class Debug
     {
-        public static ILogger logger { get; } = new Logger();
+        public static Logger logger { get; } = new Logger();
 
         static void Write(string prefix, object message)
         {
@@ -69,7 +64,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write("", message); }
-        public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogException(Exception exception) { Write("Exception: ", exception); }
@@ -190,8 +184,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 

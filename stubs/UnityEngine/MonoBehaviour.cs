@@ -54,7 +54,7 @@ namespace UnityEngine
         internal void Deactivated()
         {
             if (awoken && enabled) Messages.Send(this, "OnDisable");
-            Player.StopCoroutines(this, null);
+            Player.StopCoroutines(this);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -67,36 +67,29 @@ namespace UnityEngine
             return Player.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopCoroutine(IEnumerator routine) { Player.StopCoroutines(this, routine); }
-
-        public void StopAllCoroutines() { Player.StopCoroutines(this, null); }
+        public void StopAllCoroutines() { Player.StopCoroutines(this); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Player.AddInvoke(this, methodName, time, repeatRate); }
 
         public void CancelInvoke() { Player.CancelInvokes(this); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed class WaitForFixedUpdate { }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
     // A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal enum Wait { Frame, Seconds, Fixed, EndOfFrame, Operation, Routine }
 
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal Wait wait;
@@ -107,7 +100,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 

@@ -17,8 +17,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID() { return instanceId; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && isDestroyed; }
@@ -47,11 +45,11 @@ namespace UnityEngine
             return copy;
         }
 
-        public static Object Instantiate(Object original) { return PrefabSerializer.Instantiate(original, null); }
+        public static Object Instantiate(Object original) { return PrefabSerializer.Instantiate(original); }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)PrefabSerializer.Instantiate(original, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)PrefabSerializer.Instantiate(original); }
 
-        public static void Destroy(Object obj) { Player.DestroyLater(obj, 0f); }
+        public static void Destroy(Object obj) { Player.DestroyLater(obj); }
 
 
         public static void DontDestroyOnLoad(Object target)
@@ -87,9 +85,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0, m_Type1;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
         public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }

@@ -3,14 +3,13 @@
 // The player (static class UnityEngine.Player):
 //   Player.Step(frames, deltaTime)  runs that many frames with a fixed deltaTime (tests);
 //   Player.RunFor(seconds)          runs frames in real time, paced at Application.targetFrameRate (60 when unset);
-//   Player.Run()                    runs in real time until Application.Quit;
 //   Player.Post(Action)             queues an action from any thread; it runs on the main thread at the start of
 //                                   the next frame (the main-thread hook for BestHTTP and other stand-ins);
 //   Player.HasQuit                  true after Application.Quit has ended the player (OnApplicationQuit sent,
 //                                   objects destroyed, PlayerPrefs saved).
 // A frame: posted actions, a pending scene load, time, WaitForFixedUpdate coroutines, pending
 // Start, Update, coroutines waiting for a frame / seconds / an AsyncOperation / another coroutine, InvokeRepeating,
-// LateUpdate, OnGUI, WaitForEndOfFrame coroutines, then the destroys that are due.
+// LateUpdate, OnGUI, WaitForEndOfFrame coroutines, then the pending destroys.
 // Scenes: SceneManager.RegisterScene(name, build) registers (or replaces) a scene's builder; LoadScene and
 // LoadSceneAsync load it at the next frame: the objects of the old scene, except DontDestroyOnLoad ones, are
 // destroyed and then the builder runs.
@@ -32,7 +31,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<InvokeTimer> invokes = new List<InvokeTimer>();
-        static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
+        static readonly List<Object> destroys = new List<Object>();
         static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
         static bool inFrame, quitRequested;
         static int pendingScene = -1;
@@ -61,8 +60,6 @@ namespace UnityEngine
                 if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
             }
         }
-
-        public static void Run() { RunFor(float.PositiveInfinity); }
 
         static void Frame(float unscaledDelta)
         {
@@ -98,7 +95,7 @@ namespace UnityEngine
                     if (t.owner.isDestroyed) { t.cancelled = true; continue; }
                     t.next = t.rate > 0 ? t.next + t.rate * (float)Math.Max(1, Math.Floor((Time.time - t.next) / t.rate) + 1) : t.next;
                     if (t.rate <= 0) t.cancelled = true;
-                    if (!Messages.Send(t.owner, t.method, null, false)) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
+                    if (!Messages.Send(t.owner, t.method)) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
                 }
                 invokes.RemoveAll(t => t.cancelled);
 
@@ -106,8 +103,9 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && b.isActiveAndEnabled) Messages.Send(b, "OnGUI");
                 Resume(c => c.wait == Coroutine.Wait.EndOfFrame);
 
-                foreach (var d in destroys.ToArray())
-                    if (d.at <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); }
+                Object[] due = destroys.ToArray();
+                destroys.Clear();
+                foreach (Object o in due) DestroyNow(o);
                 coroutines.RemoveAll(c => c.done);
                 Input.EndFrame();
             }
@@ -139,10 +137,10 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
-                if (c.owner == (object)owner && (routine == null || c.routine == routine)) c.done = true;
+                if (c.owner == (object)owner) c.done = true;
         }
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
@@ -155,10 +153,10 @@ namespace UnityEngine
             foreach (InvokeTimer t in invokes) if (t.owner == (object)owner) t.cancelled = true;
         }
 
-        internal static void DestroyLater(Object obj, float t)
+        internal static void DestroyLater(Object obj)
         {
             if (obj is null || obj.isDestroyed) return;
-            destroys.Add((obj, Time.time + t));
+            destroys.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -187,7 +185,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && mb.awoken)
                 {
                     if (mb.enabled && mb.gameObject.activeInHierarchy) Messages.Send(mb, "OnDisable");
-                    StopCoroutines(mb, null);
+                    StopCoroutines(mb);
                     Messages.Send(mb, "OnDestroy");
                 }
                 c.isDestroyed = true;
@@ -221,14 +219,13 @@ namespace UnityEngine
         static void LoadPendingScene()
         {
             AsyncOperation op = pendingOperation;
-            if (op != null && !op.allowSceneActivation) { op.progress = 0.9f; return; }
             int index = pendingScene;
             pendingScene = -1;
             pendingOperation = null;
             foreach (GameObject root in GameObject.SceneRoots())
                 if (!root.dontDestroyOnLoad) DestroyNow(root);
             SceneManager.Activate(index);
-            if (op != null) { op.progress = 1f; op.isDone = true; }
+            if (op != null) op.isDone = true;
         }
     }
 
@@ -252,11 +249,9 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 

@@ -2,8 +2,8 @@
 // GameObject asset, and makes Instantiate's deep copy of a hierarchy and its components' fields.
 //
 // JSON: {"name":..., "active":true, "components":[{"type":"Full.Type.Name","fields":{...}}], "children":[...]}.
-// A field value fills the field (any visibility) or, failing that, a settable property of that name: numbers,
-// strings, bools, enums by name or number, arrays/lists, serializable classes and structs as JSON objects.
+// A field value fills the field of that name (any visibility): numbers, strings, bools, enums by name or number,
+// arrays/lists, serializable classes and structs as JSON objects.
 // For a field of a UnityEngine.Object type: {"ref":"child/path"} names an object, or its component of the field's
 // type, inside the same prefab ("" or "." = the root); {"resource":"path"} is Resources.Load(path) (another view or
 // a text asset), for prefab-to-prefab links such as item templates. Unknown types are skipped with a warning.
@@ -69,7 +69,7 @@ namespace UnityEngine
         static Component AddQuietly(GameObject go, Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
                     if (t != null && go.GetComponent(t) == null) AddQuietly(go, t);
             return go.CreateComponent(type);
         }
@@ -80,8 +80,6 @@ namespace UnityEngine
             {
                 FieldInfo f = FindField(target.GetType(), key);
                 if (f != null) { f.SetValue(target, Convert(fields[key], f.FieldType, root)); continue; }
-                PropertyInfo p = target.GetType().GetProperty(key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (p != null && p.CanWrite) { p.SetValue(target, Convert(fields[key], p.PropertyType, root)); continue; }
                 Debug.LogWarning("Prefab " + root.name + ": " + target.GetType().Name + " has no field " + key);
             }
         }
@@ -197,7 +195,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Instantiate(Object original, Transform parent)
+        internal static Object Instantiate(Object original)
         {
             if (original is null || original.isDestroyed) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -207,19 +205,11 @@ namespace UnityEngine
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, 0);
             copy.name = source.name + "(Clone)";
-            if (parent != null)
-            {
-                copy.m_transform.SetParent(parent, false);
-                if (parent.m_gameObject.isAsset) return map.TryGetValue(original, out object a) ? (Object)a : copy;
-            }
-            else
-            {
-                copy.m_transform.localPosition = source.m_transform.position;
-                copy.m_transform.localRotation = source.m_transform.rotation;
-                foreach (GameObject g in copy.Subtree()) g.isAsset = false;
-                GameObject.SetRoot(copy, true);
-                if (copy.activeInHierarchy) copy.ActivationChanged(true);
-            }
+            copy.m_transform.localPosition = source.m_transform.position;
+            copy.m_transform.localRotation = source.m_transform.rotation;
+            foreach (GameObject g in copy.Subtree()) g.isAsset = false;
+            GameObject.SetRoot(copy, true);
+            if (copy.activeInHierarchy) copy.ActivationChanged(true);
             return map.TryGetValue(original, out object o) ? (Object)o : copy;
         }
 

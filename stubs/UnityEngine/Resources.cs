@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
-
         internal TextAsset(byte[] bytes, string name) { data = bytes; this.name = name; }
 
         public string text
@@ -60,7 +58,6 @@ namespace UnityEngine
             {
                 if (!string.Equals(Path.GetFileNameWithoutExtension(file), name, StringComparison.OrdinalIgnoreCase)
                     && !string.Equals(Path.GetFileName(file), name, StringComparison.OrdinalIgnoreCase)) continue;
-                if (file.EndsWith(".meta", StringComparison.OrdinalIgnoreCase)) continue;
                 if (file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase)) return PrefabSerializer.Load(File.ReadAllText(file));
                 return new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file));
             }
@@ -95,12 +92,5 @@ namespace UnityEngine
         }
 
         public T LoadAsset<T>(string name) where T : Object { return Resources.AsType<T>(LoadAsset(name)); }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects) foreach (Object o in assets.Values) Player.DestroyNow(o);
-            assets.Clear();
-            isDestroyed = true;
-        }
     }
 }

@@ -3,11 +3,5 @@ namespace XLua.Cast
 {
     public class Any<T>
     {
-        protected T Target;
-
-        public Any(T i)
-        {
-            Target = i;
-        }
     }
 }

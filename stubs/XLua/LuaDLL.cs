@@ -95,9 +95,6 @@ namespace XLua.LuaDLL
         public static extern int lua_setmetatable(IntPtr L, int objindex);
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern IntPtr lua_setupvalue(IntPtr L, int funcindex, int n);
-
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         static extern int lua_pcallk(IntPtr L, int nargs, int nresults, int errfunc, IntPtr ctx, IntPtr k);
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]

@@ -132,7 +132,7 @@ end
             return 1;
         }
 
-        public object[] DoString(string chunk, string chunkName = "chunk", LuaTable env = null)
+        public object[] DoString(string chunk, string chunkName = "chunk")
         {
             lock (luaEnvLock)
             {
@@ -143,11 +143,6 @@ end
                 if (LuaAPI.xluaL_loadbuffer(L, bytes, bytes.Length, chunkName) != 0)
                 {
                     ThrowExceptionFromError(oldTop);
-                }
-                if (env != null)
-                {
-                    LuaAPI.lua_getref(L, env.luaReference);
-                    LuaAPI.lua_setupvalue(L, -2, 1);
                 }
                 if (LuaAPI.lua_pcall(L, 0, -1, errFunc) != 0)
                 {

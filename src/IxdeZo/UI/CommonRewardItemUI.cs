@@ -1,6 +1,4 @@
 using IxdeZo.Data;
-using FensaVel.UI;
-using UnityEngine;
 
 namespace IxdeZo.UI
 {
@@ -8,33 +6,11 @@ namespace IxdeZo.UI
     /// Icon of a currency reward (gold, diamond, honour, melten, guild gold) with its amount,
     /// e.g. "x500".
     /// </summary>
-    public class CommonRewardItemUI : MonoBehaviour, IRewardSet
+    public class CommonRewardItemUI : RewardIconUI
     {
-        UISprite IconPic;
-        UILabel label_num;
-
-        CommonRewardData thisReward;
-
-        void Awake()
+        protected override void SetIcon(CommonRewardData reward)
         {
-            LoadContent();
-        }
-
-        void LoadContent()
-        {
-            IconPic = GetComponent<UISprite>();
-            label_num = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_num");
-        }
-
-        public void SetThisRewardInfo(CommonRewardData reward)
-        {
-            thisReward = reward;
-            RefreshUI();
-        }
-
-        void RefreshUI()
-        {
-            switch (thisReward.RewardType)
+            switch (reward.RewardType)
             {
                 case CommonRewardType.Diamond:
                     IconPic.spriteName = "dj_zs";
@@ -52,7 +28,6 @@ namespace IxdeZo.UI
                     IconPic.spriteName = "dj_rlz";
                     break;
             }
-            label_num.text = "x" + thisReward.Value.ToString();
         }
     }
 }

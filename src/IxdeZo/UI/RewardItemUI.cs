@@ -1,6 +1,5 @@
 using IxdeZo.Data;
 using FensaVel.UI;
-using UnityEngine;
 
 namespace IxdeZo.UI
 {
@@ -9,59 +8,42 @@ namespace IxdeZo.UI
     /// equipment, fashion, pets, pet fragments and jewels, using the same sprites as the
     /// activity reward icon.
     /// </summary>
-    public class RewardItemUI : MonoBehaviour, IRewardSet
+    public class RewardItemUI : RewardIconUI
     {
-        UISprite IconPic;
         UISprite frame;
-        UILabel label_num;
 
-        CommonRewardData thisReward;
-
-        void Awake()
+        protected override void Awake()
         {
-            LoadContent();
-        }
-
-        void LoadContent()
-        {
-            IconPic = GetComponent<UISprite>();
+            base.Awake();
             frame = MMUIHelper.FindDeepChild<UISprite>(gameObject, "frame");
-            label_num = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_num");
         }
 
-        public void SetThisRewardInfo(CommonRewardData reward)
+        protected override void SetIcon(CommonRewardData reward)
         {
-            thisReward = reward;
-            RefreshUI();
-        }
-
-        void RefreshUI()
-        {
-            switch (thisReward.RewardType)
+            switch (reward.RewardType)
             {
                 case CommonRewardType.Item:
-                    IconPic.spriteName = ItemUIUtil.GetItemSpriteName(thisReward.Item);
-                    frame.spriteName = ItemUIUtil.GetItemFrameSpriteName(thisReward.Item);
+                    IconPic.spriteName = ItemUIUtil.GetItemSpriteName(reward.Item);
+                    frame.spriteName = ItemUIUtil.GetItemFrameSpriteName(reward.Item);
                     break;
                 case CommonRewardType.Equip:
-                    IconPic.spriteName = EquipUIUtil.GetEquipSpriteName(thisReward.Equip);
-                    frame.spriteName = EquipUIUtil.GetEquipFrameSpriteName(thisReward.Equip);
+                    IconPic.spriteName = EquipUIUtil.GetEquipSpriteName(reward.Equip);
+                    frame.spriteName = EquipUIUtil.GetEquipFrameSpriteName(reward.Equip);
                     break;
                 case CommonRewardType.Fashion:
-                    IconPic.spriteName = EquipUIUtil.GetFashionSpriteName(thisReward.fashion);
-                    frame.spriteName = EquipUIUtil.GetFashionFrameName(thisReward.fashion);
+                    IconPic.spriteName = EquipUIUtil.GetFashionSpriteName(reward.fashion);
+                    frame.spriteName = EquipUIUtil.GetFashionFrameName(reward.fashion);
                     break;
                 case CommonRewardType.Pet:
                 case CommonRewardType.PetFrag:
-                    IconPic.spriteName = PetUIUtil.GetPetIconName(thisReward.pet);
-                    frame.spriteName = PetUIUtil.GetPetFrameName(thisReward.pet);
+                    IconPic.spriteName = PetUIUtil.GetPetIconName(reward.pet);
+                    frame.spriteName = PetUIUtil.GetPetFrameName(reward.pet);
                     break;
                 case CommonRewardType.Jewel:
-                    IconPic.spriteName = JewelUIUtil.GetJewelSpriteName(thisReward.jewel);
-                    frame.spriteName = JewelUIUtil.GetJewelFrameName(thisReward.jewel);
+                    IconPic.spriteName = JewelUIUtil.GetJewelSpriteName(reward.jewel);
+                    frame.spriteName = JewelUIUtil.GetJewelFrameName(reward.jewel);
                     break;
             }
-            label_num.text = "x" + thisReward.Value.ToString();
         }
     }
 }
