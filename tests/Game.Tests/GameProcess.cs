@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
-using System.Threading;
 
 namespace Game.Tests
 {
@@ -62,12 +61,23 @@ namespace Game.Tests
         /// <summary>Lets the program run until the screen shows the text; returns that screen.</summary>
         public string WaitFor(string text, double seconds = 20)
         {
+            return WaitUntil(screen => screen.Contains(text), "show '" + text + "'", seconds);
+        }
+
+        /// <summary>Lets the program run until the screen no longer shows the text (a spinner, a popup).</summary>
+        public string WaitUntilGone(string text, double seconds = 20)
+        {
+            return WaitUntil(screen => !screen.Contains(text), "lose '" + text + "'", seconds);
+        }
+
+        string WaitUntil(Func<string, bool> done, string what, double seconds)
+        {
             var clock = Stopwatch.StartNew();
             string screen = Screen();
-            while (!screen.Contains(text))
+            while (!done(screen))
             {
                 if (clock.Elapsed.TotalSeconds > seconds)
-                    throw new TimeoutException("the screen never showed '" + text + "':\n" + screen + "\n" + Log);
+                    throw new TimeoutException("the screen did not " + what + ":\n" + screen + "\n" + Log);
                 Send("wait 0.2");
                 screen = Screen();
             }

@@ -28,6 +28,8 @@ namespace Game.Tests
         {
             var game = new GameProcess(server, dataPath);
             game.WaitFor("LoginWindow");
+            // The spinner stays up until the socket to the district's server is open.
+            game.WaitUntilGone("WaitingObj");
             return game;
         }
 
