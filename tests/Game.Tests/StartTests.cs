@@ -93,6 +93,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewDeviceRecoversTheHeroFromTheServersSaves()
+        {
+            using (var game = StartGame())
+            {
+                Login(game).WaitFor("CreateHeroWindow");
+                game.Send("click btn_create");
+                game.WaitFor("MenuFixWindow");
+                game.Quit();
+            }
+            var hero = server.State.Heroes.Values.Single();
+            LitJson.JsonData attributes = hero.Saves["heroAttriData"];
+            attributes["Strength"] = 7.0;
+
+            Directory.Delete(dataPath, true);
+            using (var game = StartGame())
+            {
+                Login(game).WaitFor("SelectHeroWindow");
+                game.Send("click btn_start");
+                game.WaitFor("FightWindow");
+                game.Quit();
+            }
+            Assert.NotSame(attributes, hero.Saves["heroAttriData"]);
+            Assert.Equal(7.0, (double)hero.Saves["heroAttriData"]["Strength"]);
+        }
+
+        [Fact]
         public void ANameWithAForbiddenWordIsRefused()
         {
             using (var game = StartGame())
