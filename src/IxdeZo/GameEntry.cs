@@ -22,6 +22,7 @@ namespace IxdeZo
 
         void Update()
         {
+            Stage.StageShell.Instance.Update();
         }
 
         void PreLoadGeneralText()

@@ -1,12 +1,13 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J0 start, J1 log in, J2 create or select a hero and enter the game: through the program as the host
-    /// builds it, against the stand-in server in this process.</summary>
+    /// <summary>J0 start, J1 log in, J2 create or select a hero and enter the game, J8 fight through a stage: through
+    /// the program as the host builds it, against the stand-in server in this process.</summary>
     public sealed class StartTests : IDisposable
     {
         readonly GameServer.Server server = new GameServer.Server();
@@ -145,6 +146,34 @@ namespace Game.Tests
                 game.WaitFor("名字已被使用");
                 Assert.DoesNotContain("LoadingPopup", game.WaitFor("CreateHeroWindow"));
                 Assert.Single(server.State.Heroes);
+            }
+        }
+
+        [Fact]
+        public void TheFightWindowStartsTheFightAndTheHeroClearsTheFirstStage()
+        {
+            using (var game = StartGame())
+            {
+                Login(game).WaitFor("CreateHeroWindow");
+                game.Send("click btn_create");
+                game.WaitFor("MenuFixWindow");
+                game.Send("click btn_FightWindow");
+                var hero = server.State.Heroes.Values.Single();
+                var clock = Stopwatch.StartNew();
+                while (SavedStage(hero) < 2)
+                {
+                    Assert.True(clock.Elapsed.TotalSeconds < 90, "the first stage was not cleared:\n" + game.Log);
+                    game.Send("wait 1");
+                }
+            }
+        }
+
+        int SavedStage(GameServer.Hero hero)
+        {
+            lock (server.State.Lock)
+            {
+                LitJson.JsonData common;
+                return hero.Saves.TryGetValue("heroCommonData", out common) ? (int)common["CurMaxStage"] : 0;
             }
         }
     }

@@ -1,0 +1,28 @@
+using UnityEngine;
+using FensaVel.UI;
+using IxdeZo.Data;
+
+namespace IxdeZo.UI
+{
+    /// <summary>
+    /// The main menu, kept open beside the other windows. Each of its buttons is named "btn_" and
+    /// the key of the screen it opens; JumpHelper opens that screen, or says that its module is
+    /// still locked.
+    /// </summary>
+    public class MenuFixWindowUI : MMUIBaseWindow
+    {
+        const string ButtonPrefix = "btn_";
+
+        public override void LoadContent()
+        {
+            foreach (Transform child in transform)
+            {
+                if (child.name.StartsWith(ButtonPrefix))
+                {
+                    string key = child.name.Substring(ButtonPrefix.Length);
+                    UIEventListener.Get(child.gameObject).onClick = go => JumpHelper.JumpTo(key);
+                }
+            }
+        }
+    }
+}
