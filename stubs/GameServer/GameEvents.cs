@@ -6,7 +6,7 @@ using LitJson;
 
 namespace GameServer
 {
-    public class GameEvents
+    public partial class GameEvents
     {
         readonly GameState state;
 

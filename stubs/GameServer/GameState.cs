@@ -6,14 +6,14 @@ using LitJson;
 
 namespace GameServer
 {
-    public class Account
+    public partial class Account
     {
         public string UserId;
         public string UserName;
         public List<Hero> Heroes = new List<Hero>();
     }
 
-    public class Hero
+    public partial class Hero
     {
         public Account Account;
         public string HeroUUID;
@@ -38,7 +38,7 @@ namespace GameServer
         public Session Session;
     }
 
-    public class GameState
+    public partial class GameState
     {
         /// <summary>Friend coins a hero may send and receive each game day.</summary>
         public const int FriendCoinTimesPerDay = 10;
