@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -8,38 +7,8 @@ namespace Game.Tests
 {
     /// <summary>J0 start, J1 log in, J2 create or select a hero and enter the game, J8 fight through a stage: through
     /// the program as the host builds it, against the stand-in server in this process.</summary>
-    public sealed class StartTests : IDisposable
+    public sealed class StartTests : GameTest
     {
-        readonly GameServer.Server server = new GameServer.Server();
-        readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-
-        public StartTests()
-        {
-            server.Start(0);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-            if (Directory.Exists(dataPath))
-                Directory.Delete(dataPath, true);
-        }
-
-        GameProcess StartGame()
-        {
-            var game = new GameProcess(server, dataPath);
-            game.WaitFor("LoginWindow");
-            // The spinner stays up until the socket to the district's server is open.
-            game.WaitUntilGone("WaitingObj");
-            return game;
-        }
-
-        static GameProcess Login(GameProcess game)
-        {
-            game.Send("click btn_quickLogin");
-            return game;
-        }
-
         [Fact]
         public void StartShowsTheLoginWindowWithTheDistrictFromTheList()
         {
@@ -96,18 +65,15 @@ namespace Game.Tests
         [Fact]
         public void ANewDeviceRecoversTheHeroFromTheServersSaves()
         {
-            using (var game = StartGame())
+            using (var game = StartWithNewHero())
             {
-                Login(game).WaitFor("CreateHeroWindow");
-                game.Send("click btn_create");
-                game.WaitFor("MenuFixWindow");
                 game.Quit();
             }
             var hero = server.State.Heroes.Values.Single();
             LitJson.JsonData attributes = hero.Saves["heroAttriData"];
             attributes["Strength"] = 7.0;
 
-            Directory.Delete(dataPath, true);
+            DeleteSaves();
             using (var game = StartGame())
             {
                 Login(game).WaitFor("SelectHeroWindow");
@@ -152,11 +118,8 @@ namespace Game.Tests
         [Fact]
         public void TheFightWindowStartsTheFightAndTheHeroClearsTheFirstStage()
         {
-            using (var game = StartGame())
+            using (var game = StartWithNewHero())
             {
-                Login(game).WaitFor("CreateHeroWindow");
-                game.Send("click btn_create");
-                game.WaitFor("MenuFixWindow");
                 game.Send("click btn_FightWindow");
                 var hero = server.State.Heroes.Values.Single();
                 var clock = Stopwatch.StartNew();

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+
+namespace Game.Tests
+{
+    /// <summary>A test of a job: the stand-in server in this process on a free port, and a data folder of its own
+    /// for the program's saves.</summary>
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly GameServer.Server server = new GameServer.Server();
+        readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        protected GameTest()
+        {
+            server.Start(0);
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            if (Directory.Exists(dataPath))
+                Directory.Delete(dataPath, true);
+        }
+
+        protected void DeleteSaves()
+        {
+            Directory.Delete(dataPath, true);
+        }
+
+        protected GameProcess StartGame()
+        {
+            var game = new GameProcess(server, dataPath);
+            game.WaitFor("LoginWindow");
+            // The spinner stays up until the socket to the district's server is open.
+            game.WaitUntilGone("WaitingObj");
+            return game;
+        }
+
+        protected static GameProcess Login(GameProcess game)
+        {
+            game.Send("click btn_quickLogin");
+            return game;
+        }
+
+        /// <summary>Starts the program, logs in and creates a hero: the main menu is up.</summary>
+        protected GameProcess StartWithNewHero()
+        {
+            var game = StartGame();
+            Login(game).WaitFor("CreateHeroWindow");
+            game.Send("click btn_create");
+            game.WaitFor("MenuFixWindow");
+            return game;
+        }
+    }
+}
