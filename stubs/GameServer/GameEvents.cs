@@ -31,6 +31,7 @@ namespace GameServer
                 var saveEvent = entry.Event;
                 Handlers[saveEvent] = (session, data) => Save(session, saveEvent, data);
             }
+            RegisterMail();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -315,7 +316,7 @@ namespace GameServer
             reply["RecomFriendList"] = EmptyList();
             reply["FCReceiveTime"] = hero.FCReceiveTime;
             reply["FCSendTime"] = hero.FCSendTime;
-            reply["emailData"] = EmptyList();
+            reply["emailData"] = GameState.MailList(hero);
 
             var card = new JsonData();
             card["isMonthCardUser"] = false;
