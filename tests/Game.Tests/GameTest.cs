@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -50,6 +52,30 @@ namespace Game.Tests
             game.Send("click btn_create");
             game.WaitFor("MenuFixWindow");
             return game;
+        }
+
+        /// <summary>Lets the program run until the server's state, read under its lock, shows what is awaited
+        /// (saves are batched: the client sends some every 5 s).</summary>
+        protected void WaitForServer(GameProcess game, Func<bool> done, string what, double seconds = 15)
+        {
+            var clock = Stopwatch.StartNew();
+            while (true)
+            {
+                lock (server.State.Lock)
+                {
+                    if (done())
+                        return;
+                }
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "the server never had " + what + ":\n" + game.Log);
+                game.Send("wait 0.5");
+            }
+        }
+
+        /// <summary>A field of the hero's latest save of that event, as the server stored it.</summary>
+        protected static double Saved(GameServer.Hero hero, string saveEvent, string field)
+        {
+            LitJson.JsonData save;
+            return hero.Saves.TryGetValue(saveEvent, out save) ? Convert.ToDouble(save[field].ToString(), System.Globalization.CultureInfo.InvariantCulture) : 0;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using Xunit;
 
@@ -122,21 +121,7 @@ namespace Game.Tests
             {
                 game.Send("click btn_FightWindow");
                 var hero = server.State.Heroes.Values.Single();
-                var clock = Stopwatch.StartNew();
-                while (SavedStage(hero) < 2)
-                {
-                    Assert.True(clock.Elapsed.TotalSeconds < 90, "the first stage was not cleared:\n" + game.Log);
-                    game.Send("wait 1");
-                }
-            }
-        }
-
-        int SavedStage(GameServer.Hero hero)
-        {
-            lock (server.State.Lock)
-            {
-                LitJson.JsonData common;
-                return hero.Saves.TryGetValue("heroCommonData", out common) ? (int)common["CurMaxStage"] : 0;
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "CurMaxStage") >= 2, "stage 1 cleared", 90);
             }
         }
     }
