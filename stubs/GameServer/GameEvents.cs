@@ -31,6 +31,7 @@ namespace GameServer
                 var saveEvent = entry.Event;
                 Handlers[saveEvent] = (session, data) => Save(session, saveEvent, data);
             }
+            RegisterChat();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -330,8 +331,9 @@ namespace GameServer
             reply["currentPvpRank"] = hero.CurrentPvpRank;
             reply["topPvpRank"] = hero.TopPvpRank;
             reply["purchaseData"] = "[]";
-            reply["RoomId"] = state.ChatRoomId;
-            reply["RoomName"] = state.ChatRoomName;
+            var chatRoom = state.ChatRoomOf(hero);
+            reply["RoomId"] = chatRoom.Id;
+            reply["RoomName"] = chatRoom.Name;
             reply["isInGuildRoom"] = false;
 
             var privilege = new JsonData();
