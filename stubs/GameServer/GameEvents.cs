@@ -32,6 +32,7 @@ namespace GameServer
                 Handlers[saveEvent] = (session, data) => Save(session, saveEvent, data);
             }
             RegisterMail();
+            RegisterChat();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -331,8 +332,9 @@ namespace GameServer
             reply["currentPvpRank"] = hero.CurrentPvpRank;
             reply["topPvpRank"] = hero.TopPvpRank;
             reply["purchaseData"] = "[]";
-            reply["RoomId"] = state.ChatRoomId;
-            reply["RoomName"] = state.ChatRoomName;
+            var chatRoom = state.ChatRoomOf(hero);
+            reply["RoomId"] = chatRoom.Id;
+            reply["RoomName"] = chatRoom.Name;
             reply["isInGuildRoom"] = false;
 
             var privilege = new JsonData();
