@@ -1,0 +1,26 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J48 chat in chat rooms.</summary>
+    public sealed class ChatTests : GameTest
+    {
+        [Fact]
+        public void ALineTypedInAnotherRoomComesBackMaskedAndThatRoomKeepsIt()
+        {
+            using (var game = StartWithNewHero())
+            {
+                game.Send("click btn_ChatRoomWindow");
+                game.WaitFor("RoomnameLabel text=\"聊天室1\"");
+                game.Send("click btn_RoomList");
+                game.WaitFor("ChatRoomColumn(Clone)");
+                game.Send("click RightRoom");
+                game.WaitFor("RoomnameLabel text=\"聊天室2\"");
+                game.Send("type InputField hello admin");
+                game.WaitFor("ContentLabel text=\"hello ***\"");
+                WaitForServer(game, () => server.State.ChatRooms[1].Lines.Count == 1 && server.State.ChatRooms[0].Lines.Count == 0, "the line in room 2 alone");
+            }
+        }
+    }
+}
