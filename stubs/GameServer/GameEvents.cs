@@ -31,6 +31,7 @@ namespace GameServer
                 var saveEvent = entry.Event;
                 Handlers[saveEvent] = (session, data) => Save(session, saveEvent, data);
             }
+            RegisterGuild();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -351,16 +352,7 @@ namespace GameServer
             reply["plateReward"] = plate;
             reply["createdTime"] = hero.CreatedTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
-            var guild = new JsonData();
-            guild["isInGuild"] = false;
-            guild["iconID"] = 0;
-            guild["guildName"] = "";
-            guild["HPLevel"] = 0;
-            guild["DMGLevel"] = 0;
-            guild["GuildLevel"] = 0;
-            guild["remainDonateChance"] = 0;
-            guild["myDonateLevelToday"] = 0;
-            reply["guildSimpleData"] = guild;
+            reply["guildSimpleData"] = GuildSimpleData(hero);
         }
     }
 }

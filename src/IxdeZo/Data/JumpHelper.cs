@@ -136,6 +136,19 @@ namespace IxdeZo.Data
                     MessageHelper.ShowShortMessage(new string[] { "宠物尚未开启！" });
                 }
             }
+            else if (key == "GuildMainWindow")
+            {
+                // The guild's entrance: the hall of the hero's guild, else the window to create or
+                // join one.
+                if (GuildDataManager.Instance.MyCurrentGuildStatus.IsInGuild)
+                {
+                    GuildDataManager.Instance.InitGuildMainData();
+                }
+                else
+                {
+                    MMUIManager.Instance.OpenWindow("GuildCreateJoinWindow");
+                }
+            }
             else
             {
                 MMUIManager.Instance.OpenWindow(key);
