@@ -97,7 +97,7 @@ public class GuildInfoShowBarUI : MonoBehaviour,FensaVel.IValueChangeEventListen
         // outside these three keeps the previous text.
         if(showdata.EntryTerm == IxdeZo.Data.TermsOfEntry.NeedPower){
             GuildJoinDemand.text = "战力达到" + showdata.EntryPowerNeeded.ToString() + "万";
-        }else if(showdata.EntryTerm == IxdeZo.Data.TermsOfEntry.ReceiveAllComer){
+        }else if(showdata.EntryTerm == IxdeZo.Data.TermsOfEntry.ReceiveAll){
             GuildJoinDemand.text = "无";
         }else if(showdata.EntryTerm == IxdeZo.Data.TermsOfEntry.ReceiveNone){
             GuildJoinDemand.text = "不接受加入";

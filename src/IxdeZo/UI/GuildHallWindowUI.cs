@@ -229,7 +229,7 @@ namespace IxdeZo.UI
         private void OnExitGuildButtonClick(GameObject btn)
         {
             //公会职位为会长
-            if (GuildDataManager.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.GuildLeader)
+            if (GuildDataManager.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.Leader)
             {
                 // The leader's confirm action dissolves the guild, while others leave it; the text
                 // warns that joining or creating a guild is blocked until 5:00 the next day.
@@ -350,7 +350,7 @@ namespace IxdeZo.UI
             // Hidden first, then shown only for the vice leader or leader, so it never stays
             // visible after a demotion.
             btn_setting.SetActive(false);
-            if (gsi.MyAuthor == GuildAuthor.ViceLeader || gsi.MyAuthor == GuildAuthor.GuildLeader)
+            if (gsi.MyAuthor == GuildAuthor.ViceLeader || gsi.MyAuthor == GuildAuthor.Leader)
             {
                 btn_setting.SetActive(true);
             }
@@ -358,7 +358,7 @@ namespace IxdeZo.UI
 			// The label is reset to "leave" on every refresh and switched to "dissolve" only for
 			// the leader, matching the branches in OnExitGuildButtonClick.
 			btn_exitGuild.transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = "离开公会";
-            if (gsi.MyAuthor == GuildAuthor.GuildLeader)
+            if (gsi.MyAuthor == GuildAuthor.Leader)
             {
 				btn_exitGuild.transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = "解散公会";
             }
