@@ -31,6 +31,8 @@ namespace GameServer
                 var saveEvent = entry.Event;
                 Handlers[saveEvent] = (session, data) => Save(session, saveEvent, data);
             }
+            RegisterMail();
+            RegisterChat();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -315,7 +317,7 @@ namespace GameServer
             reply["RecomFriendList"] = EmptyList();
             reply["FCReceiveTime"] = hero.FCReceiveTime;
             reply["FCSendTime"] = hero.FCSendTime;
-            reply["emailData"] = EmptyList();
+            reply["emailData"] = GameState.MailList(hero);
 
             var card = new JsonData();
             card["isMonthCardUser"] = false;
@@ -330,8 +332,9 @@ namespace GameServer
             reply["currentPvpRank"] = hero.CurrentPvpRank;
             reply["topPvpRank"] = hero.TopPvpRank;
             reply["purchaseData"] = "[]";
-            reply["RoomId"] = state.ChatRoomId;
-            reply["RoomName"] = state.ChatRoomName;
+            var chatRoom = state.ChatRoomOf(hero);
+            reply["RoomId"] = chatRoom.Id;
+            reply["RoomName"] = chatRoom.Name;
             reply["isInGuildRoom"] = false;
 
             var privilege = new JsonData();
