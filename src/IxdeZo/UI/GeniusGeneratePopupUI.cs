@@ -1,0 +1,49 @@
+using System.Collections;
+using UnityEngine;
+using IxdeZo.Data;
+using FensaVel.UI;
+
+namespace IxdeZo.UI
+{
+    /// <summary>
+    /// A handbook talent (hash "GeniusInfo", from GeniusBookSingleUI): its name, level, effect and
+    /// the fragments held against those the next level needs.
+    /// </summary>
+    public class GeniusGeneratePopupUI : MMUIBaseWindow
+    {
+        GameObject btn_close;
+        UILabel label_gTitle;
+        UILabel label_des;
+        GeniusExpUI exp;
+
+        public override void LoadContent()
+        {
+            btn_close = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;
+            label_gTitle = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_gTitle");
+            label_des = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_des");
+            exp = MMUIHelper.FindDeepChild<GeniusExpUI>(gameObject, "exp");
+        }
+
+        public override void OnInitialize()
+        {
+            base.OnInitialize();
+            UIEventListener.Get(btn_close).onClick = a => MMUIManager.Instance.CloseWindow(WindowInfo.WindowKeyName);
+        }
+
+        public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
+        {
+            base.OnWindowOpen(hash, windowInfoData);
+            GeniusInfo genius = (GeniusInfo)hash["GeniusInfo"];
+            label_gTitle.text = genius.IsUnlocked ? genius.Name + "  " + genius.CurrentLevel + Localization.Get("lv") : genius.Name;
+            // A talent not yet created shows the effect it is created with.
+            GeniusInfo shown = genius;
+            if (!genius.IsUnlocked)
+            {
+                shown = genius.GetCopy();
+                shown.SetCurrentLevel(genius.InitLevel);
+            }
+            label_des.text = shown.GeniusDisplayDes;
+            exp.SetGeniusInfo(genius);
+        }
+    }
+}
