@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -52,6 +53,34 @@ namespace Game.Tests
             game.Send("click btn_create");
             game.WaitFor("MenuFixWindow");
             return game;
+        }
+
+        /// <summary>Creates a hero and quits, lets the test change the hero's saves on the server, then starts on a
+        /// new device, which takes the hero from those saves: the main menu and the fight are up.</summary>
+        protected GameProcess StartWithSavedHero(Action<GameServer.Hero> changeSaves)
+        {
+            using (var first = StartWithNewHero())
+            {
+                first.Quit();
+            }
+            lock (server.State.Lock)
+            {
+                changeSaves(server.State.Heroes.Values.Single());
+            }
+            DeleteSaves();
+            var game = StartGame();
+            Login(game).WaitFor("SelectHeroWindow");
+            game.Send("click btn_start");
+            game.WaitFor("\n  FightWindow");
+            return game;
+        }
+
+        /// <summary>Sets one field of the hero's save of that event, starting from the event's defaults.</summary>
+        protected static void Seed(GameServer.Hero hero, string saveEvent, string field, LitJson.JsonData value)
+        {
+            if (!hero.Saves.ContainsKey(saveEvent))
+                hero.Saves[saveEvent] = LitJson.JsonMapper.ToObject(GameServer.GameState.SaveEvents.First(entry => entry.Event == saveEvent).Shape);
+            hero.Saves[saveEvent][field] = value;
         }
 
         /// <summary>Lets the program run until the server's state, read under its lock, shows what is awaited

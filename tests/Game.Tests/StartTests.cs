@@ -56,7 +56,7 @@ namespace Game.Tests
                 string select = Login(game).WaitFor("SelectHeroWindow");
                 Assert.Contains("label_name text=\"勇者\"", select);
                 game.Send("click btn_start");
-                string screen = game.WaitFor("FightWindow");
+                string screen = game.WaitFor("\n  FightWindow");
                 Assert.Contains("MenuFixWindow", screen);
             }
         }
@@ -64,24 +64,18 @@ namespace Game.Tests
         [Fact]
         public void ANewDeviceRecoversTheHeroFromTheServersSaves()
         {
-            using (var game = StartWithNewHero())
+            LitJson.JsonData attributes = null;
+            using (var game = StartWithSavedHero(hero =>
+            {
+                attributes = hero.Saves["heroAttriData"];
+                attributes["Strength"] = 7.0;
+            }))
             {
                 game.Quit();
             }
-            var hero = server.State.Heroes.Values.Single();
-            LitJson.JsonData attributes = hero.Saves["heroAttriData"];
-            attributes["Strength"] = 7.0;
-
-            DeleteSaves();
-            using (var game = StartGame())
-            {
-                Login(game).WaitFor("SelectHeroWindow");
-                game.Send("click btn_start");
-                game.WaitFor("FightWindow");
-                game.Quit();
-            }
-            Assert.NotSame(attributes, hero.Saves["heroAttriData"]);
-            Assert.Equal(7.0, (double)hero.Saves["heroAttriData"]["Strength"]);
+            var saved = server.State.Heroes.Values.Single().Saves["heroAttriData"];
+            Assert.NotSame(attributes, saved);
+            Assert.Equal(7.0, (double)saved["Strength"]);
         }
 
         [Fact]
