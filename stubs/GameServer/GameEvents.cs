@@ -31,6 +31,7 @@ namespace GameServer
                 var saveEvent = entry.Event;
                 Handlers[saveEvent] = (session, data) => Save(session, saveEvent, data);
             }
+            RegisterFriends();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -310,9 +311,9 @@ namespace GameServer
             reply["activityKey"] = ActivityKey();
             reply["needRefreshSignUp"] = newDay;
             reply["needRefreshCommonData"] = newDay;
-            reply["FriendList"] = EmptyList();
-            reply["FriendRequestList"] = EmptyList();
-            reply["RecomFriendList"] = EmptyList();
+            reply["FriendList"] = state.FriendList(hero);
+            reply["FriendRequestList"] = state.FriendRequestList(hero);
+            reply["RecomFriendList"] = state.RecomFriendList(hero);
             reply["FCReceiveTime"] = hero.FCReceiveTime;
             reply["FCSendTime"] = hero.FCSendTime;
             reply["emailData"] = EmptyList();
