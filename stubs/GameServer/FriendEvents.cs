@@ -81,7 +81,7 @@ namespace GameServer
             b.Friends[a.HeroUUID] = new FriendLink { Friend = a };
         }
 
-        static int SavedInt(Hero hero, string saveEvent, string field, string fallback)
+        public static int SavedInt(Hero hero, string saveEvent, string field, string fallback)
         {
             return (int)double.Parse(SavedString(hero, saveEvent, field, fallback), CultureInfo.InvariantCulture);
         }
@@ -185,6 +185,7 @@ namespace GameServer
             Handlers["sendFriendCoin"] = SendFriendCoin;
             Handlers["receiveFriendCoin"] = ReceiveFriendCoin;
             Handlers["refreshRecomFriend"] = RefreshRecomFriend;
+            Handlers["getSimpleInfo"] = GetSimpleInfo;
         }
 
         static void FriendFail(Session session, string eventName, string error)
@@ -341,6 +342,34 @@ namespace GameServer
             var reply = Reply(true);
             reply["RecomFriendList"] = state.RecomFriendList(me);
             session.Send("refreshRecomFriend", reply);
+        }
+
+        /// <summary>A player's card for the info popup, from the player's saves.</summary>
+        void GetSimpleInfo(Session session, JsonData data)
+        {
+            var hero = state.FindHero(data["HeroUUID"]);
+            if (hero == null)
+            {
+                FriendFail(session, "getSimpleInfo", "该玩家不存在");
+                return;
+            }
+            var info = state.PlayerRow(hero);
+            info["PvpRank"] = hero.CurrentPvpRank;
+            info["CardType"] = 0;
+            info["Privilege"] = 0;
+            info["CurMaxStage"] = GameState.SavedInt(hero, "heroCommonData", "CurMaxStage", "1");
+            info["BonusScore"] = hero.BonusScore;
+            info["GeniusData"] = GameState.SavedString(hero, "heroGeniusData", "GeniusData", "[]");
+            info["GeniusSlotData"] = GameState.SavedString(hero, "heroGeniusData", "GeniusSlotData", "[]");
+            info["FashionData"] = GameState.SavedString(hero, "heroFashionData", "WearFashionData", "[]");
+            info["HeroPetSlotData"] = GameState.SavedString(hero, "petSlot", "PetSlotData", "[]");
+            var guild = new JsonData();
+            guild["IsInGuild"] = false;
+            info["GuildData"] = guild;
+            info["IsRankData"] = data.ContainsKey("IsRankData") && (bool)data["IsRankData"];
+            var reply = Reply(true);
+            reply["simpleInfo"] = info;
+            session.Send("getSimpleInfo", reply);
         }
     }
 }
