@@ -17,8 +17,8 @@ namespace IxdeZo.Data
 		public List<FriendInfo> RecommendFriendList = new List<FriendInfo>();
 		public FriendInfo SearchedFriend;
 		/// <summary>
-		/// Reply handler chosen by event name in OnServerMessage. It is cleared only after a
-		/// successful reply; a failed reply leaves it set.
+		/// Reply handler chosen by event name in OnServerMessage. It is cleared after each reply,
+		/// successful or failed.
 		/// </summary>
 		private FriendsManager.HandleServerCallBackDelegate HandleServerCallBack;
 
@@ -296,6 +296,7 @@ namespace IxdeZo.Data
 			}
 			else
 			{
+				this.HandleServerCallBack = null;
 				string text = data["error"].ToString();
 				MessageHelper.ShowShortMessage(new string[]
 				{
