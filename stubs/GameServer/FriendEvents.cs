@@ -204,7 +204,7 @@ namespace GameServer
                 FriendFail(session, "searchFriend", "没有找到该玩家");
                 return;
             }
-            var reply = session.Hero != null ? state.RecomRow(session.Hero, found) : state.PlayerRow(found);
+            var reply = state.RecomRow(session.Hero, found);
             reply["isSuccess"] = true;
             session.Send("searchFriend", reply);
         }
@@ -241,14 +241,13 @@ namespace GameServer
         {
             var me = HeroOf(session, data, "myUUID");
             var requestId = data["friendRequestId"].ToString();
-            var request = me.FriendRequests.Find(r => r.RequestId == requestId);
-            var target = request != null ? request.From : state.FindHero(data["targetUUID"]);
+            var target = state.FindHero(data["targetUUID"]);
             if (target == null)
             {
                 FriendFail(session, "addFriend", "该玩家不存在");
                 return;
             }
-            me.FriendRequests.Remove(request);
+            me.FriendRequests.RemoveAll(r => r.RequestId == requestId);
             if (!me.Friends.ContainsKey(target.HeroUUID))
             {
                 GameState.LinkFriends(me, target);
