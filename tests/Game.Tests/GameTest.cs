@@ -65,7 +65,7 @@ namespace Game.Tests
             }
             lock (server.State.Lock)
             {
-                changeSaves(server.State.Heroes.Values.Single());
+                changeSaves(MyHero());
             }
             DeleteSaves();
             var game = StartGame();
@@ -73,6 +73,19 @@ namespace Game.Tests
             game.Send("click btn_start");
             game.WaitFor("\n  FightWindow");
             return game;
+        }
+
+        /// <summary>The hero of this device's account.</summary>
+        protected GameServer.Hero MyHero()
+        {
+            return server.State.AccountsByName["test-device"].Heroes.Single();
+        }
+
+        /// <summary>Another account's hero on the server.</summary>
+        protected GameServer.Hero OtherHero(string name)
+        {
+            bool isRegister;
+            return server.State.CreateHero(server.State.FindOrCreateAccount("other-device", out isRegister), "Mage", name, "1");
         }
 
         /// <summary>Sets one field of the hero's save of that event, starting from the event's defaults.</summary>
