@@ -1,0 +1,70 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J33 general store, J35 buy gold with diamonds.</summary>
+    public sealed class StoreTests : GameTest
+    {
+        /// <summary>Six slots of one sweep ticket (item 20) for 10 diamonds each.</summary>
+        static readonly string SixTickets = "[" + string.Join(",", Enumerable.Range(1, 6).Select(id =>
+            "{\"ID\":" + id + ",\"Num\":1,\"ThisUsedItemType\":\"Diamond\",\"Price\":10,\"TheItemRewardType\":\"Item\"," +
+            "\"IsSoldOut\":false,\"DiscountNum\":0,\"DiscountLabel\":\"\",\"storeItemId\":20,\"eSaveData\":{}}")) + "]";
+
+        [Fact]
+        public void BuyingInTheStorePaysItsPriceAndARefreshPaysDiamonds()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "Diamond", 100);
+                Seed(hero, "commonStoreData", "StoreItemData", SixTickets);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_StoreWindow");
+                Assert.Contains("label_leftTimes text=\"(3/3)\"", game.WaitFor("StoreItem6"));
+                game.Send("click UIRoot/StoreWindow/Normal/content/StoreItem1/btn_purchase");
+                Assert.Contains("1个扫荡券", game.WaitFor("CommonRewardPopup"));
+                Assert.Contains("soldOut", game.Screen());
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 90 &&
+                    hero.Saves["commonStoreData"]["StoreItemData"].ToString().Contains("\"IsSoldOut\":true") &&
+                    hero.Saves["heroItemData"]["ItemData"].ToString().Contains("20#1"), "the ticket bought for 10 diamonds");
+
+                game.Send("click UIRoot/StoreWindow/Normal/btn_refresh");
+                Assert.Contains("label_diamond text=\"70\"", game.WaitFor("label_leftTimes text=\"(2/3)\""));
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 70 &&
+                    hero.Saves["dailyResetData"]["DailyResetData"].ToString().Contains("\"BlackStoreTimes_Num\":2") &&
+                    !hero.Saves["commonStoreData"]["StoreItemData"].ToString().Contains("\"IsSoldOut\":true"), "the store refreshed for 20 diamonds");
+            }
+        }
+
+        [Fact]
+        public void AStoreItemIsNotSoldWithoutItsPrice()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "commonStoreData", "StoreItemData", SixTickets)))
+            {
+                game.Send("click btn_StoreWindow");
+                game.WaitFor("StoreItem6");
+                game.Send("click UIRoot/StoreWindow/Normal/content/StoreItem1/btn_purchase");
+                var screen = game.WaitFor("钻石不足");
+                Assert.DoesNotContain("soldOut", screen);
+                Assert.DoesNotContain("CommonRewardPopup", screen);
+            }
+        }
+
+        [Fact]
+        public void BuyingGoldPaysDiamondsAndCountsTheDaysPurchases()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "Diamond", 100)))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_EDPurchaseGoldPopup");
+                Assert.Contains("label_1price text=\"10\"", game.WaitFor("label_purchaseTimes text=\"(0/10)\""));
+                game.Send("click btn_purchase");
+                Assert.Contains("label_1price text=\"20\"", game.WaitFor("label_purchaseTimes text=\"(1/10)\""));
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 90 && Saved(hero, "heroCommonData", "Gold") > 0 &&
+                    hero.Saves["dailyResetData"]["DailyResetData"].ToString().Contains("\"PurchaseGoldTime_Num\":2"), "gold bought for 10 diamonds");
+            }
+        }
+    }
+}
