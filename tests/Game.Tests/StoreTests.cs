@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J33 general store, J35 buy gold with diamonds.</summary>
+    /// <summary>J33 general store, J34 weekly dress store, J35 buy gold with diamonds.</summary>
     public sealed class StoreTests : GameTest
     {
         /// <summary>Six slots of one sweep ticket (item 20) for 10 diamonds each.</summary>
@@ -49,6 +49,24 @@ namespace Game.Tests
                 var screen = game.WaitFor("钻石不足");
                 Assert.DoesNotContain("soldOut", screen);
                 Assert.DoesNotContain("CommonRewardPopup", screen);
+            }
+        }
+
+        [Fact]
+        public void BuyingAFashionInTheDressStorePaysHonour()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "CurrentHonour", 300)))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_StoreWindow");
+                game.WaitFor("StoreItem6");
+                game.Send("click tab_Dress");
+                Assert.Contains("label_price text=\"200\"", game.WaitFor("DressItem6"));
+                game.Send("click UIRoot/StoreWindow/Dress/content/DressItem1/btn_purchase");
+                game.WaitFor("label_honour text=\"100\"");
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "CurrentHonour") == 100 &&
+                    hero.Saves["dressStoreData"]["DressStoreData"].ToString().Contains("\"IsSoldOut\":true") &&
+                    hero.Saves["heroFashionData"]["BagFashionData"].ToString() != "[]", "the fashion bought for 200 honour");
             }
         }
 
