@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J33 general store, J34 weekly dress store, J35 buy gold with diamonds.</summary>
+    /// <summary>J33 general store, J34 weekly dress store, J35 buy gold with diamonds, J28 draw talents.</summary>
     public sealed class StoreTests : GameTest
     {
         /// <summary>Six slots of one sweep ticket (item 20) for 10 diamonds each.</summary>
@@ -82,6 +82,31 @@ namespace Game.Tests
                 Assert.Contains("label_1price text=\"20\"", game.WaitFor("label_purchaseTimes text=\"(1/10)\""));
                 WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 90 && Saved(hero, "heroCommonData", "Gold") > 0 &&
                     hero.Saves["dailyResetData"]["DailyResetData"].ToString().Contains("\"PurchaseGoldTime_Num\":2"), "gold bought for 10 diamonds");
+            }
+        }
+
+        [Fact]
+        public void DrawingTalentsGivesTheFirstTenPullFreeAndChargesSilverDrawsInGold()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "Gold", 10000)))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_StoreWindow");
+                game.WaitFor("StoreItem6");
+                game.Send("click tab_Genius");
+                game.WaitFor("label_goldTencePrice text=\"免费\"");
+                game.Send("click btn_goldTence");
+                Assert.Contains("碎片", game.WaitFor("CommonRewardPopup"));
+                Assert.Contains("label_goldTencePrice text=\"2500\"", game.Screen());
+                WaitForServer(game, () => hero.Saves["geniusStoreData"]["GeniusStoreData"].ToString().Contains("\"IsTenFreeGet\":true") &&
+                    hero.Saves["geniusStoreData"]["GeniusStoreData"].ToString().Contains("\"GoldTenceTimes\":1") &&
+                    hero.Saves["heroGeniusData"]["GeniusFragData"].ToString() != "[]", "the free ten-pull's talents");
+
+                game.Send("click btn_silverOnce");
+                game.WaitFor("label_gold text=\"0\"");
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") == 0, "the silver draw paid in gold");
+                game.Send("click btn_goldOnce");
+                Assert.Contains("钻石不足", game.WaitFor("ShortPopUpWindow"));
             }
         }
     }
