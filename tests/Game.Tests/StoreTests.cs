@@ -88,12 +88,16 @@ namespace Game.Tests
         [Fact]
         public void DrawingTalentsGivesTheFirstTenPullFreeAndChargesSilverDrawsInGold()
         {
-            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "Gold", 10000)))
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurMaxStage", 2);
+                Seed(hero, "heroCommonData", "Gold", 10000);
+            }))
             {
                 var hero = server.State.Heroes.Values.Single();
-                game.Send("click btn_StoreWindow");
-                game.WaitFor("StoreItem6");
-                game.Send("click tab_Genius");
+                game.Send("click btn_GeniusWindow");
+                game.WaitFor("btn_getGenius");
+                game.Send("click btn_getGenius");
                 game.WaitFor("label_goldTencePrice text=\"免费\"");
                 game.Send("click btn_goldTence");
                 Assert.Contains("碎片", game.WaitFor("CommonRewardPopup"));
@@ -107,6 +111,8 @@ namespace Game.Tests
                 WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") == 0, "the silver draw paid in gold");
                 game.Send("click btn_goldOnce");
                 Assert.Contains("钻石不足", game.WaitFor("ShortPopUpWindow"));
+                game.Send("click UIRoot/StoreWindow/Genius/btn_back");
+                game.WaitFor("btn_getGenius");
             }
         }
     }
