@@ -313,6 +313,7 @@ namespace GameServer
             reply["activityKey"] = ActivityKey();
             reply["needRefreshSignUp"] = newDay;
             reply["needRefreshCommonData"] = newDay;
+            reply["needRefreshStore"] = state.StartNewStoreSlot(hero);
             reply["FriendList"] = EmptyList();
             reply["FriendRequestList"] = EmptyList();
             reply["RecomFriendList"] = EmptyList();

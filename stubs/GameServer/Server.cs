@@ -78,7 +78,7 @@ namespace GameServer
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             Task.Run(AcceptLoop);
-            dailyTimer = new Timer(_ => Events.CheckNewDay(), null, TimeSpan.FromSeconds(30), TimeSpan.FromSeconds(30));
+            dailyTimer = new Timer(_ => { Events.CheckNewDay(); Events.CheckStoreRefresh(); }, null, TimeSpan.FromSeconds(30), TimeSpan.FromSeconds(30));
         }
 
         public void Stop()

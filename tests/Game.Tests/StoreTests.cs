@@ -53,6 +53,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStoreIsRerolledAfterARefreshHourHasPassed()
+        {
+            var sold = SixTickets.Replace("\"IsSoldOut\":false", "\"IsSoldOut\":true");
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "commonStoreData", "StoreItemData", sold);
+                server.State.Clock = () => System.DateTime.Now.AddDays(1);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_StoreWindow");
+                Assert.DoesNotContain("soldOut", game.WaitFor("StoreItem6"));
+                WaitForServer(game, () => !hero.Saves["commonStoreData"]["StoreItemData"].ToString().Contains("\"IsSoldOut\":true"), "the store re-rolled");
+            }
+        }
+
+        [Fact]
         public void BuyingAFashionInTheDressStorePaysHonour()
         {
             using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "CurrentHonour", 300)))
