@@ -317,6 +317,7 @@ namespace GameServer
             reply["FriendList"] = state.FriendList(hero);
             reply["FriendRequestList"] = state.FriendRequestList(hero);
             reply["RecomFriendList"] = state.RecomFriendList(hero);
+            reply["needRefreshStore"] = state.StartNewStoreSlot(hero);
             reply["FCReceiveTime"] = hero.FCReceiveTime;
             reply["FCSendTime"] = hero.FCSendTime;
             reply["emailData"] = GameState.MailList(hero);

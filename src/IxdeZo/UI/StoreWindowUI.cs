@@ -5,9 +5,9 @@ using UnityEngine;
 namespace IxdeZo.UI
 {
     /// <summary>
-    /// The store window: one page per store ("Genius", "Pet", "Guild", "PetStore"), chosen by the
-    /// "Page" entry of the open hash. The optional "Source" entry names the window the pages'
-    /// back buttons return to.
+    /// The store window: one page per store ("Normal", "Dress", "Genius", "Pet", "Guild",
+    /// "PetStore"), chosen by the "Page" entry of the open hash or by the page's tab. The optional
+    /// "Source" entry names the window the pages' back buttons return to.
     /// </summary>
     public class StoreWindowUI : MMUIBaseWindow
     {
@@ -22,6 +22,21 @@ namespace IxdeZo.UI
         [SerializeField]
         private GameObject[] pages;
 
+        public override void LoadContent()
+        {
+            base.LoadContent();
+            // A child named "tab_" and a page's key shows that page.
+            foreach (GameObject go in pages)
+            {
+                string page = go.name;
+                Transform tab = MMUIHelper.FindDeepChild(gameObject, "tab_" + page);
+                if (tab != null)
+                {
+                    UIEventListener.Get(tab.gameObject).onClick = btn => ShowPage(page);
+                }
+            }
+        }
+
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
@@ -33,11 +48,15 @@ namespace IxdeZo.UI
             // Without a page key the page shown last stays shown.
             if (hash.ContainsKey("Page"))
             {
-                string page = hash["Page"].ToString();
-                foreach (GameObject go in pages)
-                {
-                    go.SetActive(go.name == page);
-                }
+                ShowPage(hash["Page"].ToString());
+            }
+        }
+
+        void ShowPage(string page)
+        {
+            foreach (GameObject go in pages)
+            {
+                go.SetActive(go.name == page);
             }
         }
     }
