@@ -3,8 +3,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J20 refine an equipment slot, J21 melt equipment and make new equipment: on a hero whose saves hold
-    /// what the job needs.</summary>
+    /// <summary>J20 refine an equipment slot, J21 melt equipment and make new equipment, J22 wear fashion: on a hero
+    /// whose saves hold what the job needs.</summary>
     public sealed class ForgeTests : GameTest
     {
         const string WornArmour = "[{\"ID\":104,\"CurLevel\":1,\"IsEquiped\":true,\"ColorName\":\"White\"}]";
@@ -93,6 +93,23 @@ namespace Game.Tests
                 game.WaitFor("label_cost text=\"10\"");
                 game.Send("click UIRoot/MeltWindow/makePage/make_1/btn_make");
                 game.WaitFor("熔炼值不足");
+            }
+        }
+
+        [Fact]
+        public void AHelmetFashionFromTheBagIsWornAndSavedWorn()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroFashionData", "BagFashionData", "[{\"FashionId\":1}]")))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_HeroDetailWindow");
+                game.Send("click UIRoot/HeroDetailWindow/fashion_Helmet/btn_empty");
+                game.WaitFor("ChangeFashionItem(Clone)");
+                game.Send("click UIRoot/ChangeFashionPopup/availableFashionList/ChangeFashionItem(Clone)/btn_loadOrUnload");
+                game.WaitFor("时装更换成功");
+                WaitForServer(game, () => hero.Saves["heroFashionData"]["WearFashionData"].ToString().Contains("\"FashionId\":1"), "the helmet fashion worn");
+                game.Send("click UIRoot/HeroDetailWindow/fashion_Helmet/existed/btn_curFashion");
+                game.WaitFor("fashionName text=\"见习头盔\"");
             }
         }
     }

@@ -7,17 +7,19 @@ using UnityEngine;
 namespace IxdeZo.UI
 {
     /// <summary>
-    /// The hero's detail window: one WearedEquipItemUI slot per equipment position, shown again
-    /// whenever the worn equipment changes.
+    /// The hero's detail window: one WearedEquipItemUI slot per equipment position and one
+    /// WearedFashionItemUI slot per fashion position, shown again whenever what is worn changes.
     /// </summary>
     public class HeroDetailWindowUI : MMUIBaseWindow, IValueChangeEventListener
     {
         WearedEquipItemUI[] equipSlots;
+        WearedFashionItemUI[] fashionSlots;
 
         public override void LoadContent()
         {
             base.LoadContent();
             equipSlots = gameObject.GetComponentsInChildren<WearedEquipItemUI>(true);
+            fashionSlots = gameObject.GetComponentsInChildren<WearedFashionItemUI>(true);
         }
 
         public override void OnInitialize()
@@ -36,6 +38,7 @@ namespace IxdeZo.UI
         {
             base.OnWindowOpen(hash, windowInfoData);
             RefreshEquipSlots();
+            RefreshFashionSlots();
         }
 
         public void Register(IValueChangeEvent valueChangeEvent)
@@ -54,6 +57,10 @@ namespace IxdeZo.UI
             {
                 RefreshEquipSlots();
             }
+            if (key == "ChangeFashion" && gameObject.activeSelf)
+            {
+                RefreshFashionSlots();
+            }
         }
 
         void RefreshEquipSlots()
@@ -61,6 +68,14 @@ namespace IxdeZo.UI
             foreach (WearedEquipItemUI slot in equipSlots)
             {
                 slot.SetEquipInfo();
+            }
+        }
+
+        void RefreshFashionSlots()
+        {
+            foreach (WearedFashionItemUI slot in fashionSlots)
+            {
+                slot.SetFashionInfo();
             }
         }
     }
