@@ -5,9 +5,10 @@ namespace IxdeZo.Data
     /// <summary>
     /// The six first-level attributes (strength, agility, intelligence, spirit, stamina, luck) of a
     /// hero, an equipment colour or the jewels; GetSLAttri converts them into combat attributes
-    /// through the AttriCovertDataList table.
+    /// through the AttriCovertDataList table. A value type: HeroInfo uses its unsaved points
+    /// without creating them and copies one attribute set into another by assignment.
     /// </summary>
-    public class FLAttribute
+    public struct FLAttribute
     {
         public float Strength;
         public float Agility;

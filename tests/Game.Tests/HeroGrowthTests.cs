@@ -1,0 +1,72 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J17 allocate attribute points, J18 equip skills: on a hero whose saves hold the points and
+    /// the honour the job needs.</summary>
+    public sealed class HeroGrowthTests : GameTest
+    {
+        [Fact]
+        public void PointsOfALevelUpGoToStrengthAndAreSaved()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurLevel", 2);
+                Seed(hero, "heroCommonData", "LeftAttribute", 5);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_AddAttriWindow");
+                game.WaitFor("label_leftAttri text=\"5\"");
+                game.Send("click UIRoot/AddAttriWindow/contentBg/strength/btn_add");
+                game.Send("click UIRoot/AddAttriWindow/contentBg/strength/btn_add");
+                game.WaitFor("label_leftAttri text=\"3\"");
+                Assert.Contains("+2", game.Screen());
+                game.Send("click UIRoot/AddAttriWindow/BottomButton/btn_save");
+                WaitForServer(game, () => Saved(hero, "heroAttriData", "Strength") == 2 && Saved(hero, "heroCommonData", "LeftAttribute") == 3, "2 points in strength, 3 left");
+            }
+        }
+
+        [Fact]
+        public void ASkillUnlockedWithHonourIsPutInASlot()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurrentHonour", 100);
+                Seed(hero, "heroCommonData", "TotalHonour", 100);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_SkillWindow");
+                game.WaitFor("btn_unlock");
+                game.Send("click btn_unlock");
+                game.WaitUntilGone("SkillUnlockItem(Clone)");
+                game.Send("click UIRoot/SkillWindow/slot2/btn_change");
+                game.WaitFor("SkillItem(Clone)");
+                game.Send("click btn_equip");
+                game.WaitFor("label_name text=\"狂暴\"");
+                WaitForServer(game, () => hero.Saves["heroSkillData"]["SkillSlotData"].ToString().Contains("{\"SlotID\":2,\"SkillID\":13}"), "skill 13 in slot 2");
+            }
+        }
+
+        [Fact]
+        public void ASkillLevelCostsHonourAndStopsAtTheHerosLevel()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurLevel", 2);
+                Seed(hero, "heroCommonData", "CurrentHonour", 100);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_SkillWindow");
+                game.Send("click UIRoot/SkillWindow/slot1/btn_levelUp");
+                game.WaitFor("label_honour text=\"90\"");
+                var screen = game.Screen();
+                Assert.DoesNotContain("btn_levelUp", screen.Substring(screen.IndexOf("slot1"), screen.IndexOf("slot2") - screen.IndexOf("slot1")));
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "CurrentHonour") == 90 && hero.Saves["heroSkillData"]["SkillData"].ToString().Contains("{\"ID\":1,\"CurrentLevel\":2"), "skill 1 at level 2 for 10 honour");
+            }
+        }
+    }
+}
