@@ -68,5 +68,25 @@ namespace Game.Tests
                 WaitForServer(game, () => Saved(hero, "heroCommonData", "CurrentHonour") == 90 && hero.Saves["heroSkillData"]["SkillData"].ToString().Contains("{\"ID\":1,\"CurrentLevel\":2"), "skill 1 at level 2 for 10 honour");
             }
         }
+
+        [Fact]
+        public void AHeroWhoseTasksAreDoneUpgradesToItsTitle()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurLevel", 20);
+                var statistics = LitJson.JsonMapper.ToObject(hero.Saves["gameStatisticData"]["GameStatisticData"].ToString());
+                statistics["MaxStage"] = 10;
+                Seed(hero, "gameStatisticData", "GameStatisticData", statistics.ToJson());
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_HeroDetailWindow");
+                game.WaitFor("label_upgradeTask text=\"等级达到20级 20/20\\n通过第10关 10/10\"");
+                game.Send("click UIRoot/HeroDetailWindow/upgrade/btn_goUpgrade");
+                game.WaitFor("label_nickName text=\"狂战士\"");
+                WaitForServer(game, () => hero.Saves["upgradeData"]["UpgradeData"].ToString().Contains("\"currentLevel\":1"), "the hero upgraded once");
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using FensaVel;
 using FensaVel.UI;
 using IxdeZo.Data;
@@ -8,21 +9,27 @@ namespace IxdeZo.UI
 {
     /// <summary>
     /// The hero's detail window: one WearedEquipItemUI slot per equipment position, shown again
-    /// whenever the worn equipment changes.
+    /// whenever the worn equipment changes; and the tasks of the hero's next upgrade or rebirth,
+    /// with the button that takes it (UpgradeManager.GoUpgrade).
     /// </summary>
     public class HeroDetailWindowUI : MMUIBaseWindow, IValueChangeEventListener
     {
         WearedEquipItemUI[] equipSlots;
+        UILabel label_upgradeTask;
+        GameObject btn_goUpgrade;
 
         public override void LoadContent()
         {
             base.LoadContent();
             equipSlots = gameObject.GetComponentsInChildren<WearedEquipItemUI>(true);
+            label_upgradeTask = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_upgradeTask");
+            btn_goUpgrade = MMUIHelper.FindDeepChild(gameObject, "btn_goUpgrade").gameObject;
         }
 
         public override void OnInitialize()
         {
             base.OnInitialize();
+            UIEventListener.Get(btn_goUpgrade).onClick = go => Singleton<UpgradeManager>.Instance.GoUpgrade();
             Register(Singleton<UserDataEventManager>.Instance);
         }
 
@@ -36,6 +43,7 @@ namespace IxdeZo.UI
         {
             base.OnWindowOpen(hash, windowInfoData);
             RefreshEquipSlots();
+            RefreshUpgradeTask();
         }
 
         public void Register(IValueChangeEvent valueChangeEvent)
@@ -54,6 +62,25 @@ namespace IxdeZo.UI
             {
                 RefreshEquipSlots();
             }
+            if ((key == "Upgrade_hero" || key == "Reborn_hero") && gameObject.activeSelf)
+            {
+                RefreshUpgradeTask();
+            }
+        }
+
+        /// <summary>
+        /// One line per task of the next tier: its name and its progress, e.g. "等级达到20级 12/20".
+        /// </summary>
+        void RefreshUpgradeTask()
+        {
+            UpgradeManager upgrade = Singleton<UpgradeManager>.Instance;
+            upgrade.RefreshData();
+            List<string> lines = new List<string>();
+            foreach (UpgradeTaskInfo task in upgrade.CurrentUpgradeTaskList)
+            {
+                lines.Add(MMUIHelper.BuildString(task.TaskName, " ", task.CurrentValue, "/", task.TargetValue));
+            }
+            label_upgradeTask.text = string.Join("\n", lines);
         }
 
         void RefreshEquipSlots()
