@@ -3,8 +3,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J17 allocate attribute points, J18 equip skills: on a hero whose saves hold the points and
-    /// the honour the job needs.</summary>
+    /// <summary>J17 allocate attribute points, J18 equip skills, J16 upgrade and rebirth: on a hero whose saves
+    /// hold the points, honour, levels and stages the job needs.</summary>
     public sealed class HeroGrowthTests : GameTest
     {
         [Fact]
@@ -86,6 +86,39 @@ namespace Game.Tests
                 game.Send("click UIRoot/HeroDetailWindow/upgrade/btn_goUpgrade");
                 game.WaitFor("label_nickName text=\"狂战士\"");
                 WaitForServer(game, () => hero.Saves["upgradeData"]["UpgradeData"].ToString().Contains("\"currentLevel\":1"), "the hero upgraded once");
+            }
+        }
+
+        [Fact]
+        public void AnUpgradedHeroIsRebornAtLevelOneWithATalentAndIsLoggedOut()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurLevel", 40);
+                Seed(hero, "heroCommonData", "Gold", 500);
+                Seed(hero, "upgradeData", "UpgradeData", "{\"currentLevel\":1,\"OnReborn\":false,\"cSData\":null}");
+                var statistics = LitJson.JsonMapper.ToObject(hero.Saves["gameStatisticData"]["GameStatisticData"].ToString());
+                statistics["MaxStage"] = 30;
+                Seed(hero, "gameStatisticData", "GameStatisticData", statistics.ToJson());
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_HeroDetailWindow");
+                game.WaitFor("等级达到40级 40/40");
+                game.Send("click UIRoot/HeroDetailWindow/upgrade/btn_goUpgrade");
+                game.WaitFor("NormalMessagePopup");
+                game.Send("click btn_yes");
+                game.WaitFor("LoginWindow");
+                Assert.Contains("\"currentLevel\":2", hero.Saves["upgradeData"]["UpgradeData"].ToString());
+                Assert.Equal(1, Saved(hero, "heroCommonData", "CurLevel"));
+                Assert.Equal(100, Saved(hero, "heroCommonData", "LeftAttribute"));
+                Assert.Equal(100, Saved(hero, "heroCommonData", "Diamond"));
+                Assert.Equal(0, Saved(hero, "heroCommonData", "Gold"));
+                Assert.Contains("{\"ID\":4,", hero.Saves["heroGeniusData"]["GeniusData"].ToString());
+                game.WaitUntilGone("WaitingObj");
+                Login(game).WaitFor("SelectHeroWindow");
+                game.Send("click btn_start");
+                game.WaitFor("\n  FightWindow");
             }
         }
     }
