@@ -210,6 +210,7 @@ namespace GameServer
             reply["lastTime"] = GameState.TimeStamp(hero.LastTime);
             reply["curTime"] = GameState.TimeStamp(state.Now);
             AddTimeRelate(reply, hero, state.StartNewDay(hero));
+            reply["announcement"] = state.Announcement();
             session.Send("selectHero", reply);
         }
 

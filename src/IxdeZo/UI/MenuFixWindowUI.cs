@@ -7,7 +7,7 @@ namespace IxdeZo.UI
     /// <summary>
     /// The main menu, kept open beside the other windows. Each of its buttons is named "btn_" and
     /// the key of the screen it opens; JumpHelper opens that screen, or says that its module is
-    /// still locked.
+    /// still locked. The "mysteryGift" button claims the timed gift.
     /// </summary>
     public class MenuFixWindowUI : MMUIBaseWindow
     {
@@ -23,6 +23,8 @@ namespace IxdeZo.UI
                     UIEventListener.Get(child.gameObject).onClick = go => JumpHelper.JumpTo(key);
                 }
             }
+            // The timed "mystery gift": OffLineRewardManager pays it once its hour has passed.
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "mysteryGift").gameObject).onClick = go => OffLineRewardManager.Instance.GetOfflineReward();
         }
     }
 }
