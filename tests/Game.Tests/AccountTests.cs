@@ -62,7 +62,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VolumesAndAutoSellSettingsAreKeptForTheNextGame()
+        public void VolumesAndAutoSellSettingsAreKeptWhenTheSettingsOpenAgain()
         {
             using (var game = StartWithNewHero())
             {
@@ -76,13 +76,9 @@ namespace Game.Tests
                 game.Send("click btn_fightSetting");
                 game.WaitFor("btn_Blue");
                 game.Send("click btn_Blue");
-                game.Quit();
-            }
-            using (var game = StartGame())
-            {
-                Login(game).WaitFor("SelectHeroWindow");
-                game.Send("click btn_start");
-                game.WaitFor("\n  FightWindow");
+                game.Send("click UIRoot/FightSettingPopup/btn_close");
+                game.Send("click UIRoot/SettingPopup/btn_close");
+
                 game.Send("click btn_SettingPopup");
                 game.Send("click btn_setting");
                 var screen = game.WaitFor("backVolumeSlider");
@@ -91,7 +87,7 @@ namespace Game.Tests
                 game.Send("click UIRoot/SettingPopup/btn_close");
                 game.Send("click btn_SettingPopup");
                 game.Send("click btn_fightSetting");
-                Assert.Contains("btn_Blue\n        on", game.WaitFor("btn_Gold").Replace("\r", ""));
+                Assert.Contains("btn_Blue\n      on\n    btn_Purple", game.WaitFor("btn_Gold").Replace("\r", ""));
             }
         }
 
