@@ -129,5 +129,51 @@ namespace Game.Tests
                 game.WaitFor("可以领取神秘好礼哦！");
             }
         }
+
+        [Fact]
+        public void AFastFightPaysTwoHoursOfTheStageFreeThenCostsDiamonds()
+        {
+            using (var game = StartWithNewHero())
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_FastFightPopup");
+                Assert.Contains("label_price text=\"0\"", game.WaitFor("label_leftTimes text=\"3\""));
+                game.Send("click btn_fastFight");
+                Assert.Contains("label_gold text=\"12000\"", game.WaitFor("OfflineBonusPopup"));
+                Assert.Contains("label_price text=\"20\"", game.WaitFor("label_leftTimes text=\"2\""));
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") >= 12000 && hero.Saves["dailyResetData"]["DailyResetData"].ToString().Contains("\"FastFightTime_Num\":2"), "the bonus gold and the fast fight counted");
+                game.Send("click UIRoot/OfflineBonusPopup/btn_close");
+                game.Send("click btn_fastFight");
+                game.WaitFor("钻石不足");
+            }
+        }
+
+        [Fact]
+        public void SweepsOfTheLastClearedStageAreCountedAndMoreAreBoughtWithDiamonds()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurMaxStage", 2);
+                Seed(hero, "heroCommonData", "Diamond", 50);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_FastFightPopup");
+                game.WaitFor("label_rushTimes text=\"3\"");
+                for (int i = 0; i < 3; i++)
+                {
+                    game.Send("click btn_rush");
+                    game.WaitFor("CommonRewardPopup");
+                    game.Send("click UIRoot/CommonRewardPopup/btn_close");
+                }
+                game.WaitFor("label_rushTimes text=\"0\"");
+                WaitForServer(game, () => hero.Saves["heroItemData"]["ItemData"].ToString().Contains("2#30"), "the metal of three sweeps");
+                game.Send("click btn_rush");
+                Assert.Contains("label_price text=\"10\"", game.WaitFor("NormalPurchasePopup"));
+                game.Send("click btn_purchase");
+                Assert.Contains("label_price text=\"20\"", game.WaitFor("label_rushTimes text=\"1\""));
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 40, "the sweep paid");
+            }
+        }
     }
 }
