@@ -1,0 +1,45 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using IxdeZo.Data;
+using FensaVel.UI;
+
+namespace IxdeZo.UI
+{
+    /// <summary>
+    /// Shows what an opened pet egg or pet gift held (RewardList, already given); ChestType is
+    /// "PetEgg" or "PetGift".
+    /// </summary>
+    public class PetChestPopupUI : MMUIBaseWindow
+    {
+        GameObject btn_close;
+        UILabel label_title;
+        UILabel label_rewards;
+
+        public override void LoadContent()
+        {
+            btn_close = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;
+            label_title = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_title");
+            label_rewards = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_rewards");
+        }
+
+        public override void OnInitialize()
+        {
+            base.OnInitialize();
+            UIEventListener.Get(btn_close).onClick = a => MMUIManager.Instance.CloseWindow(WindowInfo.WindowKeyName);
+        }
+
+        public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
+        {
+            base.OnWindowOpen(hash, windowInfoData);
+            label_title.text = (string)hash["ChestType"] == "PetGift" ? "宠物礼包" : "宠物蛋";
+            StringBuilder builder = new StringBuilder();
+            foreach (CommonRewardData reward in (List<CommonRewardData>)hash["RewardList"])
+            {
+                builder.AppendLine(reward.ToString());
+            }
+            label_rewards.text = builder.ToString().TrimEnd();
+        }
+    }
+}

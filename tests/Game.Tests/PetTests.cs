@@ -1,0 +1,71 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J31 summon pets, J29 manage pets: from the main menu's pet window.</summary>
+    public sealed class PetTests : GameTest
+    {
+        /// <summary>The draw wheel's four slots, each holding the reward given.</summary>
+        static string Wheel(string type, int id, int value)
+        {
+            return "[" + string.Join(",", Enumerable.Range(1, 4).Select(i =>
+                "{\"ID\":" + i + ",\"rewardData\":{\"RewardType\":\"" + type + "\",\"Value\":" + value + ",\"ID\":" + id + "},\"Weight\":10}")) + "]";
+        }
+
+        [Fact]
+        public void TheDayFreeDrawGivesThePetAndAPetCoin()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "petDrawing", "PetDrawingData", Wheel("Pet", 1, 1))))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_PetWindow");
+                game.Send("click btn_petDrawing");
+                game.WaitFor("Label text=\"免费\"");
+                game.Send("click btn_purchaseOnce");
+                Assert.Contains("1个圣光战马", game.WaitFor("PetDrawingPopup"));
+                WaitForServer(game, () => hero.Saves["petData"]["PetData"].ToString().Contains("\"PetId\":1,\"CurrentStar\":1,")
+                    && hero.Saves["heroItemData"]["ItemData"].ToString().Contains("22#1"), "the pet made and the pet coin");
+                game.Send("click btn_close");
+                Assert.Contains("label_petCoin text=\"1\"", game.WaitFor("Label text=\"200\""));
+            }
+        }
+
+        [Fact]
+        public void APetIsDeployedToTheFirstSlotAndRecalled()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "petData", "PetData",
+                "[{\"PetId\":1,\"CurrentStar\":1,\"CurrentLevel\":1,\"CurExp\":0,\"PetState\":\"Available\",\"ColorType\":0," +
+                "\"PetSkillSaveData\":{\"PetSkillId\":1,\"PetSkillStar\":0},\"PetAssistSaveArray\":\"[]\"}]")))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_PetWindow");
+                game.WaitFor("label_name text=\"圣光战马\"");
+                game.Send("click PetBookItem(Clone)");
+                WaitForServer(game, () => hero.Saves.ContainsKey("petSlot") && hero.Saves["petSlot"]["PetSlotData"].ToString().Contains("\"PetId\":1"), "the pet in slot 1");
+                Assert.Contains("petIcon sprite=p1", game.WaitFor("assist"));
+                game.Send("click pet1");
+                WaitForServer(game, () => hero.Saves["petSlot"]["PetSlotData"].ToString() == "[]", "slot 1 empty again");
+            }
+        }
+
+        [Fact]
+        public void WithoutFreeDrawTicketOrDiamondsNothingIsDrawn()
+        {
+            using (var game = StartWithNewHero())
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_PetWindow");
+                game.Send("click btn_petDrawing");
+                game.Send("click btn_purchaseOnce");
+                game.WaitFor("PetDrawingPopup");
+                game.Send("click btn_close");
+                game.WaitFor("Label text=\"200\"");
+                game.Send("click btn_purchaseOnce");
+                game.Send("wait 1");
+                Assert.DoesNotContain("PetDrawingPopup", game.Screen());
+                WaitForServer(game, () => hero.Saves["heroItemData"]["ItemData"].ToString().Contains("22#1"), "one pet coin only");
+            }
+        }
+    }
+}
