@@ -67,5 +67,41 @@ namespace Game.Tests
                 WaitForServer(game, () => hero.Saves["heroItemData"]["ItemData"].ToString().Contains("22#1"), "one pet coin only");
             }
         }
+
+        [Fact]
+        public void ATenDrawTicketGivesTenRewardsAndTenPetCoins()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "petDrawing", "PetDrawingData", Wheel("Item", 23, 2));
+                Seed(hero, "heroItemData", "ItemData", "29#1");
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_PetWindow");
+                game.Send("click btn_petDrawing");
+                game.WaitFor("sprite_price sprite=ding_5_14");
+                game.Send("click btn_purchaseTence");
+                Assert.Contains("2个宠物圣水", game.WaitFor("PetDrawingPopup"));
+                WaitForServer(game, () => hero.Saves["heroItemData"]["ItemData"].ToString().Contains("22#10")
+                    && hero.Saves["heroItemData"]["ItemData"].ToString().Contains("23#20")
+                    && hero.Saves["heroItemData"]["ItemData"].ToString().Contains("29#0"), "ten rewards for the ticket");
+            }
+        }
+
+        [Fact]
+        public void FragmentsMakeAPet()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "petFrag", "PetFragData", "[{\"PetId\":1,\"Value\":25},{\"PetId\":2,\"Value\":0}]")))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_PetWindow");
+                game.WaitFor("label_fill text=\"25/20\"");
+                game.Send("click PetBookItem(Clone)");
+                WaitForServer(game, () => hero.Saves["petData"]["PetData"].ToString().Contains("\"PetId\":1,\"CurrentStar\":1,")
+                    && hero.Saves["petFrag"]["PetFragData"].ToString().Contains("\"PetId\":1,\"Value\":5"), "pet 1 made from 20 fragments");
+                game.WaitFor("label_fill text=\"5/30\"");
+            }
+        }
     }
 }
