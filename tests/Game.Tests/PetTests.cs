@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J31 summon pets, J29 manage pets: from the main menu's pet window.</summary>
+    /// <summary>J31 summon pets, J29 manage pets, J32 the pet-coin store: from the main menu's pet window.</summary>
     public sealed class PetTests : GameTest
     {
         /// <summary>The draw wheel's four slots, each holding the reward given.</summary>
@@ -101,6 +101,23 @@ namespace Game.Tests
                 WaitForServer(game, () => hero.Saves["petData"]["PetData"].ToString().Contains("\"PetId\":1,\"CurrentStar\":1,")
                     && hero.Saves["petFrag"]["PetFragData"].ToString().Contains("\"PetId\":1,\"Value\":5"), "pet 1 made from 20 fragments");
                 game.WaitFor("label_fill text=\"5/30\"");
+            }
+        }
+
+        [Fact]
+        public void PetCoinsBuyFragmentsInThePetStore()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroItemData", "ItemData", "22#10")))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_PetWindow");
+                game.Send("click btn_petDrawing");
+                game.Send("click tab_PetStore");
+                game.WaitFor("PetStoreItem(Clone)");
+                game.Send("click btn_purchase");
+                Assert.Contains("10个圣光战马碎片", game.WaitFor("CommonRewardPopup"));
+                WaitForServer(game, () => hero.Saves["petFrag"]["PetFragData"].ToString().Contains("\"PetId\":1,\"Value\":10")
+                    && hero.Saves["heroItemData"]["ItemData"].ToString().Contains("22#0"), "10 fragments for 10 pet coins");
             }
         }
     }

@@ -22,6 +22,21 @@ namespace IxdeZo.UI
         [SerializeField]
         private GameObject[] pages;
 
+        public override void LoadContent()
+        {
+            base.LoadContent();
+            // A child named "tab_" and a page's key shows that page.
+            foreach (GameObject go in pages)
+            {
+                string page = go.name;
+                Transform tab = MMUIHelper.FindDeepChild(gameObject, "tab_" + page);
+                if (tab != null)
+                {
+                    UIEventListener.Get(tab.gameObject).onClick = btn => ShowPage(page);
+                }
+            }
+        }
+
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
@@ -33,15 +48,19 @@ namespace IxdeZo.UI
             // Without a page key the page shown last stays shown.
             if (hash.ContainsKey("Page"))
             {
-                string page = hash["Page"].ToString();
-                foreach (GameObject go in pages)
+                ShowPage(hash["Page"].ToString());
+            }
+        }
+
+        void ShowPage(string page)
+        {
+            foreach (GameObject go in pages)
+            {
+                go.SetActive(go.name == page);
+                // The page shown fills itself from its manager.
+                if (go.activeSelf)
                 {
-                    go.SetActive(go.name == page);
-                    // The page shown fills itself from its manager.
-                    if (go.activeSelf)
-                    {
-                        go.SendMessage("RefreshUI", SendMessageOptions.DontRequireReceiver);
-                    }
+                    go.SendMessage("RefreshUI", SendMessageOptions.DontRequireReceiver);
                 }
             }
         }
