@@ -5,9 +5,9 @@ using UnityEngine;
 namespace IxdeZo.UI
 {
     /// <summary>
-    /// The store window: one page per store ("Genius", "Pet", "Guild", "PetStore"), chosen by the
-    /// "Page" entry of the open hash. The optional "Source" entry names the window the pages'
-    /// back buttons return to.
+    /// The store window: one page per store ("Normal", "Dress", "Genius", "Pet", "Guild",
+    /// "PetStore"), chosen by the "Page" entry of the open hash or by the page's tab. The optional
+    /// "Source" entry names the window the pages' back buttons return to.
     /// </summary>
     public class StoreWindowUI : MMUIBaseWindow
     {
