@@ -34,6 +34,7 @@ namespace GameServer
             RegisterMail();
             RegisterChat();
             RegisterGuild();
+            RegisterFriends();
             RegisterPets();
         }
 
@@ -314,9 +315,9 @@ namespace GameServer
             reply["activityKey"] = ActivityKey();
             reply["needRefreshSignUp"] = newDay;
             reply["needRefreshCommonData"] = newDay;
-            reply["FriendList"] = EmptyList();
-            reply["FriendRequestList"] = EmptyList();
-            reply["RecomFriendList"] = EmptyList();
+            reply["FriendList"] = state.FriendList(hero);
+            reply["FriendRequestList"] = state.FriendRequestList(hero);
+            reply["RecomFriendList"] = state.RecomFriendList(hero);
             reply["FCReceiveTime"] = hero.FCReceiveTime;
             reply["FCSendTime"] = hero.FCSendTime;
             reply["emailData"] = GameState.MailList(hero);
