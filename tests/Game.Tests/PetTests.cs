@@ -120,5 +120,17 @@ namespace Game.Tests
                     && hero.Saves["heroItemData"]["ItemData"].ToString().Contains("22#0"), "10 fragments for 10 pet coins");
             }
         }
+
+        [Fact]
+        public void ARebirthUnlocksTheSecondSlot()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "upgradeData", "UpgradeData", "{\"currentLevel\":2,\"OnReborn\":false,\"cSData\":null}")))
+            {
+                game.Send("click btn_PetWindow");
+                var screen = game.WaitFor("petPanel");
+                Assert.Contains("pet2\n        empty", screen);
+                Assert.Contains("pet3\n        lock", screen);
+            }
+        }
     }
 }
