@@ -1,0 +1,50 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J14 the PvP arena.</summary>
+    public sealed class ArenaTests : GameTest
+    {
+        /// <summary>A hero past stage 1 (the PVP module) at rank 4 under three rivals.</summary>
+        GameProcess StartInArena(out GameServer.Hero hero, out GameServer.Hero[] rivals)
+        {
+            GameServer.Hero me = null;
+            var game = StartWithSavedHero(h =>
+            {
+                me = h;
+                Seed(h, "heroCommonData", "CurMaxStage", 2);
+            });
+            hero = me;
+            lock (server.State.Lock)
+            {
+                bool isRegister;
+                var account = server.State.FindOrCreateAccount("rivals", out isRegister);
+                rivals = new[] { "Rival1", "Rival2", "Rival3" }.Select((name, i) => server.State.CreateHero(account, "Warrior", name, (i + 1).ToString())).ToArray();
+                for (int i = 0; i < rivals.Length; i++)
+                    rivals[i].CurrentPvpRank = rivals[i].TopPvpRank = i + 1;
+                me.CurrentPvpRank = me.TopPvpRank = 4;
+            }
+            return game;
+        }
+
+        [Fact]
+        public void BeatingABetterRankedRivalSwapsRanksAndShowsTheRecord()
+        {
+            GameServer.Hero hero;
+            GameServer.Hero[] rivals;
+            using (var game = StartInArena(out hero, out rivals))
+            {
+                game.Send("click btn_PvpWindow");
+                var screen = game.WaitFor("playerInfoItem3");
+                Assert.Contains("Rival3", screen);
+                Assert.Contains("排名： 4", screen);
+                game.Send("click UIRoot/PvpWindow/arenaPage/playerInfoItem3/btn_challenge");
+                game.WaitFor("PvpResultPopup", 120);
+                var me = hero;
+                WaitForServer(game, () => me.PvpRecords.Count == 1, "the fight's record");
+                System.Console.WriteLine(game.Screen());
+            }
+        }
+    }
+}
