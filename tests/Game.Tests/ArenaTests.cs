@@ -14,6 +14,8 @@ namespace Game.Tests
             {
                 me = h;
                 Seed(h, "heroCommonData", "CurMaxStage", 2);
+                foreach (var attribute in new[] { "Strength", "Agility", "Stamina" })
+                    Seed(h, "heroAttriData", attribute, 300);
             });
             hero = me;
             lock (server.State.Lock)
@@ -40,10 +42,29 @@ namespace Game.Tests
                 Assert.Contains("Rival3", screen);
                 Assert.Contains("排名： 4", screen);
                 game.Send("click UIRoot/PvpWindow/arenaPage/playerInfoItem3/btn_challenge");
-                game.WaitFor("PvpResultPopup", 120);
+                Assert.Contains("最高排名： 3", game.WaitFor("TopPvpRankPopup", 120));
                 var me = hero;
-                WaitForServer(game, () => me.PvpRecords.Count == 1, "the fight's record");
-                System.Console.WriteLine(game.Screen());
+                var rival = rivals[2];
+                WaitForServer(game, () => me.CurrentPvpRank == 3 && rival.CurrentPvpRank == 4 && me.TopPvpRank == 3, "the ranks swapped");
+                Assert.Contains("竞技场最高排名奖励", hero.Mails.Single().MailTitle);
+                game.Send("click UIRoot/TopPvpRankPopup/btn_close");
+                game.Send("click btn_PvpWindow");
+                game.WaitFor("label_leftTimes text=\"剩余挑战次数： 4\"");
+                game.Send("click btn_record");
+                screen = game.WaitFor("recordItem(Clone)");
+                Assert.Contains("Rival3  Lv.1", screen);
+                Assert.Contains("排名上升1", screen);
+            }
+        }
+
+        [Fact]
+        public void TheArenaStaysShutBeforeTheFirstStageIsCleared()
+        {
+            using (var game = StartWithNewHero())
+            {
+                game.Send("click btn_PvpWindow");
+                game.WaitFor("竞技场尚未开启");
+                Assert.DoesNotContain("\n  PvpWindow", game.Screen());
             }
         }
     }
