@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J14 the PvP arena.</summary>
+    /// <summary>J14 the PvP arena; J11 dungeons and artifacts.</summary>
     public sealed class ArenaTests : GameTest
     {
         /// <summary>A hero past stage 1 (the PVP module) at rank 4 under three rivals.</summary>
@@ -65,6 +65,35 @@ namespace Game.Tests
                 game.Send("click btn_PvpWindow");
                 game.WaitFor("竞技场尚未开启");
                 Assert.DoesNotContain("\n  PvpWindow", game.Screen());
+            }
+        }
+
+        [Fact]
+        public void ClearingADungeonsFirstLevelUnlocksItsArtifact()
+        {
+            using (var game = StartWithSavedHero(h =>
+            {
+                Seed(h, "heroCommonData", "CurMaxStage", 3);
+                foreach (var attribute in new[] { "Strength", "Agility", "Stamina" })
+                    Seed(h, "heroAttriData", attribute, 300);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_DungeonWindow");
+                Assert.Contains("已通关 0/5", game.WaitFor("dungeonItem(Clone)"));
+                game.Send("click btn_enter");
+                Assert.Contains("首次通关第1层获得", game.WaitFor("levelItem1"));
+                game.Send("click UIRoot/DungeonDetailWindow/grid/levelItem1/btn_challenge");
+                WaitForServer(game, () => hero.Saves.ContainsKey("heroArtifactData") && hero.Saves["heroArtifactData"].Count == 1
+                    && hero.Saves.ContainsKey("heroDungeonData") && hero.Saves["heroDungeonData"][0]["PassStageId"].ToString() == "2", "artifact 1 and dungeon level 1 cleared", 120);
+                game.Send("click btn_DungeonWindow");
+                game.Send("click btn_enter");
+                var screen = game.WaitFor("levelItem2");
+                Assert.Contains("（已获得）", screen);
+                Assert.Contains("已通关", screen);
+                // A cleared level is swept with one of the day's sweeps.
+                game.Send("click UIRoot/DungeonDetailWindow/grid/levelItem1/btn_rush");
+                Assert.Contains("500gold", game.WaitFor("今日扫荡次数： 2"));
             }
         }
     }
