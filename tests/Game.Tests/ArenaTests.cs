@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J14 the PvP arena; J11 dungeons and artifacts.</summary>
+    /// <summary>J14 the PvP arena; J11 dungeons and artifacts; J49 leaderboards.</summary>
     public sealed class ArenaTests : GameTest
     {
         /// <summary>A hero past stage 1 (the PVP module) at rank 4 under three rivals.</summary>
@@ -94,6 +94,28 @@ namespace Game.Tests
                 // A cleared level is swept with one of the day's sweeps.
                 game.Send("click UIRoot/DungeonDetailWindow/grid/levelItem1/btn_rush");
                 Assert.Contains("500gold", game.WaitFor("今日扫荡次数： 2"));
+            }
+        }
+    
+        [Fact]
+        public void TheLeaderboardsRankHeroesByPowerAndByArenaRank()
+        {
+            using (var game = StartWithNewHero())
+            {
+                var hero = server.State.Heroes.Values.Single();
+                lock (server.State.Lock)
+                {
+                    bool isRegister;
+                    var rival = server.State.CreateHero(server.State.FindOrCreateAccount("rivals", out isRegister), "Mage", "Rival", "1");
+                    Seed(rival, "heroCommonData", "CurrentPower", 99999);
+                }
+                game.Send("click btn_EDTotalRankPopup");
+                // The power board puts the stronger rival first; the arena board the hero, created first.
+                var screen = game.WaitFor("label_power text=\"heroPower: 99999\"");
+                Assert.True(screen.IndexOf("\"Rival\"") < screen.IndexOf("\"" + hero.Name + "\""), screen);
+                game.Send("click btn_pvp");
+                screen = game.WaitFor("rank_pvp\n      contentPanel\n        PlayerRankItem(Clone)");
+                Assert.True(screen.IndexOf("\"" + hero.Name + "\"") < screen.IndexOf("\"Rival\""), screen);
             }
         }
     }
