@@ -37,6 +37,8 @@ namespace GameServer
             RegisterFriends();
             RegisterUpgrade();
             RegisterPets();
+            RegisterPvp();
+            RegisterRank();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
