@@ -35,6 +35,7 @@ namespace GameServer
             RegisterChat();
             RegisterGuild();
             RegisterFriends();
+            RegisterVip();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -322,15 +323,8 @@ namespace GameServer
             reply["FCSendTime"] = hero.FCSendTime;
             reply["emailData"] = GameState.MailList(hero);
 
-            var card = new JsonData();
-            card["isMonthCardUser"] = false;
-            card["isUltraCardUser"] = false;
-            card["hasTodayMonthCardGet"] = false;
-            card["hasTodayUltraCardGet"] = false;
-            card["monthCardPurchaseTime"] = 0;
-            card["ultraCardPurchaseTime"] = 0;
-            card["monthCardEndDate"] = "";
-            reply["userCardInfo"] = card;
+            reply["userCardInfo"] = CardInfo(hero);
+            reply["isCardOpen"] = true;
 
             reply["currentPvpRank"] = hero.CurrentPvpRank;
             reply["topPvpRank"] = hero.TopPvpRank;
@@ -340,10 +334,7 @@ namespace GameServer
             reply["RoomName"] = chatRoom.Name;
             reply["isInGuildRoom"] = false;
 
-            var privilege = new JsonData();
-            privilege["UserPrivilege"] = 0;
-            privilege["UserMoney"] = 0;
-            reply["privilegeInfo"] = privilege;
+            reply["privilegeInfo"] = PrivilegeInfo(hero);
 
             var invade = new JsonData();
             invade["BonusScore"] = hero.BonusScore;
