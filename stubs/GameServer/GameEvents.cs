@@ -39,6 +39,7 @@ namespace GameServer
             RegisterPets();
             RegisterPvp();
             RegisterRank();
+            RegisterVip();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
@@ -327,15 +328,8 @@ namespace GameServer
             reply["FCSendTime"] = hero.FCSendTime;
             reply["emailData"] = GameState.MailList(hero);
 
-            var card = new JsonData();
-            card["isMonthCardUser"] = false;
-            card["isUltraCardUser"] = false;
-            card["hasTodayMonthCardGet"] = false;
-            card["hasTodayUltraCardGet"] = false;
-            card["monthCardPurchaseTime"] = 0;
-            card["ultraCardPurchaseTime"] = 0;
-            card["monthCardEndDate"] = "";
-            reply["userCardInfo"] = card;
+            reply["userCardInfo"] = CardInfo(hero);
+            reply["isCardOpen"] = true;
 
             reply["currentPvpRank"] = hero.CurrentPvpRank;
             reply["topPvpRank"] = hero.TopPvpRank;
@@ -345,10 +339,7 @@ namespace GameServer
             reply["RoomName"] = chatRoom.Name;
             reply["isInGuildRoom"] = false;
 
-            var privilege = new JsonData();
-            privilege["UserPrivilege"] = 0;
-            privilege["UserMoney"] = 0;
-            reply["privilegeInfo"] = privilege;
+            reply["privilegeInfo"] = PrivilegeInfo(hero);
 
             var invade = new JsonData();
             invade["BonusScore"] = hero.BonusScore;
