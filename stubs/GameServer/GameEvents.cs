@@ -34,6 +34,7 @@ namespace GameServer
             RegisterMail();
             RegisterChat();
             RegisterGuild();
+            RegisterGuild2();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>

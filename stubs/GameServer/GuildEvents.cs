@@ -6,7 +6,7 @@ using LitJson;
 
 namespace GameServer
 {
-    public class Guild
+    public partial class Guild
     {
         public int GuildID;
         public string Name;
@@ -230,11 +230,11 @@ namespace GameServer
             guild["isInGuild"] = hero.Guild != null;
             guild["iconID"] = hero.Guild != null ? hero.Guild.IconID : 0;
             guild["guildName"] = hero.Guild != null ? hero.Guild.Name : "";
-            guild["HPLevel"] = 0;
-            guild["DMGLevel"] = 0;
+            guild["HPLevel"] = hero.GuildHPLevel;
+            guild["DMGLevel"] = hero.GuildDMGLevel;
             guild["GuildLevel"] = hero.Guild != null ? hero.Guild.Level : 0;
-            guild["remainDonateChance"] = 0;
-            guild["myDonateLevelToday"] = 0;
+            guild["remainDonateChance"] = state.HasDonatedToday(hero) ? 0 : 1;
+            guild["myDonateLevelToday"] = state.HasDonatedToday(hero) ? hero.DonateLevel : 0;
             return guild;
         }
 
@@ -377,9 +377,10 @@ namespace GameServer
                 return;
             }
             var guildData = state.GuildMainData(hero);
-            guildData["remainDonateChance"] = 0;
-            guildData["myDonateLevelToday"] = 0;
-            guildData["guildDonateLogList"] = EmptyList();
+            var donate = state.GuildDonateData(hero);
+            guildData["remainDonateChance"] = donate["remainDonateChance"];
+            guildData["myDonateLevelToday"] = donate["myDonateLevelToday"];
+            guildData["guildDonateLogList"] = donate["guildDonateLogList"];
             var boss = new JsonData();
             boss["myGuildTotalDMG"] = 0;
             boss["chanceRemain"] = 0;
