@@ -37,6 +37,11 @@ namespace IxdeZo.UI
                 foreach (GameObject go in pages)
                 {
                     go.SetActive(go.name == page);
+                    // The shown page draws its goods.
+                    if (go.activeSelf)
+                    {
+                        go.SendMessage("RefreshUI", SendMessageOptions.DontRequireReceiver);
+                    }
                 }
             }
         }
