@@ -79,6 +79,9 @@ namespace GameServer
             // Nothing reads their replies but the waiting spinner.
             Handlers["initGuildTechData"] = (session, data) => session.Send("initGuildTechData", Reply(true));
             Handlers["getGuildTechData"] = (session, data) => session.Send("getGuildTechData", Reply(true));
+            // The client keeps the guild tasks; the reply's guildData is not read.
+            Handlers["initGuildTaskData"] = (session, data) => SendGuildTaskData(session, data, "initGuildTaskData");
+            Handlers["getGuildTaskData"] = (session, data) => SendGuildTaskData(session, data, "getGuildTaskData");
             Handlers["saveTechBonus"] = (session, data) => state.Save(HeroOf(session, data, "myUUID"), "saveTechBonus", data);
         }
 
@@ -92,6 +95,19 @@ namespace GameServer
             }
             var reply = Reply(true);
             reply["guildData"] = state.GuildDonateData(hero);
+            session.Send(eventName, reply);
+        }
+
+        void SendGuildTaskData(Session session, JsonData data, string eventName)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            if (hero.Guild == null)
+            {
+                session.Send(eventName, GuildFail("你还没有加入公会"));
+                return;
+            }
+            var reply = Reply(true);
+            reply["guildData"] = EmptyObject();
             session.Send(eventName, reply);
         }
 
