@@ -1,0 +1,118 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J52 donate and guild tech, J55 guild tasks, J56 the guild store: on a hero that leads a guild.</summary>
+    public sealed class Guild2Tests : GameTest
+    {
+        /// <summary>Starts with the hero leading a new guild and holding the given gold and guild gold.</summary>
+        GameProcess StartInGuild(int gold, int guildGold, string currentTasks = null)
+        {
+            var game = StartWithSavedHero(hero =>
+            {
+                server.State.CreateGuild(hero, "龙之谷", 1, "ReceiveAll", 0, "欢迎");
+                Seed(hero, "heroCommonData", "Gold", gold);
+                Seed(hero, "saveGuildCommonData", "guildGold", guildGold.ToString());
+                if (currentTasks != null)
+                    Seed(hero, "guildTaskListData", "CurrentData", currentTasks);
+            });
+            game.Send("click btn_GuildMainWindow");
+            game.WaitFor("guildName text=\"龙之谷\"");
+            return game;
+        }
+
+        [Fact]
+        public void AGoldDonationFeedsTheGuildAndItsGoldLearnsTheFirstHPTech()
+        {
+            using (var game = StartInGuild(500, 0))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_donate");
+                game.WaitFor("label_remain text=\"1\"");
+                game.Send("click btn_donate1");
+                game.WaitFor("label_log text=\"" + hero.Name + " 捐献1\"");
+                WaitForServer(game, () => hero.Guild.Exp == 100 && hero.DonateLevel == 1 && Saved(hero, "saveGuildCommonData", "guildGold") == 10, "the donation");
+                game.Send("click btn_back");
+                game.WaitFor("explabel text=\"100/1000\"");
+                game.Send("click barButtonT");
+                game.WaitFor("label_guildGold text=\"10\"");
+                game.Send("click btn_learnHP1");
+                game.WaitFor("label_hpBonus text=\"+2%\"");
+                WaitForServer(game, () => hero.GuildHPLevel == 1 && Saved(hero, "saveGuildCommonData", "guildGold") == 0, "the tech learned");
+                game.Send("click btn_back");
+                game.WaitFor("HPbonuslabel text=\"+2%\"");
+            }
+        }
+
+        [Fact]
+        public void ASecondDonationTheSameDayIsRefused()
+        {
+            using (var game = StartInGuild(500, 0))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_donate");
+                game.WaitFor("label_remain");
+                game.Send("click btn_donate1");
+                game.WaitFor("label_remain text=\"0\"");
+                game.Send("click btn_donate1");
+                game.WaitFor("今日已经进行过捐献");
+                lock (server.State.Lock)
+                    Assert.Equal(100, hero.Guild.Exp);
+            }
+        }
+
+        [Fact]
+        public void TechAboveTheGuildLevelIsRefused()
+        {
+            using (var game = StartInGuild(0, 100))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click barButtonT");
+                game.Send("click btn_learnDMG1");
+                game.WaitFor("label_dmgBonus text=\"+2%\"");
+                game.Send("click btn_learnDMG2");
+                game.WaitFor("公会等级不足");
+                WaitForServer(game, () => hero.GuildDMGLevel == 1 && Saved(hero, "saveGuildCommonData", "guildGold") == 90, "only the first level learned");
+            }
+        }
+
+        [Fact]
+        public void TheGoldDonationTaskIsFinishedForItsRewards()
+        {
+            using (var game = StartInGuild(500, 0, "[{\"ID\":4},{\"ID\":1},{\"ID\":2}]"))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click barButtonTsk");
+                game.WaitFor("label_name text=\"金币捐献\"");
+                game.Send("click btn_back");
+                game.Send("click btn_donate");
+                game.WaitFor("label_remain");
+                game.Send("click btn_donate1");
+                game.WaitFor("label_remain text=\"0\"");
+                game.Send("click btn_back");
+                game.Send("click barButtonTsk");
+                game.WaitFor("label_progress text=\"1/1\"");
+                game.Send("click btn_finish1");
+                game.WaitFor("label_finished text=\"1/5\"");
+                WaitForServer(game, () => hero.Saves["guildTaskListData"]["FinishData"].ToString().Contains("\"ID\":4")
+                    && Saved(hero, "saveGuildCommonData", "guildGold") == 30, "the task finished and its guild gold");
+            }
+        }
+
+        [Fact]
+        public void TheGuildStoreSellsForGuildGold()
+        {
+            using (var game = StartInGuild(0, 30))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_shop");
+                game.WaitFor("label_guildCoin text=\"30\"");
+                game.Send("click btn_purchase");
+                game.WaitFor("1个扫荡券");
+                WaitForServer(game, () => Saved(hero, "saveGuildCommonData", "guildGold") == 20
+                    && hero.Saves["guildStoreData"]["GuildStoreData"].ToString().Contains("\"CurrentPurchaseTimes\":1"), "the purchase");
+            }
+        }
+    }
+}
