@@ -12,6 +12,20 @@ namespace GameServer
         public List<KeyValuePair<string, int>> DonateLog = new List<KeyValuePair<string, int>>();
         /// <summary>The game day DonateLog belongs to.</summary>
         public DateTime DonateDay;
+        /// <summary>Members' requests for talent fragments, oldest first.</summary>
+        public List<GiftRequest> GiftRequests = new List<GiftRequest>();
+    }
+
+    /// <summary>A member's request for fragments of one talent, and who has sent how many.</summary>
+    public class GiftRequest
+    {
+        public int RequestID;
+        public Hero Requester;
+        public int GeniusID;
+        public int CurNumber;
+        public int TotalNumber;
+        public DateTime Time;
+        public Dictionary<Hero, int> Sent = new Dictionary<Hero, int>();
     }
 
     public partial class Hero
@@ -22,10 +36,50 @@ namespace GameServer
         /// <summary>The game day of the hero's last donation, and its donate level.</summary>
         public DateTime DonateDay;
         public int DonateLevel;
+        /// <summary>The game day of the hero's last talent request.</summary>
+        public DateTime GiftRequestDay;
     }
 
     public partial class GameState
     {
+        /// <summary>Hours a talent request stays open.</summary>
+        public const int GiftRequestHours = 24;
+        int nextGiftRequestID = 1;
+
+        /// <summary>The guild's open requests as the hero sees them (the client's guildGiftData).</summary>
+        public JsonData GuildGiftData(Hero hero)
+        {
+            var guild = hero.Guild;
+            guild.GiftRequests.RemoveAll(r => r.Time.AddHours(GiftRequestHours) <= Now || r.Requester.Guild != guild);
+            var data = new JsonData();
+            data["chanceRemain"] = hero.GiftRequestDay == GameDayOf(Now) ? 0 : 1;
+            var list = new JsonData();
+            list.SetJsonType(JsonType.Array);
+            foreach (var request in guild.GiftRequests)
+            {
+                var line = new JsonData();
+                line["requestID"] = request.RequestID;
+                line["geniusID"] = request.GeniusID;
+                line["curNumber"] = request.CurNumber;
+                line["totalNumber"] = request.TotalNumber;
+                int sent;
+                line["mySendCount"] = request.Sent.TryGetValue(hero, out sent) ? sent : 0;
+                line["memberName"] = request.Requester.Name;
+                line["memberUUID"] = request.Requester.HeroUUID;
+                list.Add(line);
+            }
+            data["guildRequestList"] = list;
+            return data;
+        }
+
+        public GiftRequest AddGiftRequest(Hero hero, int geniusID, int totalNumber)
+        {
+            var request = new GiftRequest { RequestID = nextGiftRequestID++, Requester = hero, GeniusID = geniusID, TotalNumber = totalNumber, Time = Now };
+            hero.Guild.GiftRequests.Add(request);
+            hero.GiftRequestDay = GameDayOf(Now);
+            return request;
+        }
+
         public bool HasDonatedToday(Hero hero)
         {
             return hero.DonateDay == GameDayOf(Now);
@@ -82,6 +136,10 @@ namespace GameServer
             // The client keeps the guild tasks; the reply's guildData is not read.
             Handlers["initGuildTaskData"] = (session, data) => SendGuildTaskData(session, data, "initGuildTaskData");
             Handlers["getGuildTaskData"] = (session, data) => SendGuildTaskData(session, data, "getGuildTaskData");
+            Handlers["initGuildGiftData"] = (session, data) => SendGuildGiftData(session, data, "initGuildGiftData");
+            Handlers["getGuildGiftData"] = (session, data) => SendGuildGiftData(session, data, "getGuildGiftData");
+            Handlers["sendGeniusRequest"] = SendGeniusRequest;
+            Handlers["sendAGeniusFrag"] = SendAGeniusFrag;
             Handlers["saveTechBonus"] = (session, data) => state.Save(HeroOf(session, data, "myUUID"), "saveTechBonus", data);
         }
 
@@ -157,6 +215,72 @@ namespace GameServer
                 hero.GuildDMGLevel = level;
             }
             session.Send("learnGuildTech", Reply(true));
+        }
+    
+        void SendGuildGiftData(Session session, JsonData data, string eventName)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            if (hero.Guild == null)
+            {
+                session.Send(eventName, GuildFail("你还没有加入公会"));
+                return;
+            }
+            var reply = Reply(true);
+            reply["guildGiftData"] = state.GuildGiftData(hero);
+            session.Send(eventName, reply);
+        }
+
+        /// <summary>One request a game day.</summary>
+        void SendGeniusRequest(Session session, JsonData data)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            if (hero.Guild == null || hero.GiftRequestDay == GameState.GameDayOf(state.Now))
+            {
+                session.Send("sendGeniusRequest", GuildFail(hero.Guild == null ? "你还没有加入公会" : "你今天的请求机会已经用尽"));
+                return;
+            }
+            state.AddGiftRequest(hero, int.Parse(data["geniusID"].ToString()), int.Parse(data["totalNeed"].ToString()));
+            session.Send("sendGeniusRequest", Reply(true));
+        }
+
+        /// <summary>
+        /// A member gives one fragment to another's open request, at most upperLimit times; the
+        /// fragment reaches the requester by mail.
+        /// </summary>
+        void SendAGeniusFrag(Session session, JsonData data)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            var id = int.Parse(data["requestID"].ToString());
+            var request = hero.Guild == null ? null : hero.Guild.GiftRequests.Find(r => r.RequestID == id);
+            int sent = 0;
+            string error = null;
+            if (request == null)
+            {
+                error = "该请求已失效";
+            }
+            else if (request.Requester == hero)
+            {
+                error = "不能赠送给自己";
+            }
+            else if (request.CurNumber >= request.TotalNumber)
+            {
+                error = "该请求已完成";
+            }
+            else if (request.Sent.TryGetValue(hero, out sent) && sent >= int.Parse(data["upperLimit"].ToString()))
+            {
+                error = "今日捐赠次数已用完";
+            }
+            if (error != null)
+            {
+                session.Send("sendAGeniusFrag", GuildFail(error));
+                return;
+            }
+            request.CurNumber++;
+            request.Sent[hero] = sent + 1;
+            state.SendMail(request.Requester, "公会赠礼", hero.Name + "赠送了你一个天赋碎片", hero.Name, "Normal", ("GeniusFrag", 1, request.GeniusID));
+            var reply = Reply(true);
+            reply["sendGeniusID"] = request.GeniusID;
+            session.Send("sendAGeniusFrag", reply);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -7,7 +8,7 @@ namespace Game.Tests
     public sealed class Guild2Tests : GameTest
     {
         /// <summary>Starts with the hero leading a new guild and holding the given gold and guild gold.</summary>
-        GameProcess StartInGuild(int gold, int guildGold, string currentTasks = null)
+        GameProcess StartInGuild(int gold, int guildGold, string currentTasks = null, Action<GameServer.Hero> more = null)
         {
             var game = StartWithSavedHero(hero =>
             {
@@ -16,6 +17,8 @@ namespace Game.Tests
                 Seed(hero, "saveGuildCommonData", "guildGold", guildGold.ToString());
                 if (currentTasks != null)
                     Seed(hero, "guildTaskListData", "CurrentData", currentTasks);
+                if (more != null)
+                    more(hero);
             });
             game.Send("click btn_GuildMainWindow");
             game.WaitFor("guildName text=\"龙之谷\"");
@@ -112,6 +115,48 @@ namespace Game.Tests
                 game.WaitFor("1个扫荡券");
                 WaitForServer(game, () => Saved(hero, "saveGuildCommonData", "guildGold") == 20
                     && hero.Saves["guildStoreData"]["GuildStoreData"].ToString().Contains("\"CurrentPurchaseTimes\":1"), "the purchase");
+            }
+        }
+    
+        [Fact]
+        public void AMadeTalentIsRequestedFromTheGuild()
+        {
+            using (var game = StartInGuild(0, 0, null, hero => Seed(hero, "heroGeniusData", "GeniusData", "[{\"ID\":1,\"CurLevel\":1,\"IsUnlocked\":true,\"IsEquiped\":false}]")))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click barButtonG");
+                game.WaitFor("requestTime text=\"今日剩余请求次数:1/1\"");
+                game.Send("click btn_request");
+                game.WaitFor("OptionalRequestGeniusItem(Clone)");
+                game.Send("click OptionalRequestGeniusItem(Clone)");
+                game.Send("click acceptBtn");
+                game.WaitFor("requestTime text=\"今日剩余请求次数:0/1\"");
+                Assert.Contains("label_fill text=\"0/1\"", game.Screen());
+                lock (server.State.Lock)
+                    Assert.Equal(1, hero.Guild.GiftRequests.Single().GeniusID);
+            }
+        }
+
+        [Fact]
+        public void AFragmentGivenToAMatesRequestReachesThemByMail()
+        {
+            GameServer.Hero mate = null;
+            using (var game = StartInGuild(0, 0, null, hero =>
+            {
+                bool isRegister;
+                mate = server.State.CreateHero(server.State.FindOrCreateAccount("mate-device", out isRegister), "Warrior", "队友", "1");
+                server.State.AddGuildMember(hero.Guild, mate, "Member");
+                server.State.AddGiftRequest(mate, 1, 1);
+                Seed(hero, "heroGeniusData", "GeniusFragData", "[{\"GeniusID\":1,\"CurNum\":1}]");
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single(h => h != mate);
+                game.Send("click barButtonG");
+                game.WaitFor("label_memberName text=\"队友\"");
+                game.Send("click btn_send");
+                game.WaitFor("label_fill text=\"1/1\"");
+                WaitForServer(game, () => mate.Mails.Count == 1 && mate.Mails[0].Rewards[0].Type == "GeniusFrag"
+                    && hero.Saves["heroGeniusData"]["GeniusFragData"].ToString().Contains("\"CurNum\":0"), "the fragment mailed and spent");
             }
         }
     }
