@@ -12,6 +12,10 @@ namespace GameServer
         public List<KeyValuePair<string, int>> DonateLog = new List<KeyValuePair<string, int>>();
         /// <summary>The game day DonateLog belongs to.</summary>
         public DateTime DonateDay;
+        /// <summary>Damage each guild boss (by LevelID) has taken this round; a boss is down at its max HP.</summary>
+        public Dictionary<int, double> BossDamage = new Dictionary<int, double>();
+        /// <summary>Damage the guild has dealt to its bosses, all rounds.</summary>
+        public double BossTotalDamage;
         /// <summary>Members' requests for talent fragments, oldest first.</summary>
         public List<GiftRequest> GiftRequests = new List<GiftRequest>();
     }
@@ -36,12 +40,87 @@ namespace GameServer
         /// <summary>The game day of the hero's last donation, and its donate level.</summary>
         public DateTime DonateDay;
         public int DonateLevel;
+        /// <summary>The game day the boss counters below belong to.</summary>
+        public DateTime BossDay;
+        public int BossFightsToday;
+        public int BossEncourageToday;
+        public double BossTotalDamage;
         /// <summary>The game day of the hero's last talent request.</summary>
         public DateTime GiftRequestDay;
     }
 
     public partial class GameState
     {
+        /// <summary>Guild boss fights a hero has each game day, and encourages.</summary>
+        public const int GuildBossFightsPerDay = 3;
+        public const int GuildBossEncouragesPerDay = 10;
+
+        /// <summary>
+        /// The guild bosses' health in damage points, by LevelID of the client's GuildBossDataList rows: the goblin
+        /// chief's health as the client reckons it (MaxHP times GuildBossHPScale).
+        /// </summary>
+        public static readonly int[] GuildBossMaxHP = { 0, 1500, 1500 };
+
+        /// <summary>Starts the hero's boss counters afresh on a new game day.</summary>
+        public void CheckBossDay(Hero hero)
+        {
+            if (hero.BossDay != GameDayOf(Now))
+            {
+                hero.BossDay = GameDayOf(Now);
+                hero.BossFightsToday = 0;
+                hero.BossEncourageToday = 0;
+            }
+        }
+
+        static double BossDamageOf(Guild guild, int levelID)
+        {
+            double damage;
+            return guild.BossDamage.TryGetValue(levelID, out damage) ? damage : 0;
+        }
+
+        /// <summary>The guild's bosses as the hero sees them (the client's guildBossData).</summary>
+        public JsonData GuildBossData(Hero hero)
+        {
+            CheckBossDay(hero);
+            var guild = hero.Guild;
+            var data = new JsonData();
+            data["myGuildTotalDMG"] = guild.BossTotalDamage;
+            data["chanceRemain"] = GuildBossFightsPerDay - hero.BossFightsToday;
+            data["myTotalDMG"] = hero.BossTotalDamage;
+            data["encourageCount"] = hero.BossEncourageToday;
+            data["fightAvailable"] = true;
+            var list = new JsonData();
+            list.SetJsonType(JsonType.Array);
+            for (int id = 1; id < GuildBossMaxHP.Length; id++)
+            {
+                var left = Math.Max(0, 1 - BossDamageOf(guild, id) / GuildBossMaxHP[id]);
+                var line = new JsonData();
+                line["bossID"] = id;
+                line["hpRemain"] = left;
+                line["isDefeated"] = left <= 0;
+                list.Add(line);
+            }
+            data["guildBossSimpleDataList"] = list;
+            return data;
+        }
+
+        /// <summary>Adds a fight's damage to a boss; when every boss is down they all stand up again.</summary>
+        public void AddBossDamage(Hero hero, int levelID, double damage)
+        {
+            var guild = hero.Guild;
+            guild.BossDamage[levelID] = Math.Min(GuildBossMaxHP[levelID], BossDamageOf(guild, levelID) + damage);
+            guild.BossTotalDamage += damage;
+            hero.BossTotalDamage += damage;
+            for (int id = 1; id < GuildBossMaxHP.Length; id++)
+            {
+                if (BossDamageOf(guild, id) < GuildBossMaxHP[id])
+                {
+                    return;
+                }
+            }
+            guild.BossDamage.Clear();
+        }
+
         /// <summary>Hours a talent request stays open.</summary>
         public const int GiftRequestHours = 24;
         int nextGiftRequestID = 1;
@@ -140,6 +219,12 @@ namespace GameServer
             Handlers["getGuildGiftData"] = (session, data) => SendGuildGiftData(session, data, "getGuildGiftData");
             Handlers["sendGeniusRequest"] = SendGeniusRequest;
             Handlers["sendAGeniusFrag"] = SendAGeniusFrag;
+            Handlers["initGuildBossData"] = (session, data) => SendGuildBossData(session, data, "initGuildBossData");
+            Handlers["getGuildBossData"] = (session, data) => SendGuildBossData(session, data, "getGuildBossData");
+            Handlers["encourageGuildBossFight"] = EncourageGuildBossFight;
+            Handlers["guildBossFightStart"] = GuildBossFightStart;
+            Handlers["guildBossFightDamageData"] = GuildBossFightDamageData;
+            Handlers["getGuildBossRankData"] = GetGuildBossRankData;
             Handlers["saveTechBonus"] = (session, data) => state.Save(HeroOf(session, data, "myUUID"), "saveTechBonus", data);
         }
 
@@ -281,6 +366,95 @@ namespace GameServer
             var reply = Reply(true);
             reply["sendGeniusID"] = request.GeniusID;
             session.Send("sendAGeniusFrag", reply);
+        }
+    
+        void SendGuildBossData(Session session, JsonData data, string eventName)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            if (hero.Guild == null)
+            {
+                session.Send(eventName, GuildFail("你还没有加入公会"));
+                return;
+            }
+            var guildData = new JsonData();
+            guildData["guildBossData"] = state.GuildBossData(hero);
+            var reply = Reply(true);
+            reply["guildData"] = guildData;
+            session.Send(eventName, reply);
+        }
+
+        void EncourageGuildBossFight(Session session, JsonData data)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            state.CheckBossDay(hero);
+            if (hero.Guild == null || hero.BossEncourageToday >= GameState.GuildBossEncouragesPerDay)
+            {
+                session.Send("encourageGuildBossFight", GuildFail(hero.Guild == null ? "你还没有加入公会" : "已达今天激励上限！"));
+                return;
+            }
+            hero.BossEncourageToday++;
+            session.Send("encourageGuildBossFight", Reply(true));
+        }
+
+        /// <summary>A fight takes one of the day's chances, on a boss still standing.</summary>
+        void GuildBossFightStart(Session session, JsonData data)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            var id = int.Parse(data["bossID"].ToString());
+            state.CheckBossDay(hero);
+            string error = null;
+            if (hero.Guild == null)
+            {
+                error = "你还没有加入公会";
+            }
+            else if (hero.BossFightsToday >= GameState.GuildBossFightsPerDay)
+            {
+                error = "今日挑战次数已用完";
+            }
+            else if (id < 1 || id >= GameState.GuildBossMaxHP.Length || (hero.Guild.BossDamage.ContainsKey(id) && hero.Guild.BossDamage[id] >= GameState.GuildBossMaxHP[id]))
+            {
+                error = "该首领已被击败";
+            }
+            if (error != null)
+            {
+                session.Send("guildBossFightStart", GuildFail(error));
+                return;
+            }
+            hero.BossFightsToday++;
+            session.Send("guildBossFightStart", Reply(true));
+        }
+
+        void GuildBossFightDamageData(Session session, JsonData data)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            var id = int.Parse(data["bossID"].ToString());
+            if (hero.Guild != null && id >= 1 && id < GameState.GuildBossMaxHP.Length)
+            {
+                state.AddBossDamage(hero, id, double.Parse(data["damage"].ToString(), CultureInfo.InvariantCulture));
+            }
+        }
+
+        /// <summary>Every guild by the damage it has dealt to its bosses.</summary>
+        void GetGuildBossRankData(Session session, JsonData data)
+        {
+            var guilds = new List<Guild>(state.Guilds);
+            guilds.Sort((a, b) => b.BossTotalDamage.CompareTo(a.BossTotalDamage));
+            var list = new JsonData();
+            list.SetJsonType(JsonType.Array);
+            for (int i = 0; i < guilds.Count; i++)
+            {
+                var line = new JsonData();
+                line["iconID"] = guilds[i].IconID;
+                line["rank"] = i + 1;
+                line["level"] = guilds[i].Level;
+                line["totalPower"] = GameState.GuildTotalPower(guilds[i]);
+                line["name"] = guilds[i].Name;
+                line["totalDamage"] = guilds[i].BossTotalDamage;
+                list.Add(line);
+            }
+            var reply = Reply(true);
+            reply["guildBossRankList"] = list;
+            session.Send("getGuildBossRankData", reply);
         }
     }
 }

@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J52 donate and guild tech, J55 guild tasks, J56 the guild store: on a hero that leads a guild.</summary>
+    /// <summary>J52 donate and guild tech, J53 talent gifts, J54 guild bosses, J55 guild tasks, J56 the guild store: on a hero
+    /// that leads a guild.</summary>
     public sealed class Guild2Tests : GameTest
     {
         /// <summary>Starts with the hero leading a new guild and holding the given gold and guild gold.</summary>
@@ -157,6 +158,21 @@ namespace Game.Tests
                 game.WaitFor("label_fill text=\"1/1\"");
                 WaitForServer(game, () => mate.Mails.Count == 1 && mate.Mails[0].Rewards[0].Type == "GeniusFrag"
                     && hero.Saves["heroGeniusData"]["GeniusFragData"].ToString().Contains("\"CurNum\":0"), "the fragment mailed and spent");
+            }
+        }
+    
+        [Fact]
+        public void AGuildBossFightOfThirtySecondsWoundsTheBossAndPaysTheAttendanceReward()
+        {
+            using (var game = StartInGuild(0, 0))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click barButtonB");
+                game.WaitFor("requestTime text=\"今日剩余挑战次数: 3/3\"");
+                game.Send("click btn_fight");
+                game.WaitFor("label_rewards text=\"公会币*10", 60);
+                WaitForServer(game, () => hero.BossFightsToday == 1 && hero.Guild.BossDamage[1] > 0 && Saved(hero, "saveGuildCommonData", "guildGold") == 10,
+                    "the fight's damage and the attendance reward");
             }
         }
     }
