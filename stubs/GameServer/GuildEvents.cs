@@ -166,7 +166,7 @@ namespace GameServer
             member["GeniusSlotData"] = SavedString(hero, "heroGeniusData", "GeniusSlotData", "[]");
             member["MemberAuthor"] = hero.GuildAuthor;
             member["OfflineTime"] = TimeStamp(hero.Session != null ? Now : hero.LastTime);
-            member["GuildBossDamage"] = 0;
+            member["GuildBossDamage"] = (int)hero.BossTotalDamage;
             return member;
         }
 
