@@ -45,6 +45,8 @@ namespace GameServer
         public int BossFightsToday;
         public int BossEncourageToday;
         public double BossTotalDamage;
+        /// <summary>The game week (from Monday 05:00) whose boss rewards the hero's client has started.</summary>
+        public DateTime BossRewardWeek;
         /// <summary>The game day of the hero's last talent request.</summary>
         public DateTime GiftRequestDay;
     }
@@ -375,6 +377,14 @@ namespace GameServer
             {
                 session.Send(eventName, GuildFail("你还没有加入公会"));
                 return;
+            }
+            // A new week starts the client's boss reward records afresh.
+            var day = GameState.GameDayOf(state.Now);
+            var week = day.AddDays(-(((int)day.DayOfWeek + 6) % 7));
+            if (hero.BossRewardWeek != week)
+            {
+                hero.BossRewardWeek = week;
+                session.Send("needRefreshGuildBossReward", EmptyObject());
             }
             var guildData = new JsonData();
             guildData["guildBossData"] = state.GuildBossData(hero);

@@ -175,5 +175,26 @@ namespace Game.Tests
                     "the fight's damage and the attendance reward");
             }
         }
+    
+        [Fact]
+        public void ADefeatedBossLeavesAKillRewardInTheLootReceivedOnce()
+        {
+            using (var game = StartInGuild(0, 0, null, hero =>
+            {
+                hero.Guild.BossDamage[1] = GameServer.GameState.GuildBossMaxHP[1];
+                hero.Guild.BossTotalDamage = GameServer.GameState.GuildBossMaxHP[1];
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click barButtonB");
+                game.WaitFor("label_hp text=\"0%\"");
+                game.Send("click btn_loot");
+                game.WaitFor("TitleLabel text=\"累计伤害达到: 1000\"");
+                game.Send("click UIRoot/GuildBossLootPopup/killList/GuildBossKillRewardColumn(Clone)/RecieveButton");
+                game.WaitFor("AlreadyRec text=\"已领取\"");
+                WaitForServer(game, () => Saved(hero, "saveGuildCommonData", "guildGold") == 50
+                    && hero.Saves["saveGuildBossRewardData"]["killRewardRecord"].ToString().Contains("\"IsGet\":true"), "the kill reward received");
+            }
+        }
     }
 }
