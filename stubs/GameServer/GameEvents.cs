@@ -40,6 +40,7 @@ namespace GameServer
             RegisterPvp();
             RegisterRank();
             RegisterVip();
+            RegisterGuild2();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
