@@ -51,8 +51,8 @@ namespace GameServer
         public Dictionary<string, Account> AccountsById = new Dictionary<string, Account>();
         public Dictionary<string, Hero> Heroes = new Dictionary<string, Hero>();
 
-        /// <summary>The running activities, a JSON list of SingleActivity (none by default).</summary>
-        public string Activities = "[]";
+        /// <summary>The running activities, a JSON list of SingleActivity.</summary>
+        public string Activities = RunningActivities;
 
         /// <summary>The wheel's pool, a JSON list of PlateRewardData: six slots, Id 1..6.</summary>
         public string PlatePool = "[{\"Id\":1,\"Weight\":1,\"RewardType\":\"Gold\",\"RewardID\":0,\"RewardNum\":1000}," +
