@@ -33,6 +33,7 @@ namespace GameServer
             "{\"BeginDate\":\"2000-01-01\",\"EndDate\":\"2099-12-31\",\"ActivityName\":\"累计消耗\",\"ActivityVersion\":0,\"ButtonName\":\"btn_totalCost\",\"DiscountValue\":0}," +
             "{\"BeginDate\":\"2000-01-01\",\"EndDate\":\"2099-12-31\",\"ActivityName\":\"累计购买\",\"ActivityVersion\":0,\"ButtonName\":\"btn_purchaseBack\",\"DiscountValue\":0}," +
             "{\"BeginDate\":\"2000-01-01\",\"EndDate\":\"2099-12-31\",\"ActivityName\":\"特权礼包\",\"ActivityVersion\":0,\"ButtonName\":\"btn_priGift\",\"DiscountValue\":0}," +
+            "{\"BeginDate\":\"2000-01-01\",\"EndDate\":\"2099-12-31\",\"ActivityName\":\"成长基金\",\"ActivityVersion\":0,\"ButtonName\":\"btn_fund\",\"DiscountValue\":0}," +
             "{\"BeginDate\":\"2000-01-01\",\"EndDate\":\"2099-12-31\",\"ActivityName\":\"兑换码\",\"ActivityVersion\":0,\"ButtonName\":\"btn_changeCode\",\"DiscountValue\":0}]";
 
         /// <summary>The codes exchangeGift accepts; a test may add more.</summary>

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J41 the activity hub, J42 the lucky and VIP diamond wheels, J44 gift codes.</summary>
+    /// <summary>J41 the activity hub, J42 the lucky and VIP diamond wheels, J43 the growth fund, J44 gift codes.</summary>
     public sealed class ActivityTests : GameTest
     {
         [Fact]
@@ -50,6 +50,26 @@ namespace Game.Tests
                 game.Send("click btn_get");
                 game.WaitFor("VIP等级不足");
                 Assert.Contains("剩余购买次数：1", game.Screen());
+            }
+        }
+
+        [Fact]
+        public void TheGrowthFundIsNotSoldBelowVip2()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "Diamond", 2000)))
+            {
+                var hero = MyHero();
+                game.Send("click btn_EDActivityPopup");
+                game.WaitFor("第7天");
+                game.Send("click btn_fund");
+                Assert.Contains("label_price text=\"1000\"", game.WaitFor("等级达到20级"));
+                game.Send("click btn_purchase");
+                game.WaitFor("VIP2才可购买");
+                var screen = game.Screen();
+                Assert.Contains("btn_purchase", screen);
+                Assert.DoesNotContain("btn_finishPurchase", screen);
+                Assert.Contains("\"IsFundPurchase\":false", hero.Saves["developFund"]["CommonFundData"].ToString());
+                Assert.Equal(2000, Saved(hero, "heroCommonData", "Diamond"));
             }
         }
 
