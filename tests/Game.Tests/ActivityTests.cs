@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J41 the activity hub, J42 the lucky and VIP diamond wheels, J43 the growth fund, J44 gift codes.</summary>
+    /// <summary>J41 the activity hub, J42 the lucky and VIP diamond wheels, J43 the growth fund, J44 gift codes, J46 Happy Seven Days.</summary>
     public sealed class ActivityTests : GameTest
     {
         [Fact]
@@ -143,6 +143,26 @@ namespace Game.Tests
                 game.Send("click UIRoot/EDActivityPopup/page_changeCode/btn_get");
                 game.WaitFor("兑换码无效");
                 Assert.Single(hero.Mails);
+            }
+        }
+
+        [Fact]
+        public void AHappySevenDaysTaskDoneIsClaimedAndLaterDaysStayLocked()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "gameStatisticData", "GameStatisticData", "{\"RefineNum\":1}")))
+            {
+                var hero = MyHero();
+                game.Send("click btn_HappySevenDayWindow");
+                Assert.Contains("label_process text=\"1\"", game.WaitFor("精炼装备1次"));
+                game.Send("click btn_get");
+                Assert.Contains("label_receiveNum text=\"1\"", game.WaitFor("btn_finish"));
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") == 10000 && Saved(hero, "heroCommonData", "Diamond") == 20 &&
+                    hero.Saves["happySeven"]["HappySevenData"].ToString().Contains("{\"Id\":1,\"IsReceived\":true}"),
+                    "day one's task claimed");
+                game.Send("click btn_day2");
+                game.WaitFor("第2天开启");
+                game.Send("click btn_getAll");
+                game.WaitFor("还未能领取");
             }
         }
     }

@@ -63,7 +63,7 @@ namespace IxdeZo.Data
             OpenDay = data.OpenDay;
             TargetValue = data.TargetValue;
             Para2 = data.Para2;
-            GetdataKeystring(data.DataString);
+            GetdataKeystring(DataString = data.DataString);
             TaskTypeKey = (TaskType)Enum.Parse(typeof(TaskType), data.TaskTypeKey);
             TheDataGetType = (DataGetType)Enum.Parse(typeof(DataGetType), data.DataGetType);
             // All three slots are always parsed, so an empty RewardType makes Enum.Parse throw.
