@@ -41,6 +41,7 @@ namespace GameServer
             RegisterRank();
             RegisterVip();
             RegisterGuild2();
+            RegisterActivity();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
