@@ -23,6 +23,12 @@ namespace IxdeZo.UI
                     UIEventListener.Get(child.gameObject).onClick = go => JumpHelper.JumpTo(key);
                 }
             }
+            // The lucky card button deals the next card the hero holds (MagicCardPopup).
+            Transform magicCard = transform.Find("btn_MagicCardPopup");
+            if (magicCard != null)
+            {
+                UIEventListener.Get(magicCard.gameObject).onClick = go => MagicCardManager.Instance.UseNewMagicCard();
+            }
         }
     }
 }
