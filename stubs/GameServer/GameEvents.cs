@@ -35,6 +35,7 @@ namespace GameServer
             RegisterChat();
             RegisterGuild();
             RegisterFriends();
+            RegisterInvade();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>

@@ -28,5 +28,57 @@ namespace Game.Tests
                     && Saved(hero, "heroCommonData", "Gold") == 500 && Saved(hero, "heroCommonData", "Diamond") == 70, "the card used, 500 gold and 20 diamonds for 50");
             }
         }
+
+        [Fact]
+        public void RaidingAStrongerPlayersGhostLosesAndGivesItTheBounty()
+        {
+            var rival = OtherHero("Rival");
+            Seed(rival, "heroAttriData", "Strength", 500);
+            Seed(rival, "heroAttriData", "Stamina", 500);
+            using (var game = StartWithNewHero())
+            {
+                var hero = MyHero();
+                game.Send("click btn_FightWindow");
+                ClickWhenThere(game, "PVPEnemy_Mage(Rival)");
+                game.WaitFor("label_name text=\"Rival\"");
+                game.Send("click btn_Chanllenge");
+                game.WaitFor("loselbl1", 90);
+                WaitForServer(game, () => hero.LoseCount == 1 && rival.WinCount == 1 && rival.BonusScore == 10, "the raid lost");
+            }
+        }
+
+        [Fact]
+        public void AnInvadedPlayerPastStage10DefendsAgainstTheRaidersCopy()
+        {
+            var rival = OtherHero("Rival");
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurMaxStage", 11);
+                Seed(hero, "heroAttriData", "Strength", 500);
+                Seed(hero, "heroAttriData", "Stamina", 500);
+            }))
+            {
+                var hero = MyHero();
+                var raid = new LitJson.JsonData();
+                raid["HeroUUID"] = rival.HeroUUID;
+                raid["TargetUUID"] = hero.HeroUUID;
+                lock (server.State.Lock)
+                {
+                    server.Events.Handlers["invadePlayer"](null, raid);
+                }
+                game.WaitFor("winlbl2", 90);
+                WaitForServer(game, () => hero.WinCount == 1 && hero.BonusScore == 10 && rival.LoseCount == 1, "the raid defended");
+            }
+        }
+
+        /// <summary>Clicks an object of the stage (not on the screen's list) once it is there.</summary>
+        static void ClickWhenThere(GameProcess game, string name, double seconds = 60)
+        {
+            for (double waited = 0; !game.Send("click " + name).StartsWith("ok"); waited += 0.5)
+            {
+                Assert.True(waited < seconds, name + " never came:\n" + game.Log);
+                game.Send("wait 0.5");
+            }
+        }
     }
 }

@@ -195,6 +195,11 @@ namespace IxdeZo.AI
                 RoleManager.Instance.RecycleFriendHero();
                 Singleton<StageDataEventManager>.Instance.OnValueChange(null, null, "QuitSecret");
             }
+            // In the normal stage another player's ghost may walk by.
+            if (shell.CurrentStageType == StageShell.StageType.Normal)
+            {
+                shell.RequestAGhost();
+            }
             shell.EnemyPosList = MoveAPI.GetEnemyPoints(room, transform.forward);
             shell.m_PendingEnemyBorn = true;
             shell.OnEnemyBorn();

@@ -41,6 +41,14 @@ namespace IxdeZo.AI
             transform.position += toRoom.normalized * step;
         }
 
+        /// <summary>
+        /// A click on the ghost offers the raid on its player (InvadeInfoPopup).
+        /// </summary>
+        public void OnClick()
+        {
+            IxdeZo.Utils.Singleton<StageShell>.Instance.OnGhostHeroClick();
+        }
+
         public void Recycle()
         {
             targetRoom = null;
