@@ -36,6 +36,7 @@ namespace GameServer
             RegisterGuild();
             RegisterFriends();
             RegisterInvade();
+            RegisterTeam();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>

@@ -71,6 +71,32 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AFriendJoinsTheSecretStageAndItsFirstLayerPaysGold()
+        {
+            var rival = OtherHero("Rival");
+            Seed(rival, "heroCommonData", "CurrentPower", 500);
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroCommonData", "CurMaxStage", 2);
+                GameServer.GameState.LinkFriends(hero, rival);
+            }))
+            {
+                var hero = MyHero();
+                game.Send("click btn_TeamWindow");
+                game.WaitFor("SecretItem(Clone)");
+                game.Send("click SecretItem(Clone)");
+                game.WaitFor("emptyTeammate");
+                game.Send("click emptyTeammate");
+                game.WaitFor("TeamPlayerItem(Clone)");
+                game.Send("click btn_choose");
+                game.WaitFor("myTeamMateItem");
+                game.Send("click btn_go");
+                game.WaitFor("label_rewards", 120);
+                WaitForServer(game, () => hero.Saves.ContainsKey("teamSecretData") && hero.Saves["teamSecretData"]["TeamSecretData"].ToString().Contains("\"CurrentLayer\":2"), "layer 2 reached");
+            }
+        }
+
         /// <summary>Clicks an object of the stage (not on the screen's list) once it is there.</summary>
         static void ClickWhenThere(GameProcess game, string name, double seconds = 60)
         {
