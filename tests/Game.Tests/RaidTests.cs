@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J13 lucky cards and J15 raids on other players' ghosts.</summary>
+    /// <summary>J13 lucky cards, J15 raids on other players' ghosts, J12 the team secret stage.</summary>
     public sealed class RaidTests : GameTest
     {
         const string GoldOrDiamondCard = "[{\"Reward1\":{\"RewardType\":\"Gold\",\"Value\":500,\"ID\":0},\"Reward2\":{\"RewardType\":\"Diamond\",\"Value\":20,\"ID\":0}}]";
@@ -72,7 +72,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFriendJoinsTheSecretStageAndItsFirstLayerPaysGold()
+        public void AFriendJoinsTheSecretStageAndItsFirstLayerDealsALuckyCard()
         {
             var rival = OtherHero("Rival");
             Seed(rival, "heroCommonData", "CurrentPower", 500);
@@ -93,7 +93,8 @@ namespace Game.Tests
                 game.WaitFor("myTeamMateItem");
                 game.Send("click btn_go");
                 game.WaitFor("label_rewards", 120);
-                WaitForServer(game, () => hero.Saves.ContainsKey("teamSecretData") && hero.Saves["teamSecretData"]["TeamSecretData"].ToString().Contains("\"CurrentLayer\":2"), "layer 2 reached");
+                WaitForServer(game, () => hero.Saves.ContainsKey("teamSecretData") && hero.Saves["teamSecretData"]["TeamSecretData"].ToString().Contains("\"CurrentLayer\":2")
+                    && hero.Saves.ContainsKey("magicCardData") && hero.Saves["magicCardData"]["MagicCardData"].ToString().Contains("Diamond"), "layer 2 reached and a lucky card dealt");
             }
         }
 
