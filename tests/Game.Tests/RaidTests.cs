@@ -30,6 +30,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALuckyCardsSecondRewardIsRefusedWithoutDiamonds()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "magicCardData", "MagicCardData", GoldOrDiamondCard)))
+            {
+                var hero = MyHero();
+                game.Send("click btn_MagicCardPopup");
+                game.WaitFor("card3");
+                game.Send("click card1");
+                game.WaitFor("label_num text=\"x500\"");
+                game.Send("click card2");
+                game.Send("wait 1");
+                Assert.DoesNotContain("x20", game.Screen());
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") == 500 && Saved(hero, "heroCommonData", "Diamond") == 0, "500 gold and no diamonds");
+            }
+        }
+
+        [Fact]
         public void RaidingAStrongerPlayersGhostLosesAndGivesItTheBounty()
         {
             var rival = OtherHero("Rival");

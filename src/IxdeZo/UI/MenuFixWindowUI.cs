@@ -24,11 +24,7 @@ namespace IxdeZo.UI
                 }
             }
             // The lucky card button deals the next card the hero holds (MagicCardPopup).
-            Transform magicCard = transform.Find("btn_MagicCardPopup");
-            if (magicCard != null)
-            {
-                UIEventListener.Get(magicCard.gameObject).onClick = go => MagicCardManager.Instance.UseNewMagicCard();
-            }
+            UIEventListener.Get(transform.Find("btn_MagicCardPopup").gameObject).onClick = go => MagicCardManager.Instance.UseNewMagicCard();
         }
     }
 }
