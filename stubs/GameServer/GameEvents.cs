@@ -42,6 +42,8 @@ namespace GameServer
             RegisterVip();
             RegisterGuild2();
             RegisterActivity();
+            RegisterInvade();
+            RegisterTeam();
         }
 
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>

@@ -25,6 +25,8 @@ namespace IxdeZo.UI
             }
             // The timed "mystery gift": OffLineRewardManager pays it once its hour has passed.
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "mysteryGift").gameObject).onClick = go => OffLineRewardManager.Instance.GetOfflineReward();
+            // The lucky card button deals the next card the hero holds (MagicCardPopup).
+            UIEventListener.Get(transform.Find("btn_MagicCardPopup").gameObject).onClick = go => MagicCardManager.Instance.UseNewMagicCard();
         }
     }
 }
