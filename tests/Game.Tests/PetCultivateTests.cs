@@ -129,5 +129,26 @@ namespace Game.Tests
                 Assert.Contains("label_star text=\"1星\"", screen);
             }
         }
+
+        [Fact]
+        public void ThePetDyeFromTheBagTurnsAPetGold()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "petData", "PetData", Pet(1, 1, 0));
+                Seed(hero, "heroItemData", "ItemData", "34#1");
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_BagWindow");
+                game.Send("click btn_Item");
+                game.WaitFor("BagItem(Clone)");
+                game.Send("click BagItem(Clone)");
+                game.WaitFor("label_color text=\"白色\"");
+                game.Send("click petItem1");
+                Assert.Contains("label_num text=\"x0\"", game.WaitFor("label_color text=\"金色\""));
+                WaitForServer(game, () => SavedPets(hero).Contains("\"ColorType\":1") && SavedItems(hero).Contains("34#0"), "pet 1 gold for one dye");
+            }
+        }
     }
 }
