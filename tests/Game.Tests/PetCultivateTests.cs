@@ -150,5 +150,20 @@ namespace Game.Tests
                 WaitForServer(game, () => SavedPets(hero).Contains("\"ColorType\":1") && SavedItems(hero).Contains("34#0"), "pet 1 gold for one dye");
             }
         }
+
+        [Fact]
+        public void AStarredPetInTheSlotFightsBesideTheHero()
+        {
+            string pet = Pet(2, 1, 0, "[{\"AttriID\":1,\"Level\":0,\"CurrentRefineValue\":0,\"RefineTimes\":0}]").Replace("Available", "Assist");
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "petData", "PetData", pet);
+                Seed(hero, "petSlot", "PetSlotData", pet);
+            }))
+            {
+                game.Send("wait 10");
+                Assert.Contains("FightWindow", game.Screen());
+            }
+        }
     }
 }

@@ -31,6 +31,11 @@ namespace IxdeZo.Role
             RoleFxCpt = gameObject.AddComponent<RoleFxCpt>();
             foreach (ISkillData skill in petData.MySkillList)
             {
+                // Assist attributes (no effect) are bonuses PetManager reads, not skills to cast.
+                if (skill.SkillEffect == RoleSkillEffect.None)
+                {
+                    continue;
+                }
                 RoleSkillData sd = new RoleSkillData();
                 sd.Init(skill);
                 petSkills.Add(sd);
