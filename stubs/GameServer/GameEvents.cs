@@ -42,6 +42,10 @@ namespace GameServer
         /// <summary>Parses one client message and runs its handler under the state lock.</summary>
         public void Handle(Session session, string message)
         {
+            if (session.Dropped)
+            {
+                return;
+            }
             try
             {
                 var json = JsonMapper.ToObject(message);

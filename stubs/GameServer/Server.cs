@@ -14,7 +14,7 @@ using LitJson;
 namespace GameServer
 {
     /// <summary>One WebSocket connection of a game client.</summary>
-    public class Session
+    public partial class Session
     {
         readonly WebSocket socket;
         readonly object sendLock = new object();
@@ -34,6 +34,10 @@ namespace GameServer
             message["eventName"] = eventName;
             message["data"] = data;
             var bytes = Encoding.UTF8.GetBytes(message.ToJson());
+            if (Dropped)
+            {
+                return;
+            }
             lock (sendLock)
             {
                 try
@@ -54,6 +58,7 @@ namespace GameServer
 
         TcpListener listener;
         Timer dailyTimer;
+        Timer heartBeatTimer;
 
         public GameState State = new GameState();
         public GameEvents Events;
@@ -79,11 +84,13 @@ namespace GameServer
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             Task.Run(AcceptLoop);
             dailyTimer = new Timer(_ => { Events.CheckNewDay(); Events.CheckStoreRefresh(); }, null, TimeSpan.FromSeconds(30), TimeSpan.FromSeconds(30));
+            heartBeatTimer = new Timer(_ => Events.SendHeartBeats(), null, GameEvents.HeartBeatInterval, GameEvents.HeartBeatInterval);
         }
 
         public void Stop()
         {
             dailyTimer.Dispose();
+            heartBeatTimer.Dispose();
             listener.Stop();
         }
 
@@ -214,7 +221,11 @@ namespace GameServer
                     var result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
                     if (result.MessageType == WebSocketMessageType.Close)
                     {
-                        await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
+                        // A dropped connection's close is not answered: the link just ends.
+                        if (!session.Dropped)
+                        {
+                            await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
+                        }
                         break;
                     }
                     message.Write(buffer, 0, result.Count);
