@@ -23,58 +23,11 @@ namespace GameServer
             return others.Count == 0 ? null : others[invadeRandom.Next(others.Count)];
         }
 
-        static JsonData InvadeSavedObject(Hero hero, string saveEvent, params string[] fields)
-        {
-            var data = new JsonData();
-            data.SetJsonType(JsonType.Object);
-            foreach (var field in fields)
-            {
-                data[field] = SavedString(hero, saveEvent, field, "[]");
-            }
-            return data;
-        }
-
-        static JsonData InvadeSavedArray(Hero hero, string saveEvent)
-        {
-            JsonData save;
-            if (hero.Saves.TryGetValue(saveEvent, out save) && save.IsArray)
-            {
-                return save;
-            }
-            var list = new JsonData();
-            list.SetJsonType(JsonType.Array);
-            return list;
-        }
-
         /// <summary>The full copy of a hero that a raid fights (the client's InvadeHeroInfo.RefreshPVPData), with its bounty.</summary>
         public static JsonData InvadeHeroData(Hero hero)
         {
-            var data = new JsonData();
-            data["HeroUUID"] = hero.HeroUUID;
-            data["Name"] = hero.Name;
-            data["HeroType"] = hero.HeroType;
-            data["CurLevel"] = int.Parse(SavedString(hero, "heroCommonData", "CurLevel", "1"), CultureInfo.InvariantCulture);
-            data["UpgradeLevel"] = UpgradeLevel(hero);
+            var data = FightCopy(hero);
             data["Power"] = (int)double.Parse(SavedString(hero, "heroCommonData", "CurrentPower", "0"), CultureInfo.InvariantCulture);
-            data["GeniusData"] = InvadeSavedObject(hero, "heroGeniusData", "GeniusData", "GeniusSlotData");
-            var attri = new JsonData();
-            foreach (var attribute in new[] { "Strength", "Spirit", "Intelligence", "Agility", "Stamina", "Luck" })
-            {
-                attri[attribute] = double.Parse(SavedString(hero, "heroAttriData", attribute, "0"), CultureInfo.InvariantCulture);
-            }
-            data["AttriData"] = attri;
-            data["EquipData"] = SavedString(hero, "heroEquipData", "WearEquipData", "[]");
-            data["SkillData"] = InvadeSavedObject(hero, "heroSkillData", "SkillData", "SkillSlotData");
-            data["RefineData"] = InvadeSavedArray(hero, "heroRefineData");
-            data["FashionData"] = SavedString(hero, "heroFashionData", "WearFashionData", "[]");
-            data["ArtifactData"] = InvadeSavedArray(hero, "heroArtifactData");
-            data["HeroDungeonData"] = InvadeSavedArray(hero, "heroDungeonData");
-            data["HeroPetSlotData"] = SavedString(hero, "petSlot", "PetSlotData", "[]");
-            var guild = new JsonData();
-            guild["HPbonusValue"] = 0.0;
-            guild["DMGbonusValue"] = 0.0;
-            data["GuildData"] = guild;
-            data["JewelData"] = SavedString(hero, "saveEquipedJewelData", "EquipedJewelData", "[]");
             data["BonusScore"] = hero.BonusScore;
             data["WinCount"] = hero.WinCount;
             data["LoseCount"] = hero.LoseCount;

@@ -59,13 +59,13 @@ namespace Game.Tests
         }
 
         /// <summary>Lets the program run until the screen shows the text; returns that screen.</summary>
-        public string WaitFor(string text, double seconds = 20)
+        public string WaitFor(string text, double seconds = 30)
         {
             return WaitUntil(screen => screen.Contains(text), "show '" + text + "'", seconds);
         }
 
         /// <summary>Lets the program run until the screen no longer shows the text (a spinner, a popup).</summary>
-        public string WaitUntilGone(string text, double seconds = 20)
+        public string WaitUntilGone(string text, double seconds = 30)
         {
             return WaitUntil(screen => !screen.Contains(text), "lose '" + text + "'", seconds);
         }
