@@ -207,53 +207,27 @@ namespace GameServer
     {
         void RegisterGuild2()
         {
-            Handlers["initGuildDonateData"] = (session, data) => SendGuildDonateData(session, data, "initGuildDonateData");
-            Handlers["getGuildDonateData"] = (session, data) => SendGuildDonateData(session, data, "getGuildDonateData");
+            Handlers["initGuildDonateData"] = (session, data) => SendGuildData(session, data, "initGuildDonateData", "guildData", state.GuildDonateData);
+            Handlers["getGuildDonateData"] = (session, data) => SendGuildData(session, data, "getGuildDonateData", "guildData", state.GuildDonateData);
             Handlers["guildDonate"] = GuildDonate;
             Handlers["learnGuildTech"] = LearnGuildTech;
             // Nothing reads their replies but the waiting spinner.
             Handlers["initGuildTechData"] = (session, data) => session.Send("initGuildTechData", Reply(true));
             Handlers["getGuildTechData"] = (session, data) => session.Send("getGuildTechData", Reply(true));
             // The client keeps the guild tasks; the reply's guildData is not read.
-            Handlers["initGuildTaskData"] = (session, data) => SendGuildTaskData(session, data, "initGuildTaskData");
-            Handlers["getGuildTaskData"] = (session, data) => SendGuildTaskData(session, data, "getGuildTaskData");
-            Handlers["initGuildGiftData"] = (session, data) => SendGuildGiftData(session, data, "initGuildGiftData");
-            Handlers["getGuildGiftData"] = (session, data) => SendGuildGiftData(session, data, "getGuildGiftData");
+            Handlers["initGuildTaskData"] = (session, data) => SendGuildData(session, data, "initGuildTaskData", "guildData", hero => EmptyObject());
+            Handlers["getGuildTaskData"] = (session, data) => SendGuildData(session, data, "getGuildTaskData", "guildData", hero => EmptyObject());
+            Handlers["initGuildGiftData"] = (session, data) => SendGuildData(session, data, "initGuildGiftData", "guildGiftData", state.GuildGiftData);
+            Handlers["getGuildGiftData"] = (session, data) => SendGuildData(session, data, "getGuildGiftData", "guildGiftData", state.GuildGiftData);
             Handlers["sendGeniusRequest"] = SendGeniusRequest;
             Handlers["sendAGeniusFrag"] = SendAGeniusFrag;
-            Handlers["initGuildBossData"] = (session, data) => SendGuildBossData(session, data, "initGuildBossData");
-            Handlers["getGuildBossData"] = (session, data) => SendGuildBossData(session, data, "getGuildBossData");
+            Handlers["initGuildBossData"] = (session, data) => SendGuildData(session, data, "initGuildBossData", "guildData", hero => GuildBossData(session, hero));
+            Handlers["getGuildBossData"] = (session, data) => SendGuildData(session, data, "getGuildBossData", "guildData", hero => GuildBossData(session, hero));
             Handlers["encourageGuildBossFight"] = EncourageGuildBossFight;
             Handlers["guildBossFightStart"] = GuildBossFightStart;
             Handlers["guildBossFightDamageData"] = GuildBossFightDamageData;
             Handlers["getGuildBossRankData"] = GetGuildBossRankData;
             Handlers["saveTechBonus"] = (session, data) => state.Save(HeroOf(session, data, "myUUID"), "saveTechBonus", data);
-        }
-
-        void SendGuildDonateData(Session session, JsonData data, string eventName)
-        {
-            var hero = HeroOf(session, data, "myUUID");
-            if (hero.Guild == null)
-            {
-                session.Send(eventName, GuildFail("你还没有加入公会"));
-                return;
-            }
-            var reply = Reply(true);
-            reply["guildData"] = state.GuildDonateData(hero);
-            session.Send(eventName, reply);
-        }
-
-        void SendGuildTaskData(Session session, JsonData data, string eventName)
-        {
-            var hero = HeroOf(session, data, "myUUID");
-            if (hero.Guild == null)
-            {
-                session.Send(eventName, GuildFail("你还没有加入公会"));
-                return;
-            }
-            var reply = Reply(true);
-            reply["guildData"] = EmptyObject();
-            session.Send(eventName, reply);
         }
 
         /// <summary>One donation a game day: the guild gets the experience, the donate log the hero.</summary>
@@ -304,19 +278,6 @@ namespace GameServer
             session.Send("learnGuildTech", Reply(true));
         }
     
-        void SendGuildGiftData(Session session, JsonData data, string eventName)
-        {
-            var hero = HeroOf(session, data, "myUUID");
-            if (hero.Guild == null)
-            {
-                session.Send(eventName, GuildFail("你还没有加入公会"));
-                return;
-            }
-            var reply = Reply(true);
-            reply["guildGiftData"] = state.GuildGiftData(hero);
-            session.Send(eventName, reply);
-        }
-
         /// <summary>One request a game day.</summary>
         void SendGeniusRequest(Session session, JsonData data)
         {
@@ -370,14 +331,9 @@ namespace GameServer
             session.Send("sendAGeniusFrag", reply);
         }
     
-        void SendGuildBossData(Session session, JsonData data, string eventName)
+        /// <summary>The guild boss part of the guild data; the first ask of a game week also pushes the reward reset.</summary>
+        JsonData GuildBossData(Session session, Hero hero)
         {
-            var hero = HeroOf(session, data, "myUUID");
-            if (hero.Guild == null)
-            {
-                session.Send(eventName, GuildFail("你还没有加入公会"));
-                return;
-            }
             // A new week starts the client's boss reward records afresh.
             var day = GameState.GameDayOf(state.Now);
             var week = day.AddDays(-(((int)day.DayOfWeek + 6) % 7));
@@ -388,9 +344,7 @@ namespace GameServer
             }
             var guildData = new JsonData();
             guildData["guildBossData"] = state.GuildBossData(hero);
-            var reply = Reply(true);
-            reply["guildData"] = guildData;
-            session.Send(eventName, reply);
+            return guildData;
         }
 
         void EncourageGuildBossFight(Session session, JsonData data)

@@ -212,8 +212,8 @@ namespace GameServer
             Handlers["getRecomGuildList"] = GetRecomGuildList;
             Handlers["joinAGuild"] = JoinAGuild;
             Handlers["getMyGuildData"] = GetMyGuildData;
-            Handlers["initGuildMainData"] = (session, data) => SendGuildMainData(session, data, "initGuildMainData");
-            Handlers["getGuildMainData"] = (session, data) => SendGuildMainData(session, data, "getGuildMainData");
+            Handlers["initGuildMainData"] = (session, data) => SendGuildData(session, data, "initGuildMainData", "guildData", state.GuildMainData);
+            Handlers["getGuildMainData"] = (session, data) => SendGuildData(session, data, "getGuildMainData", "guildData", state.GuildMainData);
             Handlers["changeGuildSetting"] = ChangeGuildSetting;
             Handlers["exitGuild"] = ExitGuild;
             Handlers["dissolveGuild"] = DissolveGuild;
@@ -398,7 +398,8 @@ namespace GameServer
             session.Send("getMyGuildData", reply);
         }
 
-        void SendGuildMainData(Session session, JsonData data, string eventName)
+        /// <summary>Answers with one part of the hero's guild data under the key, or a failure while the hero has no guild.</summary>
+        void SendGuildData(Session session, JsonData data, string eventName, string key, Func<Hero, JsonData> guildData)
         {
             var hero = HeroOf(session, data, "myUUID");
             if (hero.Guild == null)
@@ -407,7 +408,7 @@ namespace GameServer
                 return;
             }
             var reply = Reply(true);
-            reply["guildData"] = state.GuildMainData(hero);
+            reply[key] = guildData(hero);
             session.Send(eventName, reply);
         }
 
