@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -97,7 +98,7 @@ namespace Game.Tests
         }
 
         /// <summary>Lets the program run until the server's state, read under its lock, shows what is awaited
-        /// (saves are batched: the client sends some every 5 s).</summary>
+        /// (saves are batched: the client sends some every 5 s; a save or entry that has not come yet is not there).</summary>
         protected void WaitForServer(GameProcess game, Func<bool> done, string what, double seconds = 15)
         {
             var clock = Stopwatch.StartNew();
@@ -105,8 +106,14 @@ namespace Game.Tests
             {
                 lock (server.State.Lock)
                 {
-                    if (done())
-                        return;
+                    try
+                    {
+                        if (done())
+                            return;
+                    }
+                    catch (KeyNotFoundException)
+                    {
+                    }
                 }
                 Assert.True(clock.Elapsed.TotalSeconds < seconds, "the server never had " + what + ":\n" + game.Log);
                 game.Send("wait 0.5");
