@@ -62,7 +62,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VolumesAndAutoSellSettingsAreKeptWhenTheSettingsOpenAgain()
+        public void VolumesAndAutoSellSettingsAreKeptWhenTheSettingsOpenAgainAndAfterARestart()
         {
             using (var game = StartWithNewHero())
             {
@@ -88,6 +88,16 @@ namespace Game.Tests
                 game.Send("click btn_SettingPopup");
                 game.Send("click btn_fightSetting");
                 Assert.Contains("btn_Blue\n      on\n    btn_Purple", game.WaitFor("btn_Gold").Replace("\r", ""));
+                game.Quit();
+            }
+            using (var game = StartGame())
+            {
+                Login(game).WaitFor("SelectHeroWindow");
+                game.Send("click btn_start");
+                game.WaitFor("\n  FightWindow");
+                game.Send("click btn_SettingPopup");
+                game.Send("click btn_setting");
+                Assert.Contains("backVolumeSlider value=0.3", game.WaitFor("backVolumeSlider"));
             }
         }
 

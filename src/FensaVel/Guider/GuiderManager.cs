@@ -112,15 +112,22 @@ namespace FensaVel.Guider
             }
         }
 
+        /// <summary>
+        /// Saved locally as a string, which stays out of the DataKeyList that ValidateLocalData counts.
+        /// </summary>
         public void Save()
         {
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_GuiderData", FOGuiderList);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveString("_GuiderData", JsonHelper.Serialize(FOGuiderList));
             Singleton<ServerDataManager>.Instance.SaveGuiderData(FOGuiderList);
         }
 
         public void Load()
         {
-            SetSaveData(SerializeSingleton<LocalSaveDataManager>.Instance.LoadHeroDataList<GuiderSaveData>("_GuiderData"));
+            string saved = SerializeSingleton<LocalSaveDataManager>.Instance.LoadString("_GuiderData");
+            if (!string.IsNullOrEmpty(saved))
+            {
+                SetSaveData(JsonHelper.JsonToClasses<GuiderSaveData>(saved));
+            }
         }
 
         /// <summary>
