@@ -56,12 +56,14 @@ namespace Game.Tests
             return game;
         }
 
-        /// <summary>Creates a hero and quits, lets the test change the hero's saves on the server, then starts on a
-        /// new device, which takes the hero from those saves: the main menu and the fight are up.</summary>
-        protected GameProcess StartWithSavedHero(Action<GameServer.Hero> changeSaves)
+        /// <summary>Creates a hero (and lets the test play it first) and quits, lets the test change the hero's saves on
+        /// the server, then starts on a new device, which takes the hero from those saves: the main menu and the fight are up.</summary>
+        protected GameProcess StartWithSavedHero(Action<GameServer.Hero> changeSaves, Action<GameProcess> playNewHero = null)
         {
             using (var first = StartWithNewHero())
             {
+                if (playNewHero != null)
+                    playNewHero(first);
                 first.Quit();
             }
             lock (server.State.Lock)

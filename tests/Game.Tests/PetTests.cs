@@ -32,6 +32,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNewHerosPetEggOpensFromTheMainMenuOnceTheFirstStageIsCleared()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "CurMaxStage", 2), newHero =>
+            {
+                newHero.Send("click btn_petEgg");
+                newHero.WaitFor("通过第1关解锁");
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_petEgg");
+                Assert.Contains("label_title text=\"宠物蛋\"", game.WaitFor("PetChestPopup"));
+                WaitForServer(game, () => hero.Saves["petEgg"]["PetEggData"].ToString() == "[]"
+                    && hero.Saves["petData"]["PetData"].ToString().Contains("\"CurrentStar\":1,"), "the egg opened into a pet");
+            }
+        }
+
+        [Fact]
         public void APetIsDeployedToTheFirstSlotAndRecalled()
         {
             using (var game = StartWithSavedHero(hero => Seed(hero, "petData", "PetData",
