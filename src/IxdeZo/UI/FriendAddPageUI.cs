@@ -47,7 +47,7 @@ namespace IxdeZo.UI
             {
                 searchResult.SetFriendInfo(searched);
             }
-            FriendPageHelper.Clear(recomList);
+            MMUIHelper.DestroyAllChildren(recomList);
             foreach (FriendInfo friend in Singleton<FriendsManager>.Instance.RecommendFriendList)
             {
                 FriendPageHelper.AddItem<RecomFriendItemUI>(recomItemPrefab, recomList, friend.Name).SetFriendInfo(friend);

@@ -21,7 +21,7 @@ namespace IxdeZo.UI
 
         public override void RefreshUI()
         {
-            FriendPageHelper.Clear(applyList);
+            MMUIHelper.DestroyAllChildren(applyList);
             foreach (FriendRequestInfo request in Singleton<FriendsManager>.Instance.FriendRequestList)
             {
                 FriendPageHelper.AddItem<FriendRequestItemUI>(requestItemPrefab, applyList, request.Name).SetRequestInfo(request);

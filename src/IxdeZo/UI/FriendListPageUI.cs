@@ -28,7 +28,7 @@ namespace IxdeZo.UI
 
         public override void RefreshUI()
         {
-            FriendPageHelper.Clear(friendList);
+            MMUIHelper.DestroyAllChildren(friendList);
             foreach (FriendInfo friend in Singleton<FriendsManager>.Instance.FriendsList)
             {
                 FriendPageHelper.AddItem<FriendItemUI>(friendItemPrefab, friendList, friend.Name).SetFriendInfo(friend);

@@ -8,14 +8,6 @@ namespace IxdeZo.UI
     /// </summary>
     public static class FriendPageHelper
     {
-        public static void Clear(Transform list)
-        {
-            foreach (Transform child in list)
-            {
-                Object.Destroy(child.gameObject);
-            }
-        }
-
         public static T AddItem<T>(GameObject prefab, Transform list, string name) where T : Component
         {
             GameObject item = (GameObject)Object.Instantiate(prefab);

@@ -31,10 +31,7 @@ namespace IxdeZo.UI
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
-            foreach (Transform child in friendGrid.transform)
-            {
-                Destroy(child.gameObject);
-            }
+            MMUIHelper.DestroyAllChildren(friendGrid.transform);
             foreach (FriendInfo friend in FriendsManager.Instance.FriendsList)
             {
                 FriendInfo thisFriend = friend;

@@ -31,10 +31,7 @@ namespace IxdeZo.UI
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
-            foreach (Transform child in secretGrid.transform)
-            {
-                Destroy(child.gameObject);
-            }
+            MMUIHelper.DestroyAllChildren(secretGrid.transform);
             foreach (TeamSecretInfo secret in SecretStageManager.Instance.AllSecretInfoList)
             {
                 TeamSecretInfo thisSecret = secret;
