@@ -34,17 +34,23 @@ namespace IxdeZo.UI
         {
             base.OnWindowOpen(hash, windowInfoData);
             callBack = hash["CallBack"] as Action;
-            StringBuilder builder = new StringBuilder();
-            foreach (CommonRewardData reward in (List<CommonRewardData>)hash["RewardList"])
-            {
-                builder.AppendLine(reward.ToString());
-            }
-            label_rewards.text = builder.ToString().TrimEnd();
+            label_rewards.text = RewardLines((List<CommonRewardData>)hash["RewardList"]);
             float showTime = (float)hash["ShowTime"];
             if (showTime > 0)
             {
                 TimeHelper.StartDelayAction(() => MMUIManager.Instance.CloseWindow(WindowInfo.WindowKeyName), showTime);
             }
+        }
+
+        /// <summary>The rewards, a line each (the reward popups of pets show theirs the same way).</summary>
+        public static string RewardLines(List<CommonRewardData> rewards)
+        {
+            StringBuilder builder = new StringBuilder();
+            foreach (CommonRewardData reward in rewards)
+            {
+                builder.AppendLine(reward.ToString());
+            }
+            return builder.ToString().TrimEnd();
         }
 
         public override void OnWindowClose(Hashtable hash)

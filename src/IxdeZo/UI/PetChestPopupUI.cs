@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 using IxdeZo.Data;
 using FensaVel.UI;
@@ -34,12 +33,7 @@ namespace IxdeZo.UI
         {
             base.OnWindowOpen(hash, windowInfoData);
             label_title.text = (string)hash["ChestType"] == "PetGift" ? "宠物礼包" : "宠物蛋";
-            StringBuilder builder = new StringBuilder();
-            foreach (CommonRewardData reward in (List<CommonRewardData>)hash["RewardList"])
-            {
-                builder.AppendLine(reward.ToString());
-            }
-            label_rewards.text = builder.ToString().TrimEnd();
+            label_rewards.text = CommonRewardPopupUI.RewardLines((List<CommonRewardData>)hash["RewardList"]);
         }
     }
 }

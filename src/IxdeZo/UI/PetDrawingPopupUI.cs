@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 using IxdeZo.Data;
 using FensaVel.UI;
@@ -47,12 +46,7 @@ namespace IxdeZo.UI
             base.OnWindowOpen(hash, windowInfoData);
             closeCallBack = hash["CloseCallBack"] as Action;
             againCallBack = hash["AgainCallBack"] as Action;
-            StringBuilder builder = new StringBuilder();
-            foreach (CommonRewardData reward in (List<CommonRewardData>)hash["RewardList"])
-            {
-                builder.AppendLine(reward.ToString());
-            }
-            label_rewards.text = builder.ToString().TrimEnd();
+            label_rewards.text = CommonRewardPopupUI.RewardLines((List<CommonRewardData>)hash["RewardList"]);
         }
 
         public override void OnWindowClose(Hashtable hash)
