@@ -84,8 +84,8 @@ namespace Game.Tests
                 game.Send("click btn_enter");
                 Assert.Contains("首次通关第1层获得", game.WaitFor("levelItem1"));
                 game.Send("click UIRoot/DungeonDetailWindow/grid/levelItem1/btn_challenge");
-                WaitForServer(game, () => hero.Saves.ContainsKey("heroArtifactData") && hero.Saves["heroArtifactData"].Count == 1
-                    && hero.Saves.ContainsKey("heroDungeonData") && hero.Saves["heroDungeonData"][0]["PassStageId"].ToString() == "2", "artifact 1 and dungeon level 1 cleared", 120);
+                WaitForServer(game, () => hero.Saves["heroArtifactData"].Count == 1
+                    && hero.Saves["heroDungeonData"][0]["PassStageId"].ToString() == "2", "artifact 1 and dungeon level 1 cleared", 120);
                 game.Send("click btn_DungeonWindow");
                 game.Send("click btn_enter");
                 var screen = game.WaitFor("levelItem2");

@@ -19,7 +19,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("\n  StrengthenPopup", game.Screen());
                 // Passing stage 1 unlocks the talents and finishes the Welcome guide.
                 game.Send("click btn_FightWindow");
-                WaitForServer(game, () => hero.Saves.ContainsKey("guiderData") && hero.Saves["guiderData"]["GuiderData"].ToString().Contains("\"IsFinished\":true"), "the Welcome guide finished", 90);
+                WaitForServer(game, () => hero.Saves["guiderData"]["GuiderData"].ToString().Contains("\"IsFinished\":true"), "the Welcome guide finished", 90);
                 game.Send("click btn_StrengthenPopup");
                 game.Send("click btn_genius");
                 // The talent window, its free draw marked new.

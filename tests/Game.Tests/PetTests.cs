@@ -59,7 +59,7 @@ namespace Game.Tests
                 game.Send("click btn_PetWindow");
                 game.WaitFor("label_name text=\"圣光战马\"");
                 game.Send("click PetBookItem(Clone)");
-                WaitForServer(game, () => hero.Saves.ContainsKey("petSlot") && hero.Saves["petSlot"]["PetSlotData"].ToString().Contains("\"PetId\":1"), "the pet in slot 1");
+                WaitForServer(game, () => hero.Saves["petSlot"]["PetSlotData"].ToString().Contains("\"PetId\":1"), "the pet in slot 1");
                 Assert.Contains("petIcon sprite=p1", game.WaitFor("assist"));
                 game.Send("click pet1");
                 WaitForServer(game, () => hero.Saves["petSlot"]["PetSlotData"].ToString() == "[]", "slot 1 empty again");

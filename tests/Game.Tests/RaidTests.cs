@@ -110,8 +110,8 @@ namespace Game.Tests
                 game.WaitFor("myTeamMateItem");
                 game.Send("click btn_go");
                 game.WaitFor("label_rewards", 120);
-                WaitForServer(game, () => hero.Saves.ContainsKey("teamSecretData") && hero.Saves["teamSecretData"]["TeamSecretData"].ToString().Contains("\"CurrentLayer\":2")
-                    && hero.Saves.ContainsKey("magicCardData") && hero.Saves["magicCardData"]["MagicCardData"].ToString().Contains("Diamond"), "layer 2 reached and a lucky card dealt");
+                WaitForServer(game, () => hero.Saves["teamSecretData"]["TeamSecretData"].ToString().Contains("\"CurrentLayer\":2")
+                    && hero.Saves["magicCardData"]["MagicCardData"].ToString().Contains("Diamond"), "layer 2 reached and a lucky card dealt");
             }
         }
 
