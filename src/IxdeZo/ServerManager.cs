@@ -211,6 +211,8 @@ namespace IxdeZo
 
         void OnWebSocketOpen(WebSocket webSocket)
         {
+            // The request still waiting for its reply, kept before the rebind replaces CachedRequest.
+            CachedWaitingRequest pending = IsWaiting ? CachedRequest : null;
             // First connect: hide the spinner and set up data caches; later opens count as
             // reconnects and rebind the hero.
             if (!GameManager.IsGameStart)
@@ -226,9 +228,9 @@ namespace IxdeZo
             }
             // Runs after the rebind is sent, so the pending request follows reConnect on the new
             // socket.
-            if (CachedRequest != null)
+            if (pending != null)
             {
-                CachedRequest.Resend();
+                pending.Resend();
             }
         }
 
@@ -473,11 +475,18 @@ namespace IxdeZo
             Debug.Log("try to reconnect to server");
             this.IsReconnecting = true;
             this.SetWaitObjState(true, true);
-            // Closing only when a URI was given by Connect(string); the close and error handlers
-            // then drive the reopen.
+            // Closing only when a URI was given by Connect(string); the error handler then drives
+            // the reopen. A socket already closed raises no event, so it is reopened here.
             if (CachedDistrictUri != String.Empty)
             {
-                EDWebSocket.Close();
+                if (EDWebSocket.IsOpen)
+                {
+                    EDWebSocket.Close();
+                }
+                else
+                {
+                    EDWebSocket.ForceOpen();
+                }
             }
         }
 

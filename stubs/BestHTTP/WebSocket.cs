@@ -30,6 +30,12 @@ namespace BestHTTP.WebSocket
             this.uri = uri;
         }
 
+        /// <summary>True from the open event until the connection is closed or fails.</summary>
+        public bool IsOpen
+        {
+            get { var current = socket; return current != null && current.State == WebSocketState.Open; }
+        }
+
         public void Open()
         {
             if (socket != null)

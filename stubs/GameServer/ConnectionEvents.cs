@@ -1,5 +1,5 @@
 // The stand-in game server: staying connected — the heartbeat sent to the heroes online, and a
-// connection a test drops as a lost network would.
+// connection a test drops or cuts as a lost network would.
 using System;
 using LitJson;
 
@@ -12,6 +12,12 @@ namespace GameServer
         /// not answered (its socket then fails, as on a lost network).
         /// </summary>
         public bool Dropped;
+
+        /// <summary>Ends the link without a close handshake: the client's socket fails with an error.</summary>
+        public void Cut()
+        {
+            socket.Abort();
+        }
     }
 
     public partial class GameEvents
@@ -51,6 +57,18 @@ namespace GameServer
                 }
                 session.Dropped = true;
                 OnClosed(session);
+            }
+        }
+
+        /// <summary>Cuts the hero's connection as a failing network does: the client sees an error at once.</summary>
+        public void CutConnection(Hero hero)
+        {
+            lock (state.Lock)
+            {
+                if (hero.Session != null)
+                {
+                    hero.Session.Cut();
+                }
             }
         }
     }

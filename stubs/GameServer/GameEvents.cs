@@ -124,6 +124,11 @@ namespace GameServer
                 session.Hero.LastTime = state.Now;
                 session.Hero.Session = null;
             }
+            // A session that this one replaces (a rebind after a silent drop) has ended.
+            if (hero.Session != null && hero.Session != session)
+            {
+                hero.LastTime = state.Now;
+            }
             session.Hero = hero;
             hero.Session = session;
         }

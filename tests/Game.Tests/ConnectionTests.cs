@@ -31,5 +31,19 @@ namespace Game.Tests
                 Assert.DoesNotContain("WaitingObj", game.Screen());
             }
         }
+
+        [Fact]
+        public void ARequestWaitingWhenTheLinkIsCutIsAnsweredAfterTheReconnect()
+        {
+            server.State.CreateGuild(OtherHero("会长"), "龙之谷", 1, "ReceiveAll", 0, "欢迎加入");
+            using (var game = StartWithNewHero())
+            {
+                server.Events.CutConnection(MyHero());
+                // The guild list's request is lost with the link: the spinner times out, a new link opens
+                // and the request is sent again on it.
+                game.Send("click btn_GuildMainWindow");
+                game.WaitFor("龙之谷", 40);
+            }
+        }
     }
 }
