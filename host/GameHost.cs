@@ -5,6 +5,7 @@
 // The builders add the game's scene components by type and set their public fields directly; only the private
 // [SerializeField] fields that a scene would fill (SplashSceneManager's, BGMManager's) are set through reflection.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using IxdeZo;
@@ -21,6 +22,8 @@ namespace Host
     //   --data-path DIR      where PlayerPrefs are kept (Application.persistentDataPath)
     //   --serve [PORT]       also start the stand-in game server in this process on 127.0.0.1 (0 or no port = a
     //                        free port); the two addresses default to it
+    //   --activity BUTTON[=DISCOUNT]  with --serve: also run that activity of the server's OptionalActivities (a
+    //                        double or a discount, with its price factor, e.g. btn_geniusTence=0.8); may repeat
     public class HostSettings
     {
         public string DistrictListUri;
@@ -28,6 +31,7 @@ namespace Host
         public string DeviceId;
         public string DataPath;
         public int? ServePort;
+        public List<string> Activities = new List<string>();
 
         public static HostSettings Parse(string[] args)
         {
@@ -41,11 +45,12 @@ namespace Host
                     case "--server": s.ServerUri = value; i++; break;
                     case "--device-id": s.DeviceId = value; i++; break;
                     case "--data-path": s.DataPath = value; i++; break;
+                    case "--activity": s.Activities.Add(value); i++; break;
                     case "--serve":
                         s.ServePort = value != null ? int.Parse(value, CultureInfo.InvariantCulture) : 0;
                         if (value != null) i++;
                         break;
-                    default: throw new ArgumentException("unknown option " + args[i] + " (--district-list URL, --server URL, --device-id ID, --data-path DIR, --serve [PORT])");
+                    default: throw new ArgumentException("unknown option " + args[i] + " (--district-list URL, --server URL, --device-id ID, --data-path DIR, --serve [PORT], --activity BUTTON[=DISCOUNT])");
                 }
             }
             return s;

@@ -16,6 +16,19 @@ if (settings.ServePort != null)
 {
     var server = new GameServer.Server();
     server.Start(settings.ServePort.Value);
+    try
+    {
+        foreach (string activity in settings.Activities)
+        {
+            var parts = activity.Split('=');
+            server.State.StartActivity(parts[0], parts.Length > 1 ? double.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 0);
+        }
+    }
+    catch (ArgumentException e)
+    {
+        Console.Error.WriteLine(e.Message);
+        return 2;
+    }
     settings.DistrictListUri ??= "http://127.0.0.1:" + server.Port + GameServer.Server.DistrictListPath;
     settings.ServerUri ??= server.WebSocketUrl;
 }

@@ -43,6 +43,7 @@ public class LocalData : MonoSingleton<LocalData>
     public List<GuildBossAttendRewardData> GuildBossAttendRewardDataList;
     public List<GuildBossData> GuildBossDataList;
     public List<EncourageCostData> GuildBossEncourageCostDataList;
+    public List<GuildBossRankRewardData> GuildBossRankRewardDataList;
     public List<GuildBossTotalDamageRewardData> GuildBossTotalDamageRewardDataList;
     public List<GuildCommonSetting> GuildCommonSettingList;
     public List<GuildStoreData> GuildStoreDataList;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using LitJson;
 
 namespace GameServer
@@ -47,6 +48,8 @@ namespace GameServer
         public double BossTotalDamage;
         /// <summary>The game week (from Monday 05:00) whose boss rewards the hero's client has started.</summary>
         public DateTime BossRewardWeek;
+        /// <summary>The game week whose guild boss rank prize the hero has been mailed.</summary>
+        public DateTime BossRankPrizeWeek;
         /// <summary>The game day of the hero's last talent request.</summary>
         public DateTime GiftRequestDay;
     }
@@ -62,6 +65,32 @@ namespace GameServer
         /// chief's health as the client reckons it (MaxHP times GuildBossHPScale).
         /// </summary>
         public static readonly int[] GuildBossMaxHP = { 0, 1500, 1500 };
+
+        /// <summary>
+        /// The guild boss rank prizes (the client's GuildBossRankRewardDataList rows): a guild placed up to
+        /// UpToRank in the damage rank gets these rewards.
+        /// </summary>
+        public static readonly (int UpToRank, (string Type, int Value, int ID)[] Rewards)[] GuildBossRankPrizes =
+        {
+            (1, new[] { ("Diamond", 300, 0), ("GuildGold", 200, 0) }),
+            (2, new[] { ("Diamond", 200, 0), ("GuildGold", 150, 0) }),
+            (3, new[] { ("Diamond", 150, 0), ("GuildGold", 100, 0) }),
+            (10, new[] { ("Diamond", 100, 0), ("GuildGold", 50, 0) }),
+            (int.MaxValue, new[] { ("Gold", 20000, 0), ("GuildGold", 20, 0) }),
+        };
+
+        /// <summary>The game week (from Monday 05:00) of a time.</summary>
+        public static DateTime GameWeekOf(DateTime time)
+        {
+            var day = GameDayOf(time);
+            return day.AddDays(-(((int)day.DayOfWeek + 6) % 7));
+        }
+
+        /// <summary>Every guild by the damage it has dealt to its bosses, most first.</summary>
+        public List<Guild> GuildBossRank()
+        {
+            return Guilds.OrderByDescending(g => g.BossTotalDamage).ToList();
+        }
 
         /// <summary>Starts the hero's boss counters afresh on a new game day.</summary>
         public void CheckBossDay(Hero hero)
@@ -227,6 +256,7 @@ namespace GameServer
             Handlers["guildBossFightStart"] = GuildBossFightStart;
             Handlers["guildBossFightDamageData"] = GuildBossFightDamageData;
             Handlers["getGuildBossRankData"] = GetGuildBossRankData;
+            Handlers["getGuildBossRankReward"] = GetGuildBossRankReward;
             Handlers["saveTechBonus"] = (session, data) => state.Save(HeroOf(session, data, "myUUID"), "saveTechBonus", data);
         }
 
@@ -335,8 +365,7 @@ namespace GameServer
         JsonData GuildBossData(Session session, Hero hero)
         {
             // A new week starts the client's boss reward records afresh.
-            var day = GameState.GameDayOf(state.Now);
-            var week = day.AddDays(-(((int)day.DayOfWeek + 6) % 7));
+            var week = GameState.GameWeekOf(state.Now);
             if (hero.BossRewardWeek != week)
             {
                 hero.BossRewardWeek = week;
@@ -401,8 +430,7 @@ namespace GameServer
         /// <summary>Every guild by the damage it has dealt to its bosses.</summary>
         void GetGuildBossRankData(Session session, JsonData data)
         {
-            var guilds = new List<Guild>(state.Guilds);
-            guilds.Sort((a, b) => b.BossTotalDamage.CompareTo(a.BossTotalDamage));
+            var guilds = state.GuildBossRank();
             var list = new JsonData();
             list.SetJsonType(JsonType.Array);
             for (int i = 0; i < guilds.Count; i++)
@@ -419,6 +447,36 @@ namespace GameServer
             var reply = Reply(true);
             reply["guildBossRankList"] = list;
             session.Send("getGuildBossRankData", reply);
+        }
+
+        /// <summary>Mails the prize of the guild's place in the boss damage rank, once a game week.</summary>
+        void GetGuildBossRankReward(Session session, JsonData data)
+        {
+            var hero = HeroOf(session, data, "myUUID");
+            var week = GameState.GameWeekOf(state.Now);
+            string error = null;
+            if (hero.Guild == null)
+            {
+                error = "你还没有加入公会";
+            }
+            else if (hero.Guild.BossTotalDamage <= 0)
+            {
+                error = "公会还没有对首领造成伤害";
+            }
+            else if (hero.BossRankPrizeWeek == week)
+            {
+                error = "本周的排名奖励已经领取";
+            }
+            if (error != null)
+            {
+                session.Send("getGuildBossRankReward", GuildFail(error));
+                return;
+            }
+            hero.BossRankPrizeWeek = week;
+            var rank = state.GuildBossRank().IndexOf(hero.Guild) + 1;
+            var prize = Array.Find(GameState.GuildBossRankPrizes, p => rank <= p.UpToRank);
+            state.SendMail(hero, "公会首领排名奖励", "你的公会在首领伤害排行中位列第" + rank + "名，这是本周的排名奖励。", "系统", "Normal", prize.Rewards);
+            session.Send("getGuildBossRankReward", Reply(true));
         }
     }
 }

@@ -147,6 +147,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADungeonDoubleDayGivesSixFreeDungeonTimes()
+        {
+            lock (server.State.Lock)
+            {
+                server.State.StartActivity("btn_dungeonDouble", 0);
+            }
+            using (var game = StartWithSavedHero(hero => hero.GameDay = hero.GameDay.AddDays(-1)))
+            {
+                var hero = MyHero();
+                game.Send("click btn_EDActivityPopup");
+                game.WaitFor("第7天");
+                game.Send("click btn_dungeonDouble");
+                game.WaitFor("活动期间，地牢免费次数翻倍。");
+                WaitForServer(game, () => hero.Saves["dailyResetData"]["DailyResetData"].ToString().Contains("\"LeftDungeonStageRushTime\":6"),
+                    "six free dungeon times on the new day");
+            }
+        }
+
+        [Fact]
+        public void APowerRankChestReachedIsClaimedOnce()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "gameStatisticData", "GameStatisticData", "{\"MaxFight\":1500}")))
+            {
+                var hero = MyHero();
+                game.Send("click btn_EDActivityPopup");
+                game.WaitFor("第7天");
+                game.Send("click btn_powerRank");
+                Assert.Contains("label_process text=\"1500/1000\"", game.WaitFor("战力达到5000"));
+                game.Send("click btn_get");
+                game.WaitFor("CommonRewardPopup");
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 50 &&
+                    hero.Saves["powerRankReward"]["PowerRankReward"].ToString().Contains("{\"ID\":1,\"IsReceived\":true}"), "the first chest's 50 diamonds");
+                Assert.DoesNotContain("btn_get", game.Screen());
+            }
+        }
+
+        [Fact]
         public void AHappySevenDaysTaskDoneIsClaimedAndLaterDaysStayLocked()
         {
             using (var game = StartWithSavedHero(hero => Seed(hero, "gameStatisticData", "GameStatisticData", "{\"RefineNum\":1}")))

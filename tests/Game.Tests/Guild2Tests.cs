@@ -177,6 +177,25 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void TheGuildBossRankPrizeIsMailedOnceAWeek()
+        {
+            using (var game = StartInGuild(0, 0, null, hero => hero.Guild.BossTotalDamage = 500))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click barButtonB");
+                game.WaitFor("requestTime text=");
+                game.Send("click btn_rank");
+                Assert.Contains("insLabel text=\"第11名以后\"", game.WaitFor("btn_getRankPrize"));
+                game.Send("click btn_getRankPrize");
+                game.WaitFor("排行榜奖励将稍后发送至邮箱");
+                WaitForServer(game, () => hero.Mails.Any(m => m.Rewards.Any(r => r.Type == "Diamond" && r.Value == 300)), "the first place's prize by mail");
+                game.Send("click btn_getRankPrize");
+                game.WaitFor("本周的排名奖励已经领取");
+                Assert.Single(hero.Mails, m => m.MailTitle == "公会首领排名奖励");
+            }
+        }
+
+        [Fact]
         public void ADefeatedBossLeavesAKillRewardInTheLootReceivedOnce()
         {
             using (var game = StartInGuild(0, 0, null, hero =>

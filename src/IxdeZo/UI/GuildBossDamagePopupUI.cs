@@ -17,6 +17,11 @@ namespace IxdeZo.UI
 		public GameObject GuildBossDamageRankItem;
 		//本会成员伤害排行榜
 		public GameObject GuildBossDamagePRankItem;
+		//排名奖励
+		public GameObject GuildBossRankPrizeLine;
+
+		GameObject prizeGrid;
+		GameObject getRankPrizeBtn;
 
 		UIScrollView rankScroll;
 
@@ -51,6 +56,17 @@ namespace IxdeZo.UI
 			UIEventListener.Get (closeBtn).onClick = OnCloseBtnClick;
 			UIEventListener.Get (tag1).onClick = OnTag1Click;
 			UIEventListener.Get (tag2).onClick = OnTag2Click;
+			UIEventListener.Get (getRankPrizeBtn).onClick = (GameObject btn) => Singleton<GuildDataManager>.Instance.TryGetGuildBossRankReward ();
+
+			// The rank prizes, one line each; the server mails the prize of the guild's place.
+			List<GuildBossRankRewardData> prizes = MonoSingleton<LocalData>.Instance.GuildBossRankRewardDataList;
+			for (int i = 0; i < prizes.Count; i++)
+			{
+				GameObject line = GameObject.Instantiate (GuildBossRankPrizeLine) as GameObject;
+				line.transform.parent = prizeGrid.transform;
+				line.transform.localScale = Vector3.one;
+				line.GetComponent<GuildBossRankPrizeLine> ().Init (prizes[i], i);
+			}
 		}
 		/// <summary>
 		/// 窗口打开时
@@ -91,6 +107,9 @@ namespace IxdeZo.UI
 			tag2sprite = tag2.GetComponent<UISprite> ();
 
 			titleLabel = MMUIHelper.FindDeepChild (this.gameObject, "title").gameObject.GetComponent<UILabel> ();
+
+			prizeGrid = MMUIHelper.FindDeepChild (this.gameObject, "prizeGrid").gameObject;
+			getRankPrizeBtn = MMUIHelper.FindDeepChild (this.gameObject, "btn_getRankPrize").gameObject;
 
 		}
 		#region IValueChangeEvents
