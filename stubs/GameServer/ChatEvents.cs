@@ -1,4 +1,5 @@
-// The stand-in game server: chat rooms (room list, entering a room, its recent lines, chat).
+// The stand-in game server: chat rooms (room list, entering a room, its recent lines, chat) and each
+// guild's channel.
 using System.Collections.Generic;
 using System.Globalization;
 using LitJson;
@@ -17,6 +18,14 @@ namespace GameServer
     {
         /// <summary>The chat room the hero is in; 0 until it enters one (it is then in the default room).</summary>
         public int ChatRoomId;
+        /// <summary>Whether the hero talks in its guild's channel instead of its chat room.</summary>
+        public bool InGuildRoom;
+    }
+
+    public partial class Guild
+    {
+        /// <summary>The guild's channel: its recent lines.</summary>
+        public ChatRoom Room = new ChatRoom();
     }
 
     public partial class GameState
@@ -56,13 +65,19 @@ namespace GameServer
             return FindChatRoom(hero.ChatRoomId) ?? FindChatRoom(ChatRoomId);
         }
 
-        /// <summary>The heroes online in the room.</summary>
+        /// <summary>Where the hero's lines go: its guild's channel while it is in there, else its chat room.</summary>
+        public ChatRoom SpeakingRoom(Hero hero)
+        {
+            return hero.InGuildRoom && hero.Guild != null ? hero.Guild.Room : ChatRoomOf(hero);
+        }
+
+        /// <summary>The heroes online in the room (or in the guild's channel).</summary>
         public List<Hero> ChatRoomMembers(ChatRoom room)
         {
             var members = new List<Hero>();
             foreach (var hero in Heroes.Values)
             {
-                if (hero.Session != null && ChatRoomOf(hero) == room)
+                if (hero.Session != null && SpeakingRoom(hero) == room)
                 {
                     members.Add(hero);
                 }
@@ -77,6 +92,7 @@ namespace GameServer
         {
             Handlers["getRoomDataList"] = GetRoomDataList;
             Handlers["enterRoom"] = EnterRoom;
+            Handlers["enterGuildRoom"] = EnterGuildRoom;
             Handlers["roomChat"] = RoomChat;
         }
 
@@ -119,8 +135,27 @@ namespace GameServer
                 return;
             }
             hero.ChatRoomId = room.Id;
+            hero.InGuildRoom = false;
             session.Send("enterRoom", Reply(true));
+            SendChatCache(session, room);
+        }
 
+        /// <summary>Moves a guild member into its guild's channel, then sends it the channel's recent lines.</summary>
+        void EnterGuildRoom(Session session, JsonData data)
+        {
+            var hero = HeroOf(session, data, "HeroUUID");
+            if (hero == null || hero.Guild == null)
+            {
+                session.Send("enterGuildRoom", Reply(false));
+                return;
+            }
+            hero.InGuildRoom = true;
+            session.Send("enterGuildRoom", Reply(true));
+            SendChatCache(session, hero.Guild.Room);
+        }
+
+        void SendChatCache(Session session, ChatRoom room)
+        {
             var cache = EmptyList();
             foreach (var line in room.Lines)
             {
@@ -131,7 +166,7 @@ namespace GameServer
             session.Send("roomChatCache", cacheReply);
         }
 
-        /// <summary>Keeps the line in the sender's room and sends it to everyone there, the sender too.</summary>
+        /// <summary>Keeps the line in the sender's room or guild channel and sends it to everyone there, the sender too.</summary>
         void RoomChat(Session session, JsonData data)
         {
             var hero = HeroOf(session, data, "HeroUUID");
@@ -139,7 +174,7 @@ namespace GameServer
             {
                 return;
             }
-            var room = state.ChatRoomOf(hero);
+            var room = state.SpeakingRoom(hero);
             var line = new JsonData();
             line["senderName"] = hero.Name;
             line["senderVipLevel"] = 0;

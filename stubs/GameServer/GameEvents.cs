@@ -345,7 +345,7 @@ namespace GameServer
             var chatRoom = state.ChatRoomOf(hero);
             reply["RoomId"] = chatRoom.Id;
             reply["RoomName"] = chatRoom.Name;
-            reply["isInGuildRoom"] = false;
+            reply["isInGuildRoom"] = state.SpeakingRoom(hero) != chatRoom;
 
             reply["privilegeInfo"] = PrivilegeInfo(hero);
 

@@ -203,7 +203,8 @@ namespace GameServer
 
         /// <summary>
         /// Starts the hero's new game day if the clock has passed 05:00 since its last one: the
-        /// daily counters are reset. Returns whether a new day began.
+        /// daily counters are reset and the arena's reward of the hero's rank comes by mail.
+        /// Returns whether a new day began.
         /// </summary>
         public bool StartNewDay(Hero hero)
         {
@@ -215,6 +216,8 @@ namespace GameServer
             hero.GameDay = today;
             hero.FCReceiveTime = FriendCoinTimesPerDay;
             hero.FCSendTime = FriendCoinTimesPerDay;
+            SendMail(hero, "竞技场每日排名奖励", "您的竞技场排名为第" + hero.CurrentPvpRank + "名。", "竞技场", "Normal",
+                ("Diamond", PvpDailyDiamond(hero.CurrentPvpRank), 0), ("Honour", PvpDailyHonour(hero.CurrentPvpRank), 0));
             return true;
         }
 

@@ -69,9 +69,19 @@ namespace GameServer
             hero.GuildAuthor = author;
         }
 
-        /// <summary>Takes the hero out of its guild; it may not join or create another until the next game day.</summary>
+        /// <summary>
+        /// Takes the hero out of its guild, and out of the guild's channel back to its chat room; it may
+        /// not join or create another until the next game day.
+        /// </summary>
         public void RemoveGuildMember(Hero hero)
         {
+            if (hero.InGuildRoom && hero.Session != null)
+            {
+                var exit = new JsonData();
+                exit["isSuccess"] = true;
+                hero.Session.Send("exitGuildRoom", exit);
+            }
+            hero.InGuildRoom = false;
             hero.Guild.Members.Remove(hero);
             hero.Guild = null;
             hero.GuildAuthor = null;

@@ -1,8 +1,10 @@
 // The stand-in game server: the arena (enterPvp, refreshBattleList, chooseOpponent, endPvp,
 // getBattleRecord, getPvpRank). Every hero holds a rank; beating a better-ranked hero swaps ranks.
+// While the arena holds too few heroes, robot heroes rank below them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using LitJson;
 
@@ -42,13 +44,62 @@ namespace GameServer
             return Math.Max(100, 1100 - 100 * rank);
         }
 
+        List<Hero> pvpRobots;
+
+        /// <summary>One table of the game's own data (its localdata bundle, copied beside the server).</summary>
+        public static JsonData GameTable(string name)
+        {
+            var localData = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "AssetBundles", "data", "localdata.prefab")));
+            return localData["components"][0]["fields"][name];
+        }
+
+        /// <summary>
+        /// The robots, as many as the arena offers opponents: level-1 heroes of the game's hero types in turn, with
+        /// their growth as attributes and western names from the name table, ranked after every hero.
+        /// </summary>
+        public List<Hero> PvpRobots
+        {
+            get
+            {
+                if (pvpRobots == null)
+                {
+                    pvpRobots = new List<Hero>();
+                    var heroData = GameTable("HeroDataList");
+                    var names = GameTable("RandomNameDataList").Cast<JsonData>().Where(row => (int)row["Type"] == 1).ToList();
+                    for (int i = 0; i < PvpOpponentCount; i++)
+                    {
+                        var growth = heroData[i % heroData.Count];
+                        var robot = new Hero { HeroUUID = (nextHeroUUID++).ToString(CultureInfo.InvariantCulture), HeroType = growth["HeroType"].ToString(), Name = names[i]["Name"].ToString() };
+                        var attri = new JsonData();
+                        foreach (var (attribute, growthName) in new[] { ("Strength", "StrGrowth"), ("Agility", "AgiGrowth"), ("Intelligence", "IntGrowth"), ("Spirit", "SpiGrowth"), ("Stamina", "StaGrowth"), ("Luck", "LuckGrowth") })
+                        {
+                            attri[attribute] = (double)growth[growthName];
+                        }
+                        robot.Saves["heroAttriData"] = attri;
+                        pvpRobots.Add(robot);
+                    }
+                }
+                for (int i = 0; i < pvpRobots.Count; i++)
+                {
+                    pvpRobots[i].CurrentPvpRank = pvpRobots[i].TopPvpRank = Heroes.Count + i + 1;
+                }
+                return pvpRobots;
+            }
+        }
+
+        /// <summary>A hero or robot of the arena by its HeroUUID, or null.</summary>
+        public Hero FindPvpHero(JsonData id)
+        {
+            return FindHero(id) ?? PvpRobots.Find(robot => robot.HeroUUID == id.ToString());
+        }
+
         /// <summary>
         /// The hero's opponents: the nearest better-ranked heroes, then, if too few, the nearest
-        /// worse-ranked ones.
+        /// worse-ranked ones, robots last.
         /// </summary>
         public List<Hero> PvpOpponents(Hero hero)
         {
-            var others = Heroes.Values.Where(h => h != hero).ToList();
+            var others = Heroes.Values.Where(h => h != hero).Concat(PvpRobots).ToList();
             var above = others.Where(h => h.CurrentPvpRank < hero.CurrentPvpRank).OrderByDescending(h => h.CurrentPvpRank);
             var below = others.Where(h => h.CurrentPvpRank > hero.CurrentPvpRank).OrderBy(h => h.CurrentPvpRank);
             return above.Concat(below).Take(PvpOpponentCount).OrderBy(h => h.CurrentPvpRank).ToList();
@@ -212,7 +263,7 @@ namespace GameServer
 
         void ChooseOpponent(Session session, JsonData data)
         {
-            var opponent = state.FindHero(data["opponentUUID"]);
+            var opponent = state.FindPvpHero(data["opponentUUID"]);
             var reply = Reply(opponent != null);
             if (opponent != null)
             {
@@ -228,7 +279,7 @@ namespace GameServer
         void EndPvp(Session session, JsonData data)
         {
             var hero = HeroOf(session, data, "myUUID");
-            var opponent = state.FindHero(data["opponentUUID"]);
+            var opponent = state.FindPvpHero(data["opponentUUID"]);
             var isWin = (bool)data["isWin"];
             var topRankDiamond = state.EndPvp(hero, opponent, isWin);
             var reply = new JsonData();

@@ -6,53 +6,43 @@ namespace Game.Tests
     /// <summary>J14 the PvP arena; J11 dungeons and artifacts; J49 leaderboards.</summary>
     public sealed class ArenaTests : GameTest
     {
-        /// <summary>A hero past stage 1 (the PVP module) at rank 4 under three rivals.</summary>
-        GameProcess StartInArena(out GameServer.Hero hero, out GameServer.Hero[] rivals)
+        [Fact]
+        public void WithTwoHeroesRobotsFillTheRowsAndBeatingTheBetterRankedRivalSwapsRanks()
         {
-            GameServer.Hero me = null;
-            var game = StartWithSavedHero(h =>
+            GameServer.Hero hero = null, rival = null;
+            // A hero past stage 1 (the PVP module) at rank 2 under one rival, whose new day pays the reward of rank 2.
+            using (var game = StartWithSavedHero(h =>
             {
-                me = h;
+                hero = h;
                 Seed(h, "heroCommonData", "CurMaxStage", 2);
                 foreach (var attribute in new[] { "Strength", "Agility", "Stamina" })
                     Seed(h, "heroAttriData", attribute, 300);
-            });
-            hero = me;
-            lock (server.State.Lock)
-            {
-                bool isRegister;
-                var account = server.State.FindOrCreateAccount("rivals", out isRegister);
-                rivals = new[] { "Rival1", "Rival2", "Rival3" }.Select((name, i) => server.State.CreateHero(account, "Warrior", name, (i + 1).ToString())).ToArray();
-                for (int i = 0; i < rivals.Length; i++)
-                    rivals[i].CurrentPvpRank = rivals[i].TopPvpRank = i + 1;
-                me.CurrentPvpRank = me.TopPvpRank = 4;
-            }
-            return game;
-        }
-
-        [Fact]
-        public void BeatingABetterRankedRivalSwapsRanksAndShowsTheRecord()
-        {
-            GameServer.Hero hero;
-            GameServer.Hero[] rivals;
-            using (var game = StartInArena(out hero, out rivals))
+                h.GameDay = h.GameDay.AddDays(-1);
+                rival = OtherHero("Rival1");
+                rival.CurrentPvpRank = rival.TopPvpRank = 1;
+                h.CurrentPvpRank = h.TopPvpRank = 2;
+            }))
             {
                 game.Send("click btn_PvpWindow");
                 var screen = game.WaitFor("playerInfoItem3");
-                Assert.Contains("Rival3", screen);
-                Assert.Contains("排名： 4", screen);
-                game.Send("click UIRoot/PvpWindow/arenaPage/playerInfoItem3/btn_challenge");
-                Assert.Contains("最高排名： 3", game.WaitFor("TopPvpRankPopup", 120));
-                var me = hero;
-                var rival = rivals[2];
-                WaitForServer(game, () => me.CurrentPvpRank == 3 && rival.CurrentPvpRank == 4 && me.TopPvpRank == 3, "the ranks swapped");
-                Assert.Contains("竞技场最高排名奖励", hero.Mails.Single().MailTitle);
+                Assert.Contains("Rival1", screen);
+                Assert.Contains("兰斯", screen);
+                Assert.Contains("排名： 2", screen);
+                game.Send("click btn_rule");
+                game.WaitFor("每天可挑战5次");
+                game.Send("click UIRoot/pvprulePopup/btn_close");
+                game.Send("click UIRoot/PvpWindow/arenaPage/playerInfoItem1/btn_challenge");
+                Assert.Contains("最高排名： 1", game.WaitFor("TopPvpRankPopup", 120));
+                WaitForServer(game, () => hero.CurrentPvpRank == 1 && rival.CurrentPvpRank == 2 && hero.TopPvpRank == 1, "the ranks swapped");
+                var daily = hero.Mails.Single(m => m.MailTitle == "竞技场每日排名奖励").Rewards;
+                Assert.Equal("Diamond 90, Honour 900", string.Join(", ", daily.Select(r => r.Type + " " + r.Value)));
+                Assert.Contains(hero.Mails, m => m.MailTitle == "竞技场最高排名奖励");
                 game.Send("click UIRoot/TopPvpRankPopup/btn_close");
                 game.Send("click btn_PvpWindow");
                 game.WaitFor("label_leftTimes text=\"剩余挑战次数： 4\"");
                 game.Send("click btn_record");
                 screen = game.WaitFor("recordItem(Clone)");
-                Assert.Contains("Rival3  Lv.1", screen);
+                Assert.Contains("Rival1  Lv.1", screen);
                 Assert.Contains("排名上升1", screen);
             }
         }

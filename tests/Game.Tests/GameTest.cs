@@ -31,9 +31,10 @@ namespace Game.Tests
             Directory.Delete(dataPath, true);
         }
 
-        protected GameProcess StartGame()
+        /// <summary>Starts the program; another device keeps its saves in a folder of its own.</summary>
+        protected GameProcess StartGame(string deviceId = "test-device")
         {
-            var game = new GameProcess(server, dataPath);
+            var game = new GameProcess(server, deviceId == "test-device" ? dataPath : Path.Combine(dataPath, deviceId), deviceId);
             game.WaitFor("LoginWindow");
             // The spinner stays up until the socket to the district's server is open.
             game.WaitUntilGone("WaitingObj");
@@ -47,9 +48,9 @@ namespace Game.Tests
         }
 
         /// <summary>Starts the program, logs in and creates a hero: the main menu is up.</summary>
-        protected GameProcess StartWithNewHero()
+        protected GameProcess StartWithNewHero(string deviceId = "test-device")
         {
-            var game = StartGame();
+            var game = StartGame(deviceId);
             Login(game).WaitFor("CreateHeroWindow");
             game.Send("click btn_create");
             game.WaitFor("MenuFixWindow");
@@ -76,6 +77,17 @@ namespace Game.Tests
             game.Send("click btn_start");
             game.WaitFor("\n  FightWindow");
             return game;
+        }
+
+        /// <summary>Creates a guild of that name from the main menu; returns the screen with its main window up.</summary>
+        protected static string CreateGuild(GameProcess game, string name)
+        {
+            game.Send("click btn_GuildMainWindow");
+            game.WaitFor("GuildCreateJoinWindow");
+            game.Send("click btn_createPage");
+            game.Send("type nameInput " + name);
+            game.Send("click btn_create");
+            return game.WaitFor("guildName text=\"" + name + "\"");
         }
 
         /// <summary>The hero of this device's account.</summary>

@@ -11,12 +11,7 @@ namespace Game.Tests
         {
             using (var game = StartWithNewHero())
             {
-                game.Send("click btn_GuildMainWindow");
-                game.WaitFor("GuildCreateJoinWindow");
-                game.Send("click btn_createPage");
-                game.Send("type nameInput 龙之谷");
-                game.Send("click btn_create");
-                Assert.Contains("membercount text=\"1/20\"", game.WaitFor("guildName text=\"龙之谷\""));
+                Assert.Contains("membercount text=\"1/20\"", CreateGuild(game, "龙之谷"));
                 var hero = server.State.Heroes.Values.Single();
                 Assert.Equal("Leader", hero.GuildAuthor);
                 Assert.Equal("龙之谷", hero.Guild.Name);
