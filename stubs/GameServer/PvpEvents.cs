@@ -54,8 +54,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The robots, as many as the arena offers opponents: level-1 heroes of the game's hero types in turn, with
-        /// their growth as attributes and western names from the name table, ranked after every hero.
+        /// The robots, as many as the arena offers opponents: level-1 heroes of the game's hero types
+        /// in turn, with their growth as attributes and western names from the name table, ranked
+        /// after every hero.
         /// </summary>
         public List<Hero> PvpRobots
         {
