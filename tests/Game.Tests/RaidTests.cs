@@ -89,7 +89,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFriendJoinsTheSecretStageAndItsFirstLayerDealsALuckyCard()
+        public void AFriendJoinsTheSecretStageWhoseFirstLayerDealsALuckyCardAndLastLayerAPetEgg()
         {
             var rival = OtherHero("Rival");
             Seed(rival, "heroCommonData", "CurrentPower", 500);
@@ -112,6 +112,8 @@ namespace Game.Tests
                 game.WaitFor("label_rewards", 120);
                 WaitForServer(game, () => hero.Saves["teamSecretData"]["TeamSecretData"].ToString().Contains("\"CurrentLayer\":2")
                     && hero.Saves["magicCardData"]["MagicCardData"].ToString().Contains("Diamond"), "layer 2 reached and a lucky card dealt");
+                WaitForServer(game, () => hero.Saves["teamSecretData"]["TeamSecretData"].ToString().Contains("\"IsFinished\":true")
+                    && hero.Saves["petData"]["PetData"].ToString() != "[]", "the last layer's boss beaten and its pet egg opened", 120);
             }
         }
 

@@ -190,7 +190,7 @@ namespace IxdeZo.AI
                 Singleton<StageDataEventManager>.Instance.OnValueChange(null, null, "EnterSecret");
                 shell.AddFriendHero();
             }
-            else if (shell.m_PendingExitSecrect && shell.CurrentStageType == StageShell.StageType.Secret)
+            else if (shell.m_PendingExitSecrect && !shell.m_PendingSecretBoss && shell.CurrentStageType == StageShell.StageType.Secret)
             {
                 RoleManager.Instance.RecycleFriendHero();
                 Singleton<StageDataEventManager>.Instance.OnValueChange(null, null, "QuitSecret");
