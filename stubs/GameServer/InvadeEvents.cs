@@ -16,6 +16,10 @@ namespace GameServer
 
         readonly Random invadeRandom = new Random();
 
+        /// <summary>Raids (raider, target) begun by invadePlayer and not yet settled. Both fights of a raid on an
+        /// online target report; the first report settles the raid, the other one finds it settled.</summary>
+        public readonly HashSet<(Hero, Hero)> OpenRaids = new HashSet<(Hero, Hero)>();
+
         /// <summary>A ghost for the hero: one of the other accounts' heroes, at random; null if none.</summary>
         public Hero PickGhost(Hero hero)
         {
@@ -43,7 +47,7 @@ namespace GameServer
             return info;
         }
 
-        /// <summary>Settles one raid fight: the winner gains bounty and a win, the loser loses bounty and gets a loss.</summary>
+        /// <summary>Settles one raid: the winner gains bounty and a win, the loser loses bounty and gets a loss.</summary>
         public void SettleInvade(Hero winner, Hero loser)
         {
             winner.BonusScore += InvadeWinScore;
@@ -84,9 +88,10 @@ namespace GameServer
         {
             var hero = HeroOf(session, data, "HeroUUID");
             var target = state.FindHero(data["TargetUUID"]);
-            if (hero != null && target != null && target.Session != null)
+            if (hero != null && target != null)
             {
-                target.Session.Send("invaded", GameState.InvadeHeroData(hero));
+                state.OpenRaids.Add((hero, target));
+                target.Session?.Send("invaded", GameState.InvadeHeroData(hero));
             }
         }
 
@@ -101,11 +106,12 @@ namespace GameServer
             }
             var isWin = (bool)data["InvadeResult"];
             var oldScore = hero.BonusScore;
-            if (isWin)
+            var settles = state.OpenRaids.Remove((bool)data["IsInvaded"] ? (enemy, hero) : (hero, enemy));
+            if (settles && isWin)
             {
                 state.SettleInvade(hero, enemy);
             }
-            else
+            else if (settles)
             {
                 state.SettleInvade(enemy, hero);
             }

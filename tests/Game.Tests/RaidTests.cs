@@ -65,7 +65,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnInvadedPlayerPastStage10DefendsAgainstTheRaidersCopy()
+        public void AnInvadedPlayerPastStage10DefendsAgainstTheRaidersCopyAndTheRaidIsSettledOnce()
         {
             var rival = OtherHero("Rival");
             using (var game = StartWithSavedHero(hero =>
@@ -79,9 +79,15 @@ namespace Game.Tests
                 var raid = new LitJson.JsonData();
                 raid["HeroUUID"] = rival.HeroUUID;
                 raid["TargetUUID"] = hero.HeroUUID;
+                var raidersReport = new LitJson.JsonData();
+                raidersReport["ActiveUUID"] = rival.HeroUUID;
+                raidersReport["PassiveUUID"] = hero.HeroUUID;
+                raidersReport["InvadeResult"] = false;
+                raidersReport["IsInvaded"] = false;
                 lock (server.State.Lock)
                 {
                     server.Events.Handlers["invadePlayer"](null, raid);
+                    server.Events.Handlers["invadeResult"](new GameServer.Session(null) { Dropped = true }, raidersReport);
                 }
                 game.WaitFor("winlbl2", 90);
                 WaitForServer(game, () => hero.WinCount == 1 && hero.BonusScore == 10 && rival.LoseCount == 1, "the raid defended");
