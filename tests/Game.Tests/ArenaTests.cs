@@ -118,5 +118,26 @@ namespace Game.Tests
                 Assert.True(screen.IndexOf("\"" + hero.Name + "\"") < screen.IndexOf("\"Rival\""), screen);
             }
         }
+
+        [Fact]
+        public void AnArtifactsAttributeIsActivatedOnceItsDungeonLevelIsCleared()
+        {
+            using (var game = StartWithSavedHero(h =>
+            {
+                h.Saves["heroArtifactData"] = LitJson.JsonMapper.ToObject("[{\"ArtifactId\":1,\"ArtifactLevel\":1,\"IsActivateAttri1\":false,\"IsActivateAttri2\":false,\"IsActivateAttri3\":false," +
+                    "\"IsActivateAttri4\":false,\"IsDoubleAttri1\":false,\"IsDoubleAttri2\":false,\"IsDoubleAttri3\":false,\"IsDoubleAttri4\":false}]");
+                h.Saves["heroDungeonData"] = LitJson.JsonMapper.ToObject("[{\"DungeonId\":1,\"PassStageId\":2}]");
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_HeroDetailWindow");
+                game.WaitFor("HP +100 通关第1层激活");
+                game.Send("click btn_activate");
+                var screen = game.WaitFor("HP +100 已激活");
+                Assert.Contains("PhyAttack +10 通关第2层激活", screen);
+                Assert.DoesNotContain("btn_activate", screen);
+                WaitForServer(game, () => (bool)hero.Saves["heroArtifactData"][0]["IsActivateAttri1"] && !(bool)hero.Saves["heroArtifactData"][0]["IsActivateAttri2"], "attribute 1 activated");
+            }
+        }
     }
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J19 wear equipment, J23 the bag, J24 generate jewels, J26/J27 talents: on a hero whose saves hold
+    /// <summary>J19 wear equipment, J23 the bag, J24 generate jewels and open jewel boxes, J26/J27 talents: on a hero whose saves hold
     /// what the job needs.</summary>
     public sealed class HeroGearTests : GameTest
     {
@@ -95,6 +95,22 @@ namespace Game.Tests
                 game.Send("click btn_GeniusWindow");
                 game.WaitFor("天赋尚未开启");
                 Assert.DoesNotContain("\n  GeniusWindow", game.Screen());
+            }
+        }
+
+        [Fact]
+        public void AJewelBoxUsedFromTheBagPaysTheJewelsItRolled()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroItemData", "ItemData", "26#2")))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_BagWindow");
+                game.Send("click btn_Item");
+                game.WaitFor("BagItem(Clone)");
+                game.Send("click BagItem(Clone)");
+                game.Send("click btn_confirm");
+                Assert.Contains("1个敏捷宝石\\n1个敏捷宝石\\n1个敏捷宝石", game.WaitFor("CommonRewardPopup"));
+                WaitForServer(game, () => hero.Saves["saveBagJewelData"]["BagJewelData"].ToString().Contains("\"1\":3") && hero.Saves["heroItemData"]["ItemData"].ToString().Contains("26#1"), "one silver box's 3 jewels");
             }
         }
     }

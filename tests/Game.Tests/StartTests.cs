@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J0 start, J1 log in, J2 create or select a hero and enter the game, J8 fight through a stage: through
+    /// <summary>J0 start, J1 log in, J2 create or select a hero and enter the game, J8 fight through a stage and open its chests: through
     /// the program as the host builds it, against the stand-in server in this process.</summary>
     public sealed class StartTests : GameTest
     {
@@ -116,6 +116,22 @@ namespace Game.Tests
                 game.Send("click btn_FightWindow");
                 var hero = server.State.Heroes.Values.Single();
                 WaitForServer(game, () => Saved(hero, "heroCommonData", "CurMaxStage") >= 2, "stage 1 cleared", 90);
+            }
+        }
+
+        [Fact]
+        public void AStageChestOpenedInTheFightWindowPaysAndShowsItsRewards()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "edStageChestData", "EDStageChestData",
+                "[{\"ID\":1,\"ChestListSaveKey\":\"[{\\\"RewardType\\\":\\\"Gold\\\",\\\"Value\\\":50,\\\"ID\\\":0}]\"}]")))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.WaitFor("label_stageChest text=\"关卡宝箱：1\"");
+                game.Send("click btn_openStageChest");
+                var screen = game.WaitFor("CommonRewardPopup");
+                Assert.Contains("关卡宝箱：0", screen);
+                Assert.Contains("label_rewards text=\"50gold\"", screen);
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") == 50 && hero.Saves["edStageChestData"]["EDStageChestData"].ToString() == "[]", "the chest's 50 gold");
             }
         }
     }

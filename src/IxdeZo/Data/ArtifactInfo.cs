@@ -23,6 +23,11 @@ namespace IxdeZo.Data
             get { return saveData.Id; }
         }
 
+        public string Name
+        {
+            get { return data.Name; }
+        }
+
         /// <summary>
         /// The hero whose dungeons and refines the conditions look at; the current hero unless set.
         /// </summary>
@@ -43,16 +48,20 @@ namespace IxdeZo.Data
         {
             get
             {
-                int passed = Owner.DungeonPassList[data.DungeonId];
                 for (int i = 1; i <= 4; i++)
                 {
-                    if (!IsActivate(i) && passed > ActivateNeed(i))
+                    if (CanActivateAttri(i))
                     {
                         return true;
                     }
                 }
                 return false;
             }
+        }
+
+        bool CanActivateAttri(int i)
+        {
+            return !IsActivate(i) && Owner.DungeonPassList[data.DungeonId] > ActivateNeed(i);
         }
 
         /// <summary>
@@ -62,19 +71,60 @@ namespace IxdeZo.Data
         {
             get
             {
-                int refineLevel = 0;
-                foreach (RefineInfo refine in Owner.PosRefineData.Values)
-                {
-                    refineLevel += refine.CurLevel;
-                }
                 for (int i = 1; i <= 4; i++)
                 {
-                    if (IsActivate(i) && !IsDouble(i) && refineLevel >= DoubleNeed(i))
+                    if (CanDoubleAttri(i))
                     {
                         return true;
                     }
                 }
                 return false;
+            }
+        }
+
+        bool CanDoubleAttri(int i)
+        {
+            int refineLevel = 0;
+            foreach (RefineInfo refine in Owner.PosRefineData.Values)
+            {
+                refineLevel += refine.CurLevel;
+            }
+            return IsActivate(i) && !IsDouble(i) && refineLevel >= DoubleNeed(i);
+        }
+
+        /// <summary>
+        /// Activates every attribute that CanActivate counts, or with isDouble doubles every one
+        /// that CanDouble counts; then saves the hero's artifacts and raises "ArtifactActivate".
+        /// </summary>
+        public void Activate(bool isDouble)
+        {
+            for (int i = 1; i <= 4; i++)
+            {
+                if (isDouble ? CanDoubleAttri(i) : CanActivateAttri(i))
+                {
+                    Set(isDouble ? i + 4 : i);
+                }
+            }
+            Owner.SaveArtifactData();
+            Singleton<UserDataEventManager>.Instance.OnValueChange(null, null, "ArtifactActivate");
+            Singleton<TotalPowerChangeEvent>.Instance.OnValueChange(null, null, "Attri");
+        }
+
+        /// <summary>
+        /// Sets flag n: 1 to 4 activate attributes 1 to 4, 5 to 8 double them.
+        /// </summary>
+        void Set(int n)
+        {
+            switch (n)
+            {
+                case 1: saveData.IsActivateAttri1 = true; break;
+                case 2: saveData.IsActivateAttri2 = true; break;
+                case 3: saveData.IsActivateAttri3 = true; break;
+                case 4: saveData.IsActivateAttri4 = true; break;
+                case 5: saveData.IsDoubleAttri1 = true; break;
+                case 6: saveData.IsDoubleAttri2 = true; break;
+                case 7: saveData.IsDoubleAttri3 = true; break;
+                default: saveData.IsDoubleAttri4 = true; break;
             }
         }
 
@@ -97,7 +147,7 @@ namespace IxdeZo.Data
             return saveData;
         }
 
-        bool IsActivate(int i)
+        public bool IsActivate(int i)
         {
             switch (i)
             {
@@ -108,7 +158,7 @@ namespace IxdeZo.Data
             }
         }
 
-        bool IsDouble(int i)
+        public bool IsDouble(int i)
         {
             switch (i)
             {
@@ -119,7 +169,7 @@ namespace IxdeZo.Data
             }
         }
 
-        string Attri(int i)
+        public string Attri(int i)
         {
             switch (i)
             {
@@ -130,7 +180,7 @@ namespace IxdeZo.Data
             }
         }
 
-        float Value(int i)
+        public float Value(int i)
         {
             switch (i)
             {
@@ -141,7 +191,7 @@ namespace IxdeZo.Data
             }
         }
 
-        int ActivateNeed(int i)
+        public int ActivateNeed(int i)
         {
             switch (i)
             {
@@ -152,7 +202,7 @@ namespace IxdeZo.Data
             }
         }
 
-        int DoubleNeed(int i)
+        public int DoubleNeed(int i)
         {
             switch (i)
             {

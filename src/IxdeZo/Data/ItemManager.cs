@@ -39,7 +39,7 @@ public class ItemManager : Singleton<ItemManager> {
 
     /// <summary>
     /// Every branch removes num items; ids 17 and 18 also reset attributes or skills first and then
-    /// show a message.
+    /// show a message; the jewel boxes 26 and 27 pay and show what each box rolled.
     /// </summary>
     public void UseItem (ItemInfo item,int num = 1 ) {
         if (item.ID == 17) {
@@ -50,8 +50,14 @@ public class ItemManager : Singleton<ItemManager> {
             User.Me.CurHero.ResetAllSkill();
             User.Me.CurHero.RemoveItem(item,num);
             MessageHelper.ShowShortMessage(new []{"重置成功！"});
-        }else if (item.ID == 26) {
+        }else if (item.ID == 26 || item.ID == 27) { // 宝石箱
             User.Me.CurHero.RemoveItem(item,num);
+            List<CommonRewardData> rewardList = new List<CommonRewardData>();
+            for (int i = 0; i < num; i++) {
+                rewardList.AddRange(Singleton<JewelDropManager>.Instance.UseJewelBox(item.ID));
+            }
+            RewardHelper.GetReward(rewardList);
+            RewardHelper.ShowCommonRewardPopup(rewardList);
         }else {
             User.Me.CurHero.RemoveItem(item,num);
         }
