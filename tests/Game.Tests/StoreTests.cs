@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -109,6 +111,7 @@ namespace Game.Tests
             {
                 Seed(hero, "heroCommonData", "CurMaxStage", 2);
                 Seed(hero, "heroCommonData", "Gold", 10000);
+                Seed(hero, "heroCommonData", "Diamond", 2500);
             }))
             {
                 var hero = server.State.Heroes.Values.Single();
@@ -117,11 +120,32 @@ namespace Game.Tests
                 game.Send("click btn_getGenius");
                 game.WaitFor("label_goldTencePrice text=\"免费\"");
                 game.Send("click btn_goldTence");
-                Assert.Contains("碎片", game.WaitFor("CommonRewardPopup"));
-                Assert.Contains("label_goldTencePrice text=\"2500\"", game.Screen());
+                var screen = game.WaitFor("CommonRewardPopup");
+                Assert.Contains("碎片", screen);
+                Assert.Contains("label_goldTencePrice text=\"2500\"", screen);
                 WaitForServer(game, () => hero.Saves["geniusStoreData"]["GeniusStoreData"].ToString().Contains("\"IsTenFreeGet\":true") &&
-                    hero.Saves["geniusStoreData"]["GeniusStoreData"].ToString().Contains("\"GoldTenceTimes\":1") &&
-                    hero.Saves["heroGeniusData"]["GeniusFragData"].ToString() != "[]", "the free ten-pull's talents");
+                    hero.Saves["geniusStoreData"]["GeniusStoreData"].ToString().Contains("\"GoldTenceTimes\":1"), "the free ten-pull");
+
+                // The second ten-pull gives the first one's fixed talent again: it came whole the first time (no
+                // fragment spent), and now, already owned, turns into its one fragment (ChangeFragNum).
+                Func<string, string[]> rewards = popup => Regex.Match(popup, "label_rewards text=\"([^\"]*)\"").Groups[1].Value.Split("\\n");
+                var drawn = rewards(screen).ToList();
+                game.Send("click UIRoot/CommonRewardPopup/btn_close");
+                game.WaitUntilGone("CommonRewardPopup");
+                game.Send("click btn_goldTence");
+                drawn.AddRange(rewards(game.WaitFor("CommonRewardPopup")));
+                WaitForServer(game, () =>
+                {
+                    var owned = LitJson.JsonMapper.ToObject(hero.Saves["heroGeniusData"]["GeniusData"].ToString());
+                    var frags = LitJson.JsonMapper.ToObject(hero.Saves["heroGeniusData"]["GeniusFragData"].ToString());
+                    return new[] { "掠夺", "收藏家", "铁壁", "法力护盾" }.Select((name, i) =>
+                    {
+                        int whole = drawn.Count(l => l == "1个" + name), frag = drawn.Count(l => l == "1个" + name + "碎片");
+                        bool has = owned.Cast<LitJson.JsonData>().Any(g => (int)g["ID"] == i + 1 && (int)g["CurLevel"] == 1);
+                        int num = frags.Cast<LitJson.JsonData>().Where(f => (int)f["GeniusID"] == i + 1).Sum(f => (int)f["CurNum"]);
+                        return has == whole > 0 && num == frag + Math.Max(0, whole - 1);
+                    }).All(ok => ok);
+                }, "the talents drawn whole and the fragments of those drawn again: " + string.Join(",", drawn));
 
                 game.Send("click btn_silverOnce");
                 game.WaitFor("label_gold text=\"0\"");

@@ -52,7 +52,7 @@ namespace IxdeZo.Data
                     hero.AddNewFashionToBag(Singleton<FashionManager>.Instance.GetFashionByRewardId(reward.FashionReward.RewardId).GetCopy());
                     break;
                 case CommonRewardType.Genius:
-                    hero.GainNewGenius(reward.Genius);
+                    GetGenius(reward.Genius, reward.Value);
                     break;
                 case CommonRewardType.GeniusFrag:
                     hero.GainGeniusFrag(reward.Genius.Id, reward.Value);
@@ -97,6 +97,27 @@ namespace IxdeZo.Data
             if (num > 0)
             {
                 petManager.AddPetFragNum(pet.PetID, pet.ChangeFragNum * num);
+            }
+        }
+
+        /// <summary>
+        /// A talent the hero does not have yet comes whole at its first level; a talent it
+        /// already has turns into its ChangeFragNum fragments.
+        /// </summary>
+        static void GetGenius(GeniusInfo genius, int num)
+        {
+            HeroInfo hero = User.Me.CurHero;
+            if (!hero.GeniusList.Exists(g => g.Id == genius.Id))
+            {
+                // GainNewGenius unlocks with the talent's fragments, so they are given first.
+                GeniusInfo copy = genius.GetCopy();
+                hero.GainGeniusFrag(copy.Id, copy.unlockNextLevelHonour);
+                hero.GainNewGenius(copy);
+                num--;
+            }
+            if (num > 0)
+            {
+                hero.GainGeniusFrag(genius.Id, genius.ChangeFragNum * num);
             }
         }
 

@@ -48,9 +48,36 @@ namespace IxdeZo.UI
             StringBuilder builder = new StringBuilder();
             foreach (CommonRewardData reward in rewards)
             {
-                builder.AppendLine(reward.ToString());
+                builder.AppendLine(RewardLine(reward));
             }
             return builder.ToString().TrimEnd();
+        }
+
+        /// <summary>
+        /// One reward, e.g. "1000公会币" or "1个掠夺"; CommonRewardData.ToString, written for the
+        /// growth fund, names the other kinds.
+        /// </summary>
+        static string RewardLine(CommonRewardData reward)
+        {
+            switch (reward.RewardType)
+            {
+                case CommonRewardType.Genius:
+                    return reward.Value + "个" + reward.Genius.Name;
+                case CommonRewardType.GuildGold:
+                    return reward.Value + "公会币";
+                case CommonRewardType.Melten:
+                    return reward.Value + "熔炼值";
+                case CommonRewardType.Jewel:
+                    return reward.Value + "个" + reward.jewel.Name;
+                case CommonRewardType.Equip:
+                    return reward.Equip.Name;
+                case CommonRewardType.Fashion:
+                    return reward.fashion.FaName;
+                case CommonRewardType.FashionReward:
+                    return FashionManager.Instance.GetFashionByRewardId(reward.FashionReward.RewardId).FaName;
+                default:
+                    return reward.ToString();
+            }
         }
 
         public override void OnWindowClose(Hashtable hash)

@@ -62,7 +62,7 @@ namespace IxdeZo.UI
 
         public void UIResponceOnValueChange(object oldValue, object newValue, string key)
         {
-            if (key == "ChangeEquip" && gameObject.activeSelf)
+            if ((key == "ChangeEquip" || key == "Refine" || key == "OneKeyRefine" || key == "QuickRefine") && gameObject.activeSelf)
             {
                 RefreshEquipSlots();
             }
