@@ -16,8 +16,10 @@
 // reads lines until end of input or `quit`. Between commands the player is idle; `wait SECONDS` runs the
 // real-time loop that long (Player.RunFor), `click`/`type`/`key` run one frame after acting, so the effect shows.
 // `click` and `type` find their object with GameObject.Find: a path with '/' from a scene root (the first segment is
-// the root's name), else the first active object of that name (breadth-first over the scene roots). `screen` prints
-// the active scene roots with a component whose type is named "UIRoot" (if there is none, every active scene root).
+// the root's name), else the first active object of that name (breadth-first over the scene roots). A name or a path
+// step may carry an index, NAME#N: the Nth active object of that name in the order `screen` prints them (a path step:
+// the Nth active child of that name). `screen` prints the active scene roots with a component whose type is named
+// "UIRoot" (if there is none, every active scene root).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,7 +87,7 @@ namespace UnityEngine
                 }
                 case "click":
                 {
-                    GameObject go = GameObject.Find(rest);
+                    GameObject go = Target(rest);
                     if (go == null) { output.WriteLine("error click: no active object '" + rest + "'"); return true; }
                     if (Click == null || !Click(go)) { output.WriteLine("error click: nothing to click on '" + rest + "'"); return true; }
                     Player.Step(1);
@@ -97,7 +99,7 @@ namespace UnityEngine
                     string target = rest, text = "";
                     int tsp = rest.IndexOf(' ');
                     if (tsp >= 0) { target = rest.Substring(0, tsp); text = rest.Substring(tsp + 1); }
-                    GameObject go = GameObject.Find(target);
+                    GameObject go = Target(target);
                     if (go == null) { output.WriteLine("error type: no active object '" + target + "'"); return true; }
                     if (Type == null || !Type(go, text)) { output.WriteLine("error type: no input on '" + target + "'"); return true; }
                     Player.Step(1);
@@ -113,11 +115,59 @@ namespace UnityEngine
         public static string Screenshot()
         {
             var sb = new StringBuilder();
+            foreach (GameObject root in Shown()) Print(root.transform, 0, sb);
+            return sb.ToString();
+        }
+
+        static List<GameObject> Shown()
+        {
             List<GameObject> roots = GameObject.SceneRoots();
             var shown = roots.FindAll(go => go.activeInHierarchy && go.HasComponentNamed("UIRoot"));
-            if (shown.Count == 0) shown = roots.FindAll(go => go.activeInHierarchy);
-            foreach (GameObject root in shown) Print(root.transform, 0, sb);
-            return sb.ToString();
+            return shown.Count > 0 ? shown : roots.FindAll(go => go.activeInHierarchy);
+        }
+
+        // The object of `click` and `type` (see the top); a path's first step names a scene root.
+        static GameObject Target(string target)
+        {
+            if (target.IndexOf('#') < 0) return GameObject.Find(target);
+            int n;
+            string name = Indexed(target, out n);
+            if (target.IndexOf('/') < 0)
+            {
+                var found = new List<Transform>();
+                foreach (GameObject root in Shown()) Collect(root.transform, name, found);
+                return n <= found.Count ? found[n - 1].gameObject : null;
+            }
+            Transform t = null;
+            List<Transform> level = GameObject.SceneRoots().ConvertAll(go => go.transform);
+            foreach (string step in target.TrimStart('/').Split('/'))
+            {
+                name = Indexed(step, out n);
+                List<Transform> named = level.FindAll(c => c.name == name && c.gameObject.activeSelf);
+                if (n > named.Count) return null;
+                t = named[n - 1];
+                level = t.children;
+            }
+            return t.gameObject.activeInHierarchy ? t.gameObject : null;
+        }
+
+        // "NAME#N" gives NAME and N; a name without an index gives itself and 1.
+        static string Indexed(string step, out int n)
+        {
+            int hash = step.LastIndexOf('#');
+            if (hash >= 0 && int.TryParse(step.Substring(hash + 1), out n) && n >= 1) return step.Substring(0, hash);
+            n = 1;
+            return step;
+        }
+
+        static void Collect(Transform t, string name, List<Transform> found)
+        {
+            if (t.name == name) found.Add(t);
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform c = t.GetChild(i);
+                if (c.gameObject.activeSelf) Collect(c, name, found);
+            }
         }
 
         static void Print(Transform t, int depth, StringBuilder sb)

@@ -41,5 +41,45 @@ namespace Game.Tests
                 Assert.Equal(2, guild.Members.Count);
             }
         }
+
+        [Fact]
+        public void TheLeaderPromotesDemotesAndKicksTheSecondRowsMemberThenHandsTheGuildToTheNext()
+        {
+            var second = OtherHero("二号");
+            var third = OtherHero("三号");
+            using (var game = StartWithSavedHero(hero =>
+            {
+                var guild = server.State.CreateGuild(hero, "龙之谷", 1, "ReceiveAll", 0, "欢迎");
+                server.State.AddGuildMember(guild, second, "Member");
+                server.State.AddGuildMember(guild, third, "Member");
+            }))
+            {
+                const string row2 = "click UIRoot/GuildHallWindow/GuildMember/memberScroll/GuildMemberInfoLine(Clone)#2/btn_info";
+                game.Send("click btn_GuildMainWindow");
+                game.WaitFor("guildName text=\"龙之谷\"");
+                game.Send("click btn_hall");
+                game.Send("click btn_guildMember");
+                game.Send(row2);
+                game.Send("click btn_changeAuthor");
+                game.WaitFor("副会长");
+                Assert.Equal("ViceLeader", second.GuildAuthor);
+                game.Send(row2);
+                game.Send("click btn_changeAuthor");
+                game.WaitUntilGone("副会长");
+                Assert.Equal("Member", second.GuildAuthor);
+                game.Send(row2);
+                game.Send("click btn_kick");
+                game.Send("click btn_yes");
+                game.WaitFor("memberCountlabel text=\"2/20\"");
+                Assert.Null(second.Guild);
+
+                game.Send(row2);
+                game.Send("click btn_changeLeader");
+                game.Send("click btn_yes");
+                game.WaitFor("副会长");
+                Assert.Equal("Leader", third.GuildAuthor);
+                Assert.Equal("ViceLeader", MyHero().GuildAuthor);
+            }
+        }
     }
 }
