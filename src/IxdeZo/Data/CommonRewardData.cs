@@ -292,10 +292,6 @@ namespace IxdeZo.Data
                     return Value.ToString() + "个" + pet.PetName;
                 case CommonRewardType.GeniusFrag:
                     return Value.ToString() + "个"+Genius.Name+"碎片";
-                case CommonRewardType.Jewel:
-                    return Value.ToString() + "个" + jewel.Name;
-                case CommonRewardType.Equip:
-                    return Equip.Name;
 
 
                 default:
