@@ -90,11 +90,8 @@ namespace Game.Tests
                 Assert.Contains("btn_Blue\n      on\n    btn_Purple", game.WaitFor("btn_Gold").Replace("\r", ""));
                 game.Quit();
             }
-            using (var game = StartGame())
+            using (var game = StartWithChosenHero())
             {
-                Login(game).WaitFor("SelectHeroWindow");
-                game.Send("click btn_start");
-                game.WaitFor("\n  FightWindow");
                 game.Send("click btn_SettingPopup");
                 game.Send("click btn_setting");
                 Assert.Contains("backVolumeSlider value=0.3", game.WaitFor("backVolumeSlider"));
@@ -132,7 +129,7 @@ namespace Game.Tests
             {
                 var hero = server.State.Heroes.Values.Single();
                 game.Send("click mysteryGift");
-                game.WaitFor("label_rewards text=\"1000gold\"");
+                game.WaitFor("label_rewards text=\"1000金币\"");
                 WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") == 1000 && hero.Saves["offlineRewardData"]["OfflineRewardData"].ToString().Contains("\"TodayGetTimes\":1"), "the gift's gold and its claim");
                 game.Send("click UIRoot/CommonRewardPopup/btn_close");
                 game.Send("click mysteryGift");

@@ -16,7 +16,7 @@ namespace Game.Tests
                 var screen = game.WaitFor("第7天");
                 Assert.Contains("label_process text=\"0/0\"", screen);
                 game.Send("click btn_get");
-                Assert.Contains("label_rewards text=\"50diamond\"", game.WaitFor("CommonRewardPopup"));
+                Assert.Contains("label_rewards text=\"50钻石\"", game.WaitFor("CommonRewardPopup"));
                 Assert.Contains("btn_finish", game.Screen());
                 WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 50 &&
                     hero.Saves["activityData"]["SevenDayActivityInfo"].ToString().Contains("{\"ID\":1,\"IsReceived\":true}"),

@@ -93,7 +93,7 @@ namespace Game.Tests
                 Assert.Contains("已通关", screen);
                 // A cleared level is swept with one of the day's sweeps.
                 game.Send("click UIRoot/DungeonDetailWindow/grid/levelItem1/btn_rush");
-                Assert.Contains("500gold", game.WaitFor("今日扫荡次数： 2"));
+                Assert.Contains("500金币", game.WaitFor("今日扫荡次数： 2"));
             }
         }
     

@@ -15,7 +15,7 @@ namespace Game.Tests
                 game.Send("click btn_SignUpWindow");
                 game.WaitFor("SignUpPrizeItem(Clone)");
                 game.Send("click SignUpButton");
-                Assert.Contains("1000gold", game.WaitFor("CommonRewardPopup"));
+                Assert.Contains("1000金币", game.WaitFor("CommonRewardPopup"));
                 game.Send("click UIRoot/CommonRewardPopup/btn_close");
                 game.Send("click SignUpButton");
                 game.WaitFor("今天已经完成签到");

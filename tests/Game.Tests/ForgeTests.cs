@@ -53,6 +53,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASlotRankedUpPastTenRefinesOnAndTheGameStartsAgainWithIt()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "heroEquipData", "WearEquipData", WornArmour);
+                Seed(hero, "heroCommonData", "CurLevel", 15);
+                Seed(hero, "heroCommonData", "Gold", 9000);
+                Seed(hero, "heroItemData", "ItemData", "2#5");
+            }))
+            {
+                game.Send("click btn_HeroDetailWindow");
+                game.Send("click UIRoot/HeroDetailWindow/equip_Armour/existed/btn_curEquip");
+                game.WaitFor("EquipDetailPopup");
+                game.Send("click btn_refineEquip");
+                game.Send("click UIRoot/RefinePopup/btn_quickRefine");
+                game.WaitFor("label_cost text=\"2000\"");
+                game.Send("click UIRoot/RefinePopup/btn_refine");
+                game.WaitFor("label_cost text=\"1100\"");
+                game.Send("click UIRoot/RefinePopup/btn_refine");
+                game.WaitFor("label_level text=\"11/20\"");
+                game.Quit();
+            }
+            using (var game = StartWithChosenHero())
+            {
+                game.Send("click btn_HeroDetailWindow");
+                game.Send("click UIRoot/HeroDetailWindow/equip_Armour/existed/btn_curEquip");
+                game.WaitFor("equipName text=\"+11 ");
+            }
+        }
+
+        [Fact]
         public void MeltingTheBagsWhiteEquipmentGivesItsMeltValue()
         {
             using (var game = StartWithSavedHero(hero => Seed(hero, "heroEquipData", "BagEquipData", "[{\"ID\":104,\"CurLevel\":1,\"IsEquiped\":false,\"ColorName\":\"White\"}]")))

@@ -71,6 +71,13 @@ namespace Game.Tests
                 changeSaves(MyHero());
             }
             DeleteSaves();
+            return StartWithChosenHero();
+        }
+
+        /// <summary>Starts the program on the saves it has, logs in and starts the hero chosen: the main menu and the
+        /// fight are up.</summary>
+        protected GameProcess StartWithChosenHero()
+        {
             var game = StartGame();
             Login(game).WaitFor("SelectHeroWindow");
             game.Send("click btn_start");

@@ -9,7 +9,7 @@ namespace Game.Tests
         [Fact]
         public void ANewGuildOpensItsMainWindowWithTheHeroAsLeader()
         {
-            using (var game = StartWithNewHero())
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "Diamond", 1000)))
             {
                 game.Send("click btn_GuildMainWindow");
                 game.WaitFor("GuildCreateJoinWindow");
@@ -20,6 +20,7 @@ namespace Game.Tests
                 var hero = server.State.Heroes.Values.Single();
                 Assert.Equal("Leader", hero.GuildAuthor);
                 Assert.Equal("龙之谷", hero.Guild.Name);
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Diamond") == 0, "the guild's 1000 diamonds paid");
             }
         }
 

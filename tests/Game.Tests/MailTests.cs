@@ -22,7 +22,7 @@ namespace Game.Tests
                 game.Send("click MailColumn(Clone)");
                 Assert.Contains("A test mail", game.WaitFor("OpenMailPopup"));
                 game.Send("click ReceiveButton");
-                Assert.Contains("500gold", game.WaitFor("CommonRewardPopup"));
+                Assert.Contains("500金币", game.WaitFor("CommonRewardPopup"));
                 WaitForServer(game, () => mail.IsReceived && Saved(hero, "heroCommonData", "Gold") == 500 && Saved(hero, "heroCommonData", "Diamond") == 20, "the mail taken and its rewards saved");
             }
         }

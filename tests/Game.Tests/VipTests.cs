@@ -42,7 +42,7 @@ namespace Game.Tests
                 game.Send("click spr_left");
                 Assert.Contains("VIP3 特权信息", game.Screen());
                 game.Send("click btn_get");
-                Assert.Contains("200diamond", game.WaitFor("CommonRewardPopup"));
+                Assert.Contains("200钻石", game.WaitFor("CommonRewardPopup"));
                 var me = MyHero();
                 WaitForServer(game, () => Saved(me, "heroCommonData", "Diamond") == 200
                     && GameServer.GameState.SavedString(me, "privilegeRewardData", "PrivilegeRewardData", "").Contains("\"VIPID\":3,\"IsReceived\":true"),
@@ -60,7 +60,7 @@ namespace Game.Tests
                 Assert.Contains("剩余10天", screen);
                 Assert.DoesNotContain("monthCard_btn_purchase", screen);
                 game.Send("click monthCard_btn_get");
-                Assert.Contains("100diamond", game.WaitFor("CommonRewardPopup"));
+                Assert.Contains("100钻石", game.WaitFor("CommonRewardPopup"));
                 Assert.Contains("monthCard_btn_finish", game.Screen());
                 var me = MyHero();
                 WaitForServer(game, () => me.MonthCardTakenDay == GameServer.GameState.GameDayOf(server.State.Now)
