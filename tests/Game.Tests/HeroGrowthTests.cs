@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnUpgradedHeroIsRebornAtLevelOneWithATalentAndIsLoggedOut()
+        public void AnUpgradedHeroIsRebornAtLevelOneWithATalentShownOnceAfterTheLogout()
         {
             using (var game = StartWithSavedHero(hero =>
             {
@@ -119,6 +119,8 @@ namespace Game.Tests
                 Login(game).WaitFor("SelectHeroWindow");
                 game.Send("click btn_start");
                 game.WaitFor("\n  FightWindow");
+                game.WaitFor("label_reward text=\"法力护盾\"");
+                WaitForServer(game, () => hero.Saves["upgradeData"]["UpgradeData"].ToString().Contains("\"OnReborn\":false"), "the talent shown once");
             }
         }
     }

@@ -110,6 +110,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMaterialShowsWhereItDropsAndTheMapSweepsThatStage()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "petData", "PetData", Pet(1, 1, 0));
+                Seed(hero, "heroCommonData", "CurMaxStage", 2);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_PetWindow");
+                game.Send("click btn_petCultivate");
+                game.Send("click tab_skill");
+                game.Send("click label_skillCost");
+                game.WaitFor("label_itemName text=\"宠物晶石\"");
+                game.Send("click btn_commonTip");
+                Assert.DoesNotContain("stageItem2/btn_rush", game.WaitFor("label_rushTimes text=\"3\""));
+                game.Send("click UIRoot/BigMapWindow/grid/stageItem1/btn_rush");
+                game.WaitFor("CommonRewardPopup");
+                game.WaitFor("label_rushTimes text=\"2\"");
+                WaitForServer(game, () => SavedItems(hero).Contains("2#10"), "the stage's metal");
+            }
+        }
+
+        [Fact]
         public void TooFewFragmentsShowWhereToGetThem()
         {
             using (var game = StartWithSavedHero(hero =>

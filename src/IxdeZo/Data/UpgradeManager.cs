@@ -511,6 +511,7 @@ namespace IxdeZo.Data
             if (OnReborn)
             {
                 RebornGenius = new CommonRewardData(data.cSData);
+                ShowRebornReward();
             }
         }
 
@@ -525,7 +526,19 @@ namespace IxdeZo.Data
             if (OnReborn)
             {
                 RebornGenius = new CommonRewardData(saveData.cSData);
+                ShowRebornReward();
             }
+        }
+
+        /// <summary>
+        /// The load after the rebirth's relog queues the reward's popup (it opens when
+        /// LoadingPopup closes) and clears OnReborn, so it is shown once.
+        /// </summary>
+        void ShowRebornReward()
+        {
+            AddQueue();
+            OnReborn = false;
+            Save();
         }
     }
 }

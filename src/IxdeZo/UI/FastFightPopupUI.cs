@@ -100,10 +100,19 @@ namespace IxdeZo.UI
 
         void Rush(GameObject btn)
         {
+            RushStage(LastClearedStage());
+            RefreshUI();
+        }
+
+        /// <summary>
+        /// Sweeps a cleared stage for one of the day's sweeps; with none left, offers to buy more.
+        /// BigMapWindow sweeps its stages the same way.
+        /// </summary>
+        public static void RushStage(StageInfo stage)
+        {
             if (Singleton<DailyDataManager>.Instance.LeftStageRushTime > 0)
             {
-                Singleton<StageManager>.Instance.OnRush(LastClearedStage());
-                RefreshUI();
+                Singleton<StageManager>.Instance.OnRush(stage);
             }
             else
             {

@@ -100,6 +100,15 @@ namespace IxdeZo.UI
                 Singleton<PetManager>.Instance.WashAttriButes(new List<int>(DetailPetWashPage.TempAssistAttri), thisPet);
             UIEventListener.Get(btn_refine).onClick = (GameObject go) =>
                 Singleton<PetManager>.Instance.RefineAttributes(new List<int>(DetailPetRefinePage.TempAssistAttri), thisPet);
+            // A material's cost shows where the material comes from.
+            UILabel[] costs = { label_skillCost, label_washCost, label_refineCost };
+            int[] materials = { 25, 23, 24 };
+            for (int i = 0; i < costs.Length; i++)
+            {
+                ItemInfo material = Singleton<ItemManager>.Instance.AllItemDic[materials[i]];
+                UIEventListener.Get(costs[i].gameObject).onClick = (GameObject go) =>
+                    Singleton<MMUIManager>.Instance.OpenWindow("ItemFromDetailPopup", MMUIHelper.Hash("ItemInfo", material));
+            }
             Register(Singleton<UserDataEventManager>.Instance);
         }
 

@@ -92,6 +92,15 @@ namespace IxdeZo.UI
                 else
                 {
                     MessageHelper.ShowShortMessage("材料不足");
+                    // At a rank cap, an item short of the rank-up's cost shows where it comes from.
+                    if (info.ReachMaxLevel)
+                    {
+                        foreach (var cost in Singleton<EquipRefineManager>.Instance.RefineRankUpDic[info.CurRank + 1].ExtraCostList)
+                        {
+                            if (hero.ItemInfoList[cost.Key] < cost.Value)
+                                MMUIManager.Instance.OpenWindow("ItemFromDetailPopup", MMUIHelper.Hash("ItemInfo", cost.Key));
+                        }
+                    }
                 }
                 return;
             }
