@@ -130,7 +130,7 @@ namespace Game.Tests
                 game.Send("click btn_openStageChest");
                 var screen = game.WaitFor("CommonRewardPopup");
                 Assert.Contains("关卡宝箱：0", screen);
-                Assert.Contains("label_rewards text=\"50gold\"", screen);
+                Assert.Contains("label_rewards text=\"50金币\"", screen);
                 WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") == 50 && hero.Saves["edStageChestData"]["EDStageChestData"].ToString() == "[]", "the chest's 50 gold");
             }
         }
