@@ -26,8 +26,8 @@ namespace Game.Tests
         [Fact]
         public void AGuildLineReachesTheGuildsMembersAndNotAnotherHeroInTheRoom()
         {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "Diamond", 1000)))
             using (var other = StartWithNewHero("other-device"))
-            using (var game = StartWithNewHero())
             {
                 CreateGuild(game, "龙之谷");
                 game.Send("click btn_back");
