@@ -69,12 +69,12 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Only attribute changes matter here: they push the latest max fight value into every
+        /// Only power changes matter here: they push the latest max fight value into every
         /// chest.
         /// </summary>
         public void UIResponceOnValueChange(object oldValue, object newValue, string key)
         {
-            if (key == "FinalAttriChange")
+            if (key == "TotalPowerChange")
             {
                 RefreshPowerFight();
             }

@@ -854,7 +854,7 @@ namespace IxdeZo.Data
             // Several keys here appear again in the stage and plate group below, so activities may
             // refresh twice for one change.
             if (key == "GetActivityReward" || key == "GetFirstBuyReward" || key == "purchaseDiamond" || key == "purchaseMonthCard" ||
-                key == "purchaseUltraCard" || key=="GetFirstBuyReward" || key== "GetOfflineReward" || key=="Diamond" || key=="PurchaseDevelopFund" || key=="LevelUp" || key=="FinalAttriChange" || key=="GetRankChestReward")
+                key == "purchaseUltraCard" || key=="GetFirstBuyReward" || key== "GetOfflineReward" || key=="Diamond" || key=="PurchaseDevelopFund" || key=="LevelUp" || key=="TotalPowerChange" || key=="GetRankChestReward")
             {
                 UpdateActivityLogicData();
 

@@ -45,12 +45,8 @@ namespace IxdeZo.UI
 			UnRegister(Singleton<UserDataEventManager>.Instance);
 		}
 
-		/// <summary>
-		/// The chests' progress follows the highest fight power so far, read afresh each time the page shows.
-		/// </summary>
 		public override void RefreshUI()
 		{
-			Singleton<EDTotalRankManager>.Instance.RefreshPowerFight();
 			var chests = new List<RankChestInfo>(Singleton<EDTotalRankManager>.Instance.AllRankChestInfo.Values);
 			chests.Sort(new ActivityComparator<RankChestInfo>());
 			var items = new List<LoopItemData>();
