@@ -88,6 +88,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATalentsSourceRowJumpsToItsStageOnceTheHeroHasReachedIt()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "heroCommonData", "CurMaxStage", 2)))
+            {
+                game.Send("click btn_GeniusWindow");
+                game.Send("click btn_allGenius");
+                game.WaitFor("GeniusBookSingle(Clone)");
+                game.Send("click btn_detail#4");
+                Assert.Contains("关卡——幽暗森林-5", game.WaitFor("GeniusGeneratePopup"));
+                game.Send("click btn_go");
+                game.WaitFor("关卡尚未开启！");
+                game.Send("click btn_close");
+                game.Send("click btn_detail#1");
+                Assert.Contains("关卡——幽暗森林-1", game.WaitFor("GeniusGeneratePopup"));
+                game.Send("click btn_go");
+                Assert.Contains("stageItem1\n        label_name text=\"第1关 幽暗森林-1\"\n        focus", game.WaitFor("BigMapWindow"));
+            }
+        }
+
+        [Fact]
         public void TheTalentWindowStaysShutBeforeTheFirstStageIsCleared()
         {
             using (var game = StartWithNewHero())
