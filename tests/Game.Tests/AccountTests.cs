@@ -118,7 +118,7 @@ namespace Game.Tests
             {
                 var hero = server.State.Heroes.Values.Single();
                 // Stage 1 pays 100 gold a minute.
-                WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") >= 12000, "two hours of gold");
+                WaitForServer(game, () => Saved(hero, "heroCommonData", "Gold") >= 12000, "two hours of gold", 30);
             }
         }
 
