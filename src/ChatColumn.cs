@@ -40,7 +40,7 @@ public class ChatColumn : MonoBehaviour
     /// </summary>
     public void UpdateDepth(int rootDepth)
     {
-        senderName.GetComponent<UISprite>().depth = rootDepth + 1;
+        senderName.GetComponent<UILabel>().depth = rootDepth + 2;
         senderMedal.GetComponent<UISprite>().depth = rootDepth + 1;
         contentK.GetComponent<UISprite>().depth = rootDepth + 1;
         contentLabel.GetComponent<UILabel>().depth = rootDepth + 2;
