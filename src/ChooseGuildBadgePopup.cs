@@ -23,7 +23,7 @@ public class ChooseGuildBadgePopup : MMUIBaseWindow, IValueChangeEventListener
     public override void OnInitialize()
     {
         base.OnInitialize();
-        // Nothing here calls UnRegister, so the subscription stays after the popup is destroyed.
+        // UnRegister runs in OnDestroy, so the subscription ends when the popup is destroyed.
         Register(Singleton<IxdeZo.Data.UserDataEventManager>.Instance);
         iconList.Clear();
         for (int i = 0; i < 8; i++)
@@ -66,6 +66,12 @@ public class ChooseGuildBadgePopup : MMUIBaseWindow, IValueChangeEventListener
     public void UnRegister(IValueChangeEvent valueChangeEvent)
     {
         valueChangeEvent.ValueChangeEvent -= this.UIResponceOnValueChange;
+    }
+
+    public override void OnDestroy()
+    {
+        base.OnDestroy();
+        UnRegister(Singleton<IxdeZo.Data.UserDataEventManager>.Instance);
     }
 
     public void UIResponceOnValueChange(object oldValue, object newValue, string key)
