@@ -239,9 +239,10 @@ namespace FensaVel.UI
                 {
                     if(windowInfo.IsActived)
                     {
-                        // Relies on CloseWindow not adding or removing entries in AllUIWindowInfo
+                        // Relies on ClosePage not adding or removing entries in AllUIWindowInfo
                         // while it is being enumerated.
-                        CloseWindow(windowInfo.WindowKeyName);
+                        windowInfo.ClosePage(new Hashtable());
+                        ActivedPopupList.Remove(windowInfo);
                     }
                 }
             }
@@ -275,7 +276,7 @@ namespace FensaVel.UI
             // RootPath is a list of window keys separated by '/'; the windows on it stay open.
             var curRootPathList = uiWindowInfo.RootPathString.Split('/').ToList();
 
-            foreach (var windowInfo in this.AllUIWindowInfo.Values)
+            foreach (var windowInfo in this.AllUIWindowInfo.Values.Where(w => w.IsActived).ToList())
             {
                 if (windowInfo.WindowType != UIWindowType.Fixed && windowInfo.IsActived && !curRootPathList.Contains(windowInfo.WindowKeyName))
                 {
