@@ -160,9 +160,14 @@ public class GuildSettingPopupUI : MMUIBaseWindow,IValueChangeEventListener
     {
         string newDes = guildDesInput.label.text;
         TermsOfEntry newEntry = curEntryMode;
-        // int.Parse throws on empty or non-numeric text, and on values outside the int range, so
-        // the save would stop before anything is sent.
-        int newNeedpower = int.Parse(guildPowerNeedInput.label.text);
+        // int.TryParse rejects empty or non-numeric text, and values outside the int range, so
+        // the save stops with a message before anything is sent.
+        int newNeedpower;
+        if (!int.TryParse(guildPowerNeedInput.label.text, out newNeedpower))
+        {
+            MessageHelper.ShowShortMessage(new string[] { "请输入有效的战力数值" });
+            return;
+        }
         // The banned-word check runs before the server call, so a refused description leaves the
         // popup open with every edit kept.
         if (Singleton<RandomNameManager>.Instance.IsNameContainForbiddenWord(newDes))
