@@ -12,9 +12,9 @@ public class GuildStoreItemInfo : StoreItemInfo
     {
         ID = data.ID;           
         Price = data.Price;
-        // The currency type is fixed here, while GuildStoreManager checks the cost against
+        // The currency type is fixed here, matching the one GuildStoreManager checks the cost against:
         // UsedItemType.GuildGold.
-        ThisUsedItemType = UsedItemType.PetCoin;
+        ThisUsedItemType = UsedItemType.GuildGold;
         // Enum.Parse throws if the table's RewardType text matches no CommonRewardType name, and
         // it is case-sensitive.
         RewardType = ((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType));
