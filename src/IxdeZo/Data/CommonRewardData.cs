@@ -234,6 +234,7 @@ namespace IxdeZo.Data
                 case CommonRewardType.Diamond:
                 case CommonRewardType.Honour:
                 case CommonRewardType.Melten:
+                case CommonRewardType.GuildGold:
                     Value = data.Value;
                     break;
 
@@ -262,9 +263,8 @@ namespace IxdeZo.Data
 
         public int CompareTo(CommonRewardData other)
         {
-            // Never returns a negative number, so sorting with this comparison does not give a
-            // reliable order.
-            return ((int)RewardType >= (int)other.RewardType) ? 1 : 0;
+            // Orders rewards by their type value.
+            return ((int)RewardType).CompareTo((int)other.RewardType);
         }
 
         /// <summary>
