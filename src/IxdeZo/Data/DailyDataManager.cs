@@ -1,3 +1,4 @@
+using System.Collections;
 using LitJson;
 using CodeStage.AntiCheat.ObscuredTypes;
 using XLua;
@@ -424,7 +425,7 @@ namespace IxdeZo.Data
 		public void LoadServerData(JsonData data)
 		{
 			var dailyResetData = data["dailyResetData"];
-			var saveStr = dailyResetData["DailyResetData"];
+			var saveStr = ((IDictionary)dailyResetData).Contains("DailyResetData") ? dailyResetData["DailyResetData"] : null;
 
 			if( saveStr == null )
 			{
