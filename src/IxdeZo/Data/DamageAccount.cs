@@ -45,9 +45,9 @@ namespace IxdeZo.Data
         {
             var combatInfo = value as CombatLog;
 
-            // A source that is not a Hero gives null, so role.IsMainHero throws.
+            // A source that is not a Hero gives null and is skipped.
             var role = combatInfo.SourceRole as Hero;
-            if (role.IsMainHero)
+            if (role != null && role.IsMainHero)
             {
                 // PvP damage goes out as an event, while guild-boss damage is added directly; PvP
                 // takes priority if both flags are set.
