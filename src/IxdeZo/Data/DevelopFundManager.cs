@@ -1,5 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using IxdeZo.Data;
 using LitJson;
@@ -216,7 +217,7 @@ namespace IxdeZo.Data
         /// </summary>
         public void LoadFromServer(JsonData json)
         {
-            var fundData = json["developFund"];
+            var fundData = ((IDictionary)json).Contains("developFund") ? json["developFund"] : null;
             if (fundData != null)
             {
                 var commonSave = JsonHelper.Deserialize<FundSaveClass>(fundData["CommonFundData"].ToString());
