@@ -59,7 +59,7 @@ namespace IxdeZo.Data {
             for (int i = 0; i < strArr.Length; i++) {
                 string[] split = strArr[i].Split('#');
                 int itemid = int.Parse(split[0]);
-                float chance = float.Parse(split[1]);
+                float chance = float.Parse(split[1], System.Globalization.CultureInfo.InvariantCulture);
                 ItemInfo item = Singleton<ItemManager>.Instance.AllItemDic[itemid];
                 ItemDropChanceDic.Add(item, chance);
             }
