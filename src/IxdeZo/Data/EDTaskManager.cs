@@ -309,7 +309,7 @@ namespace IxdeZo.Data
             CurrentAchivementTaskInfo.Clear();
             foreach (AchievementTaskInfo task in AllAchieveMentTaskInfo)
             {
-                CurrentAchivementTaskInfo.Add(task);
+                CurrentAchivementTaskInfo.Add(task.GetCopy());
             }
 
             foreach (DailyTaskInfo task in AllDailyTaskInfo)
