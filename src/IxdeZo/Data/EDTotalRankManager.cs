@@ -482,8 +482,8 @@ namespace IxdeZo.Data
         /// </summary>
         public void LoadFromServer(JsonData data)
         {
-            var powerRankRewards = data["powerRankReward"];
-            if (powerRankRewards != null && powerRankRewards["PowerRankReward"] != null)
+            var powerRankRewards = ((IDictionary) data).Contains("powerRankReward") ? data["powerRankReward"] : null;
+            if (powerRankRewards != null && ((IDictionary) powerRankRewards).Contains("PowerRankReward") && powerRankRewards["PowerRankReward"] != null)
             {
                 var loadDatas = JsonHelper.JsonToClasses<EDActivitySaveData>(powerRankRewards["PowerRankReward"].ToString());
                 foreach (var value in loadDatas)
