@@ -148,6 +148,7 @@ namespace IxdeZo.Data
             Description = tmp.Description;
             EquipPosition = tmp.EquipPosition;
             MatchedType = tmp.MatchedType;
+            SellPrice = tmp.SellPrice;
 
             QualityLevel = esData.CurLevel;
             IsEquiped = esData.IsEquiped;
