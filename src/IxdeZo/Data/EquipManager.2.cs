@@ -43,7 +43,7 @@ namespace IxdeZo.Data
         /// <summary>
         /// Picks one make recipe by cumulative chance: a roll of 1..100 is reduced by each entry's
         /// Chance*100 in list order, and the first entry that takes it to zero or below wins. If
-        /// the chances sum to less than 1, a high roll matches nothing and info stays null.
+        /// the chances sum to less than 1, a high roll that matches nothing falls to the last entry.
         /// </summary>
         public MakeEquipInfo CreateEquipToMake(int posId)
         {
@@ -67,16 +67,21 @@ namespace IxdeZo.Data
                 }
             }
 
-            // info is dereferenced here without a null check, so a roll that matched no entry
-            // throws after nothing was stored for this slot.
+            // A roll that matched no entry takes the last entry in the list.
+            if (info == null && this.MakeEquipInfoList.Count > 0)
+            {
+                var last = this.MakeEquipInfoList[this.MakeEquipInfoList.Count - 1];
+                info = CreateEquipToMakeByData(last);
+                User.Me.CurHero.MakeEquipMeltCost[posId] = last.MeltValueCost;
+            }
             User.Me.CurHero.MakeEquipList[posId] = info.EquipToMake;
             User.Me.CurHero.SaveEquipData();
             return info;
         }
 
         /// <summary>
-        /// Same weighted roll as CreateEquipToMake but nothing is recorded on the hero; callers
-        /// must handle a null result when the chances do not cover 1..100.
+        /// Same weighted roll as CreateEquipToMake, with the same fall to the last entry, but nothing
+        /// is recorded on the hero.
         /// </summary>
         public MakeEquipInfo CreateEquipToStore()
         {
@@ -93,6 +98,10 @@ namespace IxdeZo.Data
                     info = CreateEquipToMakeByData(data);
                     break;
                 }
+            }
+            if (info == null && this.MakeEquipInfoList.Count > 0)
+            {
+                info = CreateEquipToMakeByData(this.MakeEquipInfoList[this.MakeEquipInfoList.Count - 1]);
             }
             return info;
         }
