@@ -126,14 +126,14 @@ namespace IxdeZo.Data
             Price = faData.Price;
             Weight = faData.Weight;
 
-            // BonusData is in "Attr+value,Attr+value" form. Single.Parse uses the current culture,
+            // BonusData is in "Attr+value,Attr+value" form. Single.Parse uses the invariant culture,
             // and an empty string or a repeated attribute throws.
             var attris = faData.BonusData.Split(',');
             for (int i = 0; i < attris.Length; i++)
             {
                 var attri = attris[i].Split('+');
                 var key = (SLAttri)Enum.Parse(typeof(SLAttri), attri[0]);
-                var value = Single.Parse(attri[1]);
+                var value = Single.Parse(attri[1], System.Globalization.CultureInfo.InvariantCulture);
 
                 BonusDic.Add(key, value);
             }
