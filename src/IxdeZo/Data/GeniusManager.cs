@@ -45,7 +45,8 @@ namespace IxdeZo.Data
         /// </summary>
         public override void InitLocalData()
         {
-            // AllGeniusList is not cleared here, so calling this again appends duplicate entries.
+            // All cached tables are cleared here before being rebuilt from local data.
+            AllGeniusList.Clear();
             GeniusFightPowerDic.Clear();
             PhysicalSR.Clear();
             MagicSR.Clear();
