@@ -254,7 +254,7 @@ namespace IxdeZo.Data
             DealGuildTaskData(data);
             DealGuildBossData(data);
             DealGuildGiftData(data);
-            MyGuildGoldNumber = 100;
+            UserDataEventManager.Instance.OnValueChange(MyGuildGoldNumber, MyGuildGoldNumber, "GuildGold");
         }
         void DealSearchGuildResult(LitJson.JsonData datal)
         {
