@@ -506,9 +506,9 @@ namespace IxdeZo.Data
                 }
             }
             //--改变事件
+            SaveTaskList();
             RefreshData();
-            // Nothing in this method calls SaveTaskList, so auto-rerolled slots are not saved
-            // here.
+            // Auto-rerolled slots are saved above, before the change event.
             Singleton<UserDataEventManager>.Instance.OnValueChange (null, null, "AutoRefreshGuildTask");
             return count;
         }
