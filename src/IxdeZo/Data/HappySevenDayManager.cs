@@ -260,7 +260,7 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Each save entry is matched to a config activity by ID. Find returns null for an ID no
-        /// longer in config, so RefreshData would then throw.
+        /// longer in config, so such an entry is skipped.
         /// </summary>
         public void Load()
         {
@@ -269,10 +269,14 @@ namespace IxdeZo.Data
             {
                 foreach (var item in HappySaveDataList)
                 {
-                    AllHappySevenActivityInfo.Find(delegate(HappySevenActivityInfo t)
+                    var info = AllHappySevenActivityInfo.Find(delegate(HappySevenActivityInfo t)
                     {
                         return t.ID == item.Id;
-                    }).RefreshData(item);
+                    });
+                    if (info != null)
+                    {
+                        info.RefreshData(item);
+                    }
                 }
             }
             
@@ -303,10 +307,14 @@ namespace IxdeZo.Data
 
             foreach (var item in HappySaveDataList)
             {
-                AllHappySevenActivityInfo.Find(delegate(HappySevenActivityInfo t)
+                var info = AllHappySevenActivityInfo.Find(delegate(HappySevenActivityInfo t)
                 {
                     return t.ID == item.Id;
-                }).RefreshData(item);
+                });
+                if (info != null)
+                {
+                    info.RefreshData(item);
+                }
             }
         }
     }
