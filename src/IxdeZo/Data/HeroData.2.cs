@@ -49,11 +49,13 @@ namespace IxdeZo.Data
         public FLAttribute GetRecomAttri(int num)
         {
             FLAttribute attri = new FLAttribute();
-            int n = num;
+            float n = num;
+            if (StrGrowth + AgiGrowth + IntGrowth + SpiGrowth + StaGrowth + LuckGrowth <= 0)
+                return attri;
             while (n > 0)
             {
                 attri.Strength += StrGrowth;
-                n -= (int)StrGrowth;
+                n -= StrGrowth;
                 if (n < 0)
                 {
                     attri.Strength += n;
@@ -61,7 +63,7 @@ namespace IxdeZo.Data
                 }
 
                 attri.Agility += AgiGrowth;
-                n -= (int)AgiGrowth;
+                n -= AgiGrowth;
                 if (n < 0)
                 {
                     attri.Agility += n;
@@ -69,7 +71,7 @@ namespace IxdeZo.Data
                 }
 
                 attri.Intelligence += IntGrowth;
-                n -= (int)IntGrowth;
+                n -= IntGrowth;
                 if (n < 0)
                 {
                     attri.Intelligence += n;
@@ -77,7 +79,7 @@ namespace IxdeZo.Data
                 }
 
                 attri.Spirit += SpiGrowth;
-                n -= (int)SpiGrowth;
+                n -= SpiGrowth;
                 if (n < 0)
                 {
                     attri.Spirit += n;
@@ -85,7 +87,7 @@ namespace IxdeZo.Data
                 }
 
                 attri.Stamina += StaGrowth;
-                n -= (int)StaGrowth;
+                n -= StaGrowth;
                 if (n < 0)
                 {
                     attri.Stamina += n;
@@ -93,7 +95,7 @@ namespace IxdeZo.Data
                 }
 
                 attri.Luck += LuckGrowth;
-                n -= (int)LuckGrowth;
+                n -= LuckGrowth;
                 if (n < 0)
                 {
                     attri.Luck += n;
