@@ -220,6 +220,7 @@ public class InvadeDataManager : Singleton<InvadeDataManager> {
             CurInvaderHeroInfo = null;
         } else {
             IsNewRequireAble = true;
+            IsNewDefenseAble = true;
             CurInvadeHeroInfo = null;
         }
     }
