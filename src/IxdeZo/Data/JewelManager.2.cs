@@ -746,9 +746,16 @@ namespace IxdeZo.Data
 
 
                         // The next level is assumed to be id + 1, the same convention as
-                        // JewelLevelUp. No milestone is recorded here, unlike GainNewJewel. This
-                        // only updates the bag in memory; the caller saves it.
+                        // JewelLevelUp. The milestone is recorded as in GainNewJewel. The bag
+                        // is only updated in memory; the caller saves it.
                         JewelsBag[jewel.Id + 1]++;
+                        JewelBaseInfo nextJewel = AllJewelList[jewel.Id + 1];
+                        Dictionary<int, bool> levelDic = nextJewel.ThisJewelType == JewelType.Common ? CommonJewelLevelDic : SuperJewelLevelDic;
+                        if (levelDic[nextJewel.Level] == false)
+                        {
+                            levelDic[nextJewel.Level] = true;
+                            SaveJewelTaskData();
+                        }
                         JewelsBag[jewel.Id] -= 3;
 
                         return true;
