@@ -49,10 +49,14 @@ namespace IxdeZo.Data
     {
 
         /// <summary>
-        /// Holds the single mail waiting for the server reply. A second request sent before the
-        /// reply arrives replaces it.
+        /// Holds the mail whose server reply is being handled.
         /// </summary>
         MailData WaitingMail;
+
+        /// <summary>
+        /// Mails waiting for the server reply, in the order the requests were sent.
+        /// </summary>
+        Queue<MailData> WaitingMailQueue = new Queue<MailData>();
 
         public MailData BeingReadingMail;
 
@@ -86,7 +90,7 @@ namespace IxdeZo.Data
             JsonData sendData = new JsonData();
             sendData["mailId"] =  thisMail.MailID.ToString();
             // Stored before sending, so the success reply grants this mail.
-            WaitingMail = thisMail;
+            WaitingMailQueue.Enqueue(thisMail);
             MonoSingleton<ServerManager>.Instance.Send(ServerCmd.receiveMailReward, sendData, ServerCmd.receiveMailReward);
         }
 
@@ -189,7 +193,8 @@ namespace IxdeZo.Data
 
             if (eventName == ServerCmd.receiveMailReward)
             {
-                if ((bool)data["isSuccess"])
+                WaitingMail = WaitingMailQueue.Count > 0 ? WaitingMailQueue.Dequeue() : null;
+                if ((bool)data["isSuccess"] && WaitingMail != null)
                 {
                     // Rewards are granted only after the server confirms the claim.
                     ReceiveAMail(WaitingMail);
