@@ -10,8 +10,8 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// Monster stats built from one MonsterData row and its matching MonsterAttriData row. Copies
-    /// come from GetCopy, which is shallow, so lists and the attribute object are shared with the
-    /// template.
+    /// come from GetCopy, which gives each copy its own skill list; the talent list is shared with
+    /// the template.
     /// </summary>
     public class MonsterInfo : IRoleData
     {
@@ -441,13 +441,26 @@ namespace IxdeZo.Data
         public int GoldRatio = 1;
 
         /// <summary>
-        /// MemberwiseClone shares flAttribute, the skill list, the talent list and EquipDropChance
-        /// with the source. Calling SetAttribute or SetLevel on a copy also changes the template
-        /// and every other copy.
+        /// flAttribute is a struct and is copied with the rest; each copy also gets its own skill
+        /// list, so SetAttribute or SetLevel on a copy leaves the template alone. The talent list
+        /// and EquipDropChance are still shared.
         /// </summary>
         public MonsterInfo GetCopy()
         {
-            return this.MemberwiseClone() as MonsterInfo;
+            MonsterInfo copy = this.MemberwiseClone() as MonsterInfo;
+            copy.mSkillList = new List<ISkillData>();
+            foreach (var skill in mSkillList)
+            {
+                if (skill is MonsterSkillInfo)
+                {
+                    copy.mSkillList.Add((skill as MonsterSkillInfo).GetCopy());
+                }
+                else
+                {
+                    copy.mSkillList.Add(skill);
+                }
+            }
+            return copy;
         }
 
         /// <summary>
