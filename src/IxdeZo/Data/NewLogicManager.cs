@@ -669,8 +669,8 @@ namespace IxdeZo.Data
                     }
                 }
 
-                // With an empty CurrentPetList, a zero count matches and this returns true.
-                if (i == Singleton<PetManager>.Instance.CurrentPetList.Count)
+                // A zero count never matches, so an empty CurrentPetList does not light the badge.
+                if (i > 0 && i == Singleton<PetManager>.Instance.CurrentPetList.Count)
                 {
                     return true;
                 }
@@ -683,9 +683,8 @@ namespace IxdeZo.Data
                     }
                 }
 
-                // Same all-pets rule for skills; an empty CurrentPetList would already have
-                // returned above.
-                if (num2 == Singleton<PetManager>.Instance.CurrentPetList.Count)
+                // Same all-pets rule for skills; a zero count never matches.
+                if (num2 > 0 && num2 == Singleton<PetManager>.Instance.CurrentPetList.Count)
                 {
                     return true;
                 }
