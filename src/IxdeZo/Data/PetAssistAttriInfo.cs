@@ -108,9 +108,9 @@ namespace IxdeZo.Data
         #endregion
 
         /// <summary>
-        /// This getter returns itself, so reading SkillName recurses until the stack overflows.
+        /// The skill name is the entry's description text.
         /// </summary>
-        public string SkillName { get { return SkillName; } }
+        public string SkillName { get { return AttriDescribe; } }
 
         public SkillType SkillType { get { return SkillType.Passive; } }
 
