@@ -90,6 +90,7 @@ namespace IxdeZo.Data
             CommonRewardData data = RewardHelper.GetCommonReward(CommonRewardType.Pet, tempId, 1);
             PetEggInfo info = new PetEggInfo(new List<CommonRewardData>() { data }, CurrentPetEggList.Count);
             CurrentPetEggList.Add(info);
+            SavePetEggData();
         }
 
         /// <summary>
