@@ -29,9 +29,9 @@ namespace IxdeZo.Data
 
         public PetDropInfo GetRandomDrop(int ssId)
         {
-            // Find returns null for an unknown ssId, so GetGroupID then throws rather than
-            // reaching the -1 check.
-            int groupId = AllDropEvent.Find(t => t.SSId == ssId).GetGroupID();
+            // Find returns null for an unknown ssId, which is treated as group -1.
+            PetDropEventInfo dropEvent = AllDropEvent.Find(t => t.SSId == ssId);
+            int groupId = dropEvent != null ? dropEvent.GetGroupID() : -1;
 
             if (groupId == -1)
             {
