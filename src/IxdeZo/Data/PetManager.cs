@@ -680,12 +680,14 @@ namespace IxdeZo.Data
 
         public void RebornPet()
         {
-            // Clearing the slots drops every assigned pet from its slot, but the pets keep their
-            // Assist state here.
+            // Clearing the slots drops every assigned pet from its slot, and those pets return to
+            // Available below.
             CurrentPetSlot.Clear();
             RefreshPetSlot();
             foreach (var pet in AllPetList)
             {
+                if (pet.Value.CurrentPetState == PetState.Assist)
+                    pet.Value.CurrentPetState = PetState.Available;
                 // Pets that are not Locked return to level 1. Locked pets are set to level 0.
                 if (pet.Value.CurrentPetState != PetState.Locked)
                 {
