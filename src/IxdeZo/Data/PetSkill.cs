@@ -49,6 +49,7 @@ namespace IxdeZo.Data
 		public PetSkillInfo(PetSkillData data)
 		{
 			PetSkillId = data.Id;
+			SkillID = data.Id;
 			SkillName = data.SkillName;
 			TheSkillType = data.SkillType;
 			PetSkillDescribe = data.Describe;
