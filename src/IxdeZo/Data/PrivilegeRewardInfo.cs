@@ -12,7 +12,7 @@ namespace IxdeZo.Data
 		{
 			this.ID = id;
 			this.RewardList = theList;
-			this.TargetValue = (ObscuredInt)id;
+			this.TargetValue = (ObscuredInt)targetValue;
 		}
 
 		public override string TaskSource => "特权礼包";
