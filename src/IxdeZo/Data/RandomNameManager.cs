@@ -134,9 +134,8 @@ namespace IxdeZo.Data
         {
             // Range with int bounds excludes the upper bound, so mode is 0 to 5.
             int mode = UnityEngine.Random.Range(0, 6);
-            // lastGenerateMode is never assigned here and stays 0, so only a draw of 0 is
-            // rerolled, to 3. Mode 3 then comes up about twice as often as each other mode, and
-            // mode 0 never comes up.
+            // A draw equal to the previous mode is moved to the mode below it, or to 3 when it
+            // is 0, so the same mode is not used twice in a row.
             if (mode == lastGenerateMode)
             {
                 if (mode == 0)
@@ -148,6 +147,7 @@ namespace IxdeZo.Data
                     mode = lastGenerateMode - 1;
                 }
             }
+            lastGenerateMode = mode;
             switch (mode)
             {
                 // 西方 姓+名 格式 
