@@ -84,6 +84,8 @@ namespace IxdeZo.Data {
             SignUpManagerSaveData loadData = FensaVel.SerializeSingleton<LocalSaveDataManager>.Instance.LoadHeroData<SignUpManagerSaveData>("SignUpManagerSaveData");
             if (loadData != null) {
                 CurrentPrizeListID = loadData.CurrentPrizeListID;
+                SignUpPrizeList.Clear();
+                InitClassData();
                 CurrentSignUpPositionID = loadData.CurrentSignUpPositionID;
                 CurrentTotalSignUpPositionID = loadData.CurrentTotalSignUpPositionID;
                 TotalSignUpCount = loadData.TotalSignUpCount;
@@ -98,6 +100,8 @@ namespace IxdeZo.Data {
             SignUpManagerSaveData loadData = JsonHelper.Deserialize<SignUpManagerSaveData>(saveData["SignUpSaveData"].ToString());
             if (loadData != null) {
                 CurrentPrizeListID = loadData.CurrentPrizeListID;
+                SignUpPrizeList.Clear();
+                InitClassData();
                 CurrentSignUpPositionID = loadData.CurrentSignUpPositionID;
                 CurrentTotalSignUpPositionID = loadData.CurrentTotalSignUpPositionID;
                 TotalSignUpCount = loadData.TotalSignUpCount;
@@ -106,9 +110,10 @@ namespace IxdeZo.Data {
         }
 
         /// <summary>
-        /// Runs from the constructor, before any save is loaded, so the table page is chosen by the
-        /// CurrentPrizeListID value at that moment. Row index is i + 30 * CurrentPrizeListID; for
-        /// example, list 2 and day 5 read row 65. The list is only appended to and never cleared.
+        /// Runs from the constructor, and again after a save is loaded or the page changes, so the
+        /// table page is chosen by the CurrentPrizeListID value at that moment. Row index is
+        /// i + 30 * CurrentPrizeListID; for example, list 2 and day 5 read row 65. This method only
+        /// appends to the list; callers clear it before rebuilding.
         /// </summary>
         public override void InitClassData() {
 
@@ -252,9 +257,11 @@ namespace IxdeZo.Data {
         public void ChangeANewPrizeLabel() {
             Singleton<UserDataEventManager>.Instance.OnValueChange(1, 1, "ChangeANewPrizeLabel");
             // Random.Range with int arguments excludes the upper bound, so the next page is 0..5,
-            // which needs the table to hold 6 pages of 30 rows. SignUpPrizeList is not rebuilt
-            // here.
+            // which needs the table to hold 6 pages of 30 rows. SignUpPrizeList is rebuilt from
+            // the new page.
             CurrentPrizeListID = Random.Range(0, 6);
+            SignUpPrizeList.Clear();
+            InitClassData();
             SaveSignUpManagerData();
         }
 
