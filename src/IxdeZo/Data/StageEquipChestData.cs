@@ -169,7 +169,7 @@ namespace IxdeZo.Data
             int randomNum = UnityEngine.Random.Range(1, 10001);   //[1,10000],所以万分比
             SecretDropInfo randomDrop = null;
 
-            // If nothing matches, randomDrop stays null and the switch below throws.
+            // If nothing matches, randomDrop stays null and no drop is given.
             foreach (var drop in allDrops)
             {
                 randomNum -= (int)(drop.ChanceInGroup * 10000);
@@ -178,6 +178,12 @@ namespace IxdeZo.Data
                     randomDrop = drop;
                     break;
                 }
+            }
+
+            if (randomDrop == null)
+            {
+                Debug.LogError("该掉落组指定的概率总和不为1: 掉落组" + groupId);
+                return null;
             }
 
             CommonRewardData outReward = null;
