@@ -209,9 +209,8 @@ public class TimeLimitedGiftManager : Singleton<TimeLimitedGiftManager>, IValueC
 		{
 			get
 			{
-				// This checks a key that differs from the button name the constructor registered
-				// for this activity.
-				return Singleton<EDActivityManager>.Instance.ActivityKeyList.Contains("btn_pvpDamageRank");
+				// This checks the button name the constructor registered for this activity.
+				return Singleton<EDActivityManager>.Instance.ActivityKeyList.Contains("btn_pvpAccount");
 			}
 		}
 
