@@ -42,8 +42,8 @@ namespace IxdeZo.Data
 		{
 			get
 			{
-				// The selected-skill list is built only while it is empty. Once it holds entries,
-				// later changes to SkillList or selection are not reflected here. If no skill is
+				// The selected-skill list is built only while it is empty. It is emptied whenever
+				// skills are reloaded, so the next read rebuilds it. If no skill is
 				// selected, it is rebuilt on every read.
 				if (this._mySkillList.Count == 0)
 				{
@@ -321,6 +321,7 @@ namespace IxdeZo.Data
 			// Skills are cleared before loading, so a null or empty list leaves the hero with no
 			// skills.
 			this.SkillList.Clear();
+			this._mySkillList.Clear();
 			if (skillSaveDataList != null && skillSaveDataList.Count > 0)
 			{
 				foreach (SkillSaveData saveData in skillSaveDataList)
