@@ -454,6 +454,9 @@ namespace IxdeZo.Stage{
             m_FightingSecretBoss = false;
 		    m_InvadingGhostEnemey = false;
 		    m_DefendingGhostEnemey = false;
+			m_PendingGuildBoss = false;
+			m_FightingGuildBoss = false;
+			currentGuildBossRoleCpt = null;
 
 			IsStart = false;
 
