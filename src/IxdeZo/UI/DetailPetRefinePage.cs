@@ -70,6 +70,7 @@ namespace IxdeZo.UI
         protected override void Awake()
         {
             base.Awake();
+            EffectTrans = transform;
             Register(Singleton<UserDataEventManager>.Instance);
         }
 
