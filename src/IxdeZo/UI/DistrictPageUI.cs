@@ -21,14 +21,18 @@ namespace IxdeZo.UI
             // is only assigned here.
             LoadContent();
 
-            // The subscription is never removed in this class, so the event manager keeps a
-            // reference to this page after it is destroyed.
+            // The subscription is removed in OnDestroy.
             Register(Singleton<UserDataEventManager>.Instance);
 
             UIEventListener.Get(btn_close).onClick = (a) => {
                 gameObject.SetActive(false);
             };
 
+        }
+
+        void OnDestroy()
+        {
+            UnRegister(Singleton<UserDataEventManager>.Instance);
         }
 
         public void Register(IValueChangeEvent valueChangeEvent)
@@ -62,12 +66,13 @@ namespace IxdeZo.UI
 
 
         /// <summary>
-        /// Each call instantiates a new row per district without clearing districtList first, so
-        /// calling it twice shows every district twice.
+        /// Each call clears districtList and then instantiates a new row per district.
         /// </summary>
         public void Refresh()
         {
            
+            MMUIHelper.DestroyAllChildren(districtList);
+
             foreach (DistrictData data in DistrictManager.DistrictList)
             {
                 DistrictItemUI districtItem = (DistrictItemUI)GameObject.Instantiate(districtPrefab);
