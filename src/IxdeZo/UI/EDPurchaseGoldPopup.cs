@@ -81,7 +81,7 @@ namespace IxdeZo.UI
 			base.OnInitialize ();
 			
 
-			// Subscribes to user data changes here, but this class never calls UnRegister.
+			// Subscribes to user data changes here; OnDestroy calls UnRegister.
 			Register (UserDataEventManager.Instance);
 			
 			UIEventListener.Get (btn_close).onClick = ClosePage;
@@ -101,6 +101,13 @@ namespace IxdeZo.UI
 		{
 			base.OnWindowOpen (hash, windowInfoData);
 			RefreshUI ();
+		}
+		
+		
+		public override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			UnRegister (UserDataEventManager.Instance);
 		}
 		
 		
