@@ -46,27 +46,27 @@ namespace IxdeZo.UI
         /// </summary>
         public void UIResponceOnValueChange(object oldValue, object newValue, string key)
         {
-            if (this.gameObject.activeSelf && key == "getPvpRank")
+            if (this.gameObject.activeSelf && key == "getPvpRank" && currentBtn == "btn_pvp")
             {
                 rank_pvp.SetActive(true);
                 rank_pvp.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (this.gameObject.activeSelf && key == "getBonusRank")
+            if (this.gameObject.activeSelf && key == "getBonusRank" && currentBtn == "btn_bonus")
             {
                 rank_bonus.SetActive(true);
                 rank_bonus.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (this.gameObject.activeSelf && key == "getStageRank")
+            if (this.gameObject.activeSelf && key == "getStageRank" && currentBtn == "btn_stage")
             {
                 rank_stage.SetActive(true);
                 rank_stage.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (this.gameObject.activeSelf && key == "getPowerRank")
+            if (this.gameObject.activeSelf && key == "getPowerRank" && currentBtn == "btn_power")
             {
                 rank_power.SetActive(true);
                 rank_power.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (this.gameObject.activeSelf && key == "getGuildTotalPowerRank")
+            if (this.gameObject.activeSelf && key == "getGuildTotalPowerRank" && currentBtn == "btn_guild")
             {
                 rank_guild.SetActive(true);
                 rank_guild.GetComponent<baseRankPage>().RefreshUI();
@@ -95,6 +95,7 @@ namespace IxdeZo.UI
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
+            currentBtn = null;
             ChoosePage(btn_power);
         }
 
