@@ -141,8 +141,11 @@ namespace IxdeZo.UI
 
         public void RefreshScroll()
         {
-            // Only the list is cleared; objects built by an earlier refresh stay under itemParent,
-            // so refreshing twice stacks a second set of items.
+            // Objects built by an earlier refresh are destroyed before the list is cleared.
+            foreach (GameObject obj in geniusItemList)
+            {
+                GameObject.Destroy(obj);
+            }
             geniusItemList.Clear();
 
             List<GeniusInfo> unlockedGeniusList = new List<GeniusInfo>();
