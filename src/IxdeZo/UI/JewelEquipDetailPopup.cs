@@ -154,6 +154,10 @@ namespace IxdeZo.UI
 
         void RefreshJewel()
         {
+            foreach (JewelItemHelper slot in jewels)
+            {
+                slot.gameObject.SetActive(false);
+            }
             int index = 0;
             foreach (var item in jewelDic)
             {
