@@ -71,6 +71,12 @@ namespace IxdeZo.UI
             UIEventListener.Get(CloseButton).onClick = OnCloseButtonClick;
         }
 
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            UnRegister(UserDataEventManager.Instance);
+        }
+
         public override void OnWindowOpen(System.Collections.Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
