@@ -62,6 +62,11 @@ namespace IxdeZo.UI
 		{ 
 		}
 		
+		void OnDestroy()
+		{
+			UnRegister(Singleton<UserDataEventManager>.Instance);
+		}
+		
 		void Awake()
 		{
 			LoadContent();
