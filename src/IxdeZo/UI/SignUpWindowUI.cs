@@ -149,8 +149,8 @@ namespace IxdeZo.UI
             }
             prizeObjectList.Clear();
 
-            // Prize types without a case create no cell, which shifts later list indices away from
-            // their cell positions.
+            // Prize types without a case get a plain cell so list indices keep matching their
+            // cell positions.
             for (int i = 0; i < Singleton<SignUpManager>.Instance.SignUpPrizeList.Count; i++)
             {
                 switch (Singleton<SignUpManager>.Instance.SignUpPrizeList[i].prizeType)
@@ -211,6 +211,16 @@ namespace IxdeZo.UI
                             itemComp.IDLabel.GetComponent<UILabel>().text = (i + 1).ToString();
                             itemComp.NameLabel.GetComponent<UILabel>().text = GeniusManager.Instance.GetGeniusInfoById(Singleton<SignUpManager>.Instance.SignUpPrizeList[i].prizeID).GeniusName + "碎片x" + Singleton<SignUpManager>.Instance.SignUpPrizeList[i].prizeValue.ToString();
                             itemComp.PrizeItemIcon.GetComponent<UISprite>().spriteName = GeniusUIUtil.GetGeniusIconSprite(GeniusManager.Instance.GetGeniusInfoById(Singleton<SignUpManager>.Instance.SignUpPrizeList[i].prizeID));
+                            prizeObjectList.Add(go);
+                            itemComp.ItemID = i;
+                        }
+                        break;
+                    default:
+                        {
+                            GameObject go = GameObject.Instantiate(PrizeItemItem) as GameObject;
+                            PubItemInQueue(go, i);
+                            itemComp = go.GetComponent<SignUpPrizeItemUI>();
+                            itemComp.IDLabel.GetComponent<UILabel>().text = (i + 1).ToString();
                             prizeObjectList.Add(go);
                             itemComp.ItemID = i;
                         }
