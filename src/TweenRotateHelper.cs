@@ -21,6 +21,11 @@ public class TweenRotateHelper : MonoBehaviour
     public void StartRotate()
     {
         background = gameObject;
+        if (mNowTween != null)
+        {
+            mNowTween.enabled = false;
+            GameObject.Destroy(mNowTween);
+        }
         TweenRotation temp = background.GetComponent<TweenRotation>();
         TweenRotation re_temp = background.AddComponent<TweenRotation>();
         float temp_angle = temp.transform.localEulerAngles.z;
