@@ -77,13 +77,13 @@ namespace IxdeZo.Data
         {
             SSId = data.SSId;
             // Format is "groupId#ratio,groupId#ratio"; for example "1#0.7,2#0.3" gives group 1 70%
-            // and group 2 30%. float.Parse depends on the culture, and a duplicate group ID
-            // throws.
+            // and group 2 30%. The ratio is read with the invariant culture, and a duplicate group
+            // ID throws.
             string[] groupRatioArr = data.GDropData.Split(',');
             for (int i = 0; i < groupRatioArr.Length; i++)
             {
                 int groupId = int.Parse(groupRatioArr[i].Split('#')[0]);
-                float ratio = float.Parse(groupRatioArr[i].Split('#')[1]);
+                float ratio = float.Parse(groupRatioArr[i].Split('#')[1], System.Globalization.CultureInfo.InvariantCulture);
                 DropDic.Add(groupId, ratio);
             }
         }
