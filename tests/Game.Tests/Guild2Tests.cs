@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -101,6 +102,20 @@ namespace Game.Tests
                 game.WaitFor("label_finished text=\"1/5\"");
                 WaitForServer(game, () => hero.Saves["guildTaskListData"]["FinishData"].ToString().Contains("\"ID\":4")
                     && Saved(hero, "saveGuildCommonData", "guildGold") == 30, "the task finished and its guild gold");
+            }
+        }
+
+        [Fact]
+        public void AutoRefreshRerollsTheTasksToThreeStarsAndSavesThem()
+        {
+            using (var game = StartInGuild(500, 0, "[{\"ID\":1},{\"ID\":2},{\"ID\":3}]", hero => Seed(hero, "heroCommonData", "Diamond", 5000)))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click barButtonTsk");
+                game.WaitFor("btn_autoRefresh");
+                game.Send("click btn_autoRefresh");
+                WaitForServer(game, () => Regex.Matches(hero.Saves["guildTaskListData"]["CurrentData"].ToString(), "\"ID\":(\\d+)")
+                    .Cast<Match>().All(m => "6 8 9".Contains(m.Groups[1].Value)), "the three-star tasks saved");
             }
         }
 
