@@ -25,8 +25,12 @@ namespace Game.Tests
             using (var game = StartGame())
             {
                 game.Send("click btn_district");
-                Assert.Contains("DistrictItem(Clone)", game.Screen());
+                string firstList = game.Screen();
+                Assert.Contains("DistrictItem(Clone)", firstList);
                 game.Send("click DistrictItem(Clone)");
+                game.Send("click btn_close");
+                game.Send("click btn_district");
+                Assert.Equal(firstList.Split("DistrictItem(Clone)").Length, game.Screen().Split("DistrictItem(Clone)").Length);
                 game.Send("click btn_close");
 
                 Login(game).WaitFor("CreateHeroWindow");
