@@ -24,6 +24,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASavedPrizePageShowsItsOwnPrizes()
+        {
+            using (var game = StartWithSavedHero(hero => Seed(hero, "signUpSaveData", "SignUpSaveData", "{\"CurrentPrizeListID\":1,\"isSignUpAvailable\":true}")))
+            {
+                game.Send("click btn_SignUpWindow");
+                game.WaitFor("金币x1500");
+            }
+        }
+
+        [Fact]
         public void ADoneDailyTaskPaysItsRewardAndLiveness()
         {
             using (var game = StartWithNewHero())
