@@ -1,180 +1,132 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using IxdeZo.Fashion;
+using IxdeZo.Role;
+using IxdeZo.Utils;
+using JsonOrg;
 using System;
 using System.Collections.Generic;
-using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
+using XLua;
 
 namespace IxdeZo.Data
 {
-    [Serializable]
-    public class FashionData
-    {
-        public Int32 FashionId;
+	/// <summary>
+	/// Instance-wide outfit lookup. The query methods below resolve outfits against the hero the
+	/// user currently has selected, not against any hero that is passed in.
+	/// </summary>
+	[Hotfix(HotfixFlag.Stateless), LuaCallCSharp(GenFlag.No)]
+	public class FashionManager : Singleton<FashionManager>
+	{
+		/// <summary>
+		/// Filled from local data by InitLocalData. Every lookup below is a linear search of this
+		/// list, and Find returns the first match.
+		/// </summary>
+		public List<FashionInfo> FashionInfoList = new List<FashionInfo>();
 
-        public string MatchedType;
+		public override void InitLocalData()
+		{
+			LocalData.Instance.FashionDataList.ForEach(delegate(FashionData faData)
+			{
+				this.FashionInfoList.Add(new FashionInfo(faData));
+			});
+		}
 
-        public Int32 PosId;
+		public FashionInfo GetRandomFashionInfo(FashionPos pos)
+		{
+			// A candidate must sit in the requested slot and have a matched type whose enum name
+			// is the same as the current hero's HeroType name. Enum.Parse throws if
+			// MatchedHeroType has no member with that name.
+			List<FashionInfo> list = this.FashionInfoList.FindAll((FashionInfo t) => t.FaPosition == pos && t.MatchedType == (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), User.Me.CurHero.HeroType.ToString()));
+			List<RandomObject> list2 = new List<RandomObject>();
+			foreach (FashionInfo current in list)
+			{
+				RandomObject randomObject = new RandomObject();
+				randomObject.Id = current.FasionId;
+				randomObject.Weight = current.Weight;
+				// Zero-weight outfits are left out of the draw, so they can never be picked at
+				// random.
+				if (randomObject.Weight != 0)
+				{
+					list2.Add(randomObject);
+				}
+			}
+			// Draws one id by weight and maps it back to its outfit. If no candidate has a
+			// non-zero weight, the list is empty and the [0] index throws.
+			return this.GetFashionById(RandomHelper.getTList<RandomObject>(list2, 1)[0].Id);
+		}
 
-        public Int32 RewardId;
+		public FashionInfo GetFashionCopy(int fashionId)
+		{
+			// Find returns null for an unknown id, and GetCopy is then called on that null. The id
+			// must exist in FashionInfoList.
+			return this.FashionInfoList.Find((FashionInfo t) => t.FasionId == fashionId).GetCopy();
+		}
 
-        public String FaPosition;
+		public FashionInfo GetFashionById(int id)
+		{
+			return this.FashionInfoList.Find((FashionInfo t) => t.FasionId == id);
+		}
 
-        public string Des;
+		public FashionInfo GetFashionByRewardId(int id)
+		{
+			// Only outfits that match the current hero qualify. One reward id can therefore
+			// resolve to a different outfit for each hero type.
+			return this.FashionInfoList.Find((FashionInfo t) => t.RewardId == id && t.MatchCurHero);
+		}
 
-        public string FaName;
+		public FashionInfo GetHeroFashionByLevel(HeroType type, int level, FashionPos pos)
+		{
+			// Picks the slot's outfit with PosId 1 for the current hero's matched type. Returns
+			// null when there is none.
+			FashionInfo fashionInfo = this.FashionInfoList.Find((FashionInfo t) => t.FaPosition == pos && t.PosId == 1 && t.MatchedType == (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), User.Me.CurHero.HeroType.ToString()));
+			return fashionInfo;
+		}
 
-        public Int32 Price;
+		public FashionCptData GetFashionCptData(HeroInfo heroData)
+		{
+			FashionCptData fashionCptData = new FashionCptData();
+			// The body id is the hero's upgrade level. An empty slot sends 0 instead of a PosId.
+			fashionCptData.bodyID = (int)heroData.UpgradeLevel;
+			fashionCptData.helmetID = ((heroData.BodyFashionList[FashionPos.Helmet] == null) ? 0 : heroData.BodyFashionList[FashionPos.Helmet].PosId);
+			fashionCptData.maskID = ((heroData.BodyFashionList[FashionPos.Mask] == null) ? 0 : heroData.BodyFashionList[FashionPos.Mask].PosId);
+			fashionCptData.bracerID = ((heroData.BodyFashionList[FashionPos.Bracer] == null) ? 0 : heroData.BodyFashionList[FashionPos.Bracer].PosId);
+			fashionCptData.weaponID = ((heroData.BodyFashionList[FashionPos.Weapon] == null) ? 0 : heroData.BodyFashionList[FashionPos.Weapon].PosId);
+			fashionCptData.beltID = ((heroData.BodyFashionList[FashionPos.Belt] == null) ? 0 : heroData.BodyFashionList[FashionPos.Belt].PosId);
+			fashionCptData.wingID = ((heroData.BodyFashionList[FashionPos.Wing] == null) ? 0 : heroData.BodyFashionList[FashionPos.Wing].PosId);
+			return fashionCptData;
+		}
+		public FashionCptData GetFashionCptData(GuildBossInfo bossData)
+		{
+			FashionCptData fashionCptData = new FashionCptData();
+			// Boss bodies always use body id 1. Slot ids are copied directly from the boss's
+			// fashion data.
+			fashionCptData.bodyID = 1;
+			fashionCptData.helmetID = bossData.FashionData[FashionPos.Helmet];
+			fashionCptData.maskID = bossData.FashionData[FashionPos.Mask];
+			fashionCptData.bracerID = bossData.FashionData[FashionPos.Bracer];
+			fashionCptData.weaponID = bossData.FashionData[FashionPos.Weapon];
+			fashionCptData.beltID = bossData.FashionData[FashionPos.Belt];
+			fashionCptData.wingID = bossData.FashionData[FashionPos.Wing];
+			return fashionCptData;
+		}
 
-        public int Weight;
+		public void RefreshMyselfRoleFashion()
+		{
+			FashionCptData fashionCptData = FashionManager.Instance.GetFashionCptData(User.Me.CurHero);
+			FashionCpt component = RoleManager.Instance.MyHero().GetComponent<FashionCpt>();
+			// A hero without a FashionCpt is skipped silently.
+			if (component != null)
+			{
+				RoleManager.Instance.MyHero().GetComponent<FashionCpt>().SetFashion(fashionCptData, 0);
+			}
+		}
 
-        public string BonusData;
-    }
-
-    public class FashionRewardClass
-    {
-        public Int32 RewardId;
-
-        public CommonRewardType RewardType = CommonRewardType.Fashion;
-
-        public FashionRewardClass(Int32 rewardId)
-        {
-            RewardId = rewardId;
-        }
-    }
-
-    [Serializable]
-    public class FashionSaveData
-    {
-        public Int32 FashionId;
-    }
-
-    /// <summary>
-    /// Fashion only match hero
-    /// </summary>
-    [XLua.LuaCallCSharp]
-    [XLua.Hotfix]
-    public class FashionInfo
-    {
-        public Int32 FasionId { get; private set; }
-
-        public MatchedHeroType MatchedType { get; private set; }
-
-        public Int32 PosId { get; private set; }
-
-        public Int32 RewardId { get; private set; }
-
-        public FashionPos FaPosition { get; private set; }
-
-        public string Des { get; private set; }
-
-        public string FaName { get; private set; }
-
-        public Int32 Price { get; private set; }
-
-        public Boolean IsEquiped { get; private set; }
-
-        /// <summary>
-        /// Marks a fashion as new when the slot is empty or this PosId ranks higher than the worn
-        /// one; it assumes BodyFashionList already has a key for every position.
-        /// </summary>
-        public Boolean IsNew
-        {
-            get
-            {
-                var curFashion = User.Me.CurHero.BodyFashionList[FaPosition];
-                return curFashion == null || this.PosId > curFashion.PosId;
-            }
-        }
-
-        /// <summary>
-        /// Whether this fashion can be used by current hero.
-        /// </summary>
-        public bool MatchCurHero
-        {
-            // Matches by enum name text, so MatchedHeroType and HeroType names must stay
-            // identical.
-            get { return MatchedType == MatchedHeroType.All || MatchedType.ToString() == User.Me.CurHero.HeroType.ToString(); }
-        }
-
-        public DamageType BonusDamageType
-        {
-            get
-            {
-                if (User.Me.CurHero.HeroType == HeroType.Warrior || User.Me.CurHero.HeroType == HeroType.Archer)
-                {
-                    return DamageType.PhysicalDamage;
-                }
-                else
-                {
-                    return DamageType.MagicDamage;
-                }
-            }
-        }
-
-        public int Weight { get; private set; }
-
-        public Dictionary<SLAttri, float> BonusDic = new Dictionary<SLAttri, float>();
-
-        public FashionInfo(FashionData faData)
-        {
-            FasionId = faData.FashionId;
-            MatchedType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), faData.MatchedType);
-            PosId = faData.PosId;
-            RewardId = faData.RewardId;
-            FaPosition = (FashionPos)Enum.Parse(typeof(FashionPos), faData.FaPosition);
-            Des = faData.Des;
-            FaName = faData.FaName;
-            Price = faData.Price;
-            Weight = faData.Weight;
-
-            // BonusData is in "Attr+value,Attr+value" form. Single.Parse uses the invariant culture,
-            // and an empty string or a repeated attribute throws.
-            var attris = faData.BonusData.Split(',');
-            for (int i = 0; i < attris.Length; i++)
-            {
-                var attri = attris[i].Split('+');
-                var key = (SLAttri)Enum.Parse(typeof(SLAttri), attri[0]);
-                var value = Single.Parse(attri[1], System.Globalization.CultureInfo.InvariantCulture);
-
-                BonusDic.Add(key, value);
-            }
-        }
-
-        /// <summary>
-        /// This is a shallow copy, so the copy shares the same BonusDic instance as the original.
-        /// </summary>
-        public FashionInfo GetCopy()
-        {
-            return (FashionInfo)this.MemberwiseClone();
-        }
-
-        public FashionSaveData GetSaveData()
-        {
-            var data = new FashionSaveData() { FashionId = FasionId, };
-            return data;
-        }
-
-        /// <summary>
-        /// Equipping removes this exact instance from the bag and taking it off adds it back, so
-        /// bag membership depends on reference equality.
-        /// </summary>
-        public void OnEquiped()
-        {
-            this.IsEquiped = true;
-            HeroInfo heroInfo = User.Me.CurHero;
-            if (heroInfo.BagFashionList.Contains(this))
-            {
-                heroInfo.BagFashionList.Remove(this);
-            }
-        }
-
-        public void OnGetOff()
-        {
-            this.IsEquiped = false;
-            HeroInfo heroInfo = User.Me.CurHero;
-            if (!heroInfo.BagFashionList.Contains(this))
-            {
-                heroInfo.BagFashionList.Add(this);
-            }
-        }
-    }
+		public void RefreshRoleFashion(FashionCpt faCpt)
+		{
+			FashionCptData fashionCptData = FashionManager.Instance.GetFashionCptData(User.Me.CurHero);
+			if (faCpt != null)
+			{
+				faCpt.SetFashion(fashionCptData, 0);
+			}
+		}
+	}
 }
