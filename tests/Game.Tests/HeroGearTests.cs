@@ -64,6 +64,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OneKeyMakingRecordsTheLevelReachedForItsTask()
+        {
+            using (var game = StartWithSavedHero(hero =>
+            {
+                Seed(hero, "saveBagJewelData", "BagJewelData", "{\"1\":3}");
+                Seed(hero, "heroCommonData", "Gold", 500);
+            }))
+            {
+                var hero = server.State.Heroes.Values.Single();
+                game.Send("click btn_JewelGeneratePopup");
+                game.WaitFor("btn_oneKeyGenerate");
+                game.Send("click btn_oneKeyGenerate");
+                WaitForServer(game, () => hero.Saves["jewelTaskData"]["CommonJewelDic"].ToString().Contains("\"2\":true"), "level 2 recorded");
+            }
+        }
+
+        [Fact]
         public void FragmentsMakeATalentThatIsEquippedAndLevelled()
         {
             using (var game = StartWithSavedHero(hero =>
