@@ -3,6 +3,7 @@ using LitJson;
 using FensaVel;
 using FensaVel.UI;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using IxdeZo.Data;
 using XLua;
@@ -452,7 +453,7 @@ namespace IxdeZo.Data
 
         public void LoadServerData(JsonData data)
         {
-            var activityData = data["activityData"];
+            var activityData = ((IDictionary)data).Contains("activityData") ? data["activityData"] : null;
             if (activityData != null)
             {
                 // Unlike Load, there is no null check on the deserialised record.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
@@ -706,11 +707,11 @@ namespace IxdeZo.Data
         
         public void LoadServer(JsonData data)
         {
-            JsonData json = data["guildTaskCommonData"];
+            JsonData json = ((IDictionary)data).Contains("guildTaskCommonData") ? data["guildTaskCommonData"] : null;
             if(json != null)
             {
                 // Counters are written to the fields, which skips the per-setter Save.
-                if (json["GuildCommonData"] != null)
+                if (((IDictionary)json).Contains("GuildCommonData"))
                 {
                     GuildTaskCommonSaveData taskData = JsonHelper.Deserialize<GuildTaskCommonSaveData>(json["GuildCommonData"].ToString());
                     monsterKillNum = taskData.monsterKillNum;
@@ -725,7 +726,7 @@ namespace IxdeZo.Data
         }
         public void LoadListFromServer(JsonData data)
         {
-            JsonData json = data["guildTaskListData"];
+            JsonData json = ((IDictionary)data).Contains("guildTaskListData") ? data["guildTaskListData"] : null;
             if (json != null)
             {
                 CurrentGuildTaskDic.Clear();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using FensaVel;
@@ -452,7 +453,7 @@ namespace IxdeZo.Data
 		/// </summary>
 		public void LoadServerData(JsonData data)
 		{
-			JsonData actData = data["purchaseActivityData"];
+			JsonData actData = ((IDictionary)data).Contains("purchaseActivityData") ? data["purchaseActivityData"] : null;
 			if (actData != null)
 			{
 				List<EDActivitySaveData> sumupList = JsonHelper.JsonToClasses<EDActivitySaveData>(actData["SumUpDiamond"].ToString());
@@ -473,7 +474,7 @@ namespace IxdeZo.Data
 		/// </summary>
 		public void LoadSevenDayData(JsonData data)
 		{
-			JsonData actData = data["purchaseSevenDaily"];
+			JsonData actData = ((IDictionary)data).Contains("purchaseSevenDaily") ? data["purchaseSevenDaily"] : null;
 			if (actData != null)
 			{
 				List<SevenDayActivitySaveData> dataList = JsonHelper.JsonToClasses<SevenDayActivitySaveData>(actData["PurchaseSevenDaily"].ToString());

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using XLua;
@@ -677,7 +678,7 @@ namespace IxdeZo.Data
 
         public void LoadFromServer(JsonData data)
         {
-            JsonData secretData = data["teamSecretData"];
+            JsonData secretData = ((IDictionary)data).Contains("teamSecretData") ? data["teamSecretData"] : null;
             if (secretData != null)
             {
                 var CurrentSsData = JsonHelper.JsonToClasses<SecretSaveData>(secretData["AllTeamSecretData"].ToString());
