@@ -213,30 +213,26 @@ namespace IxdeZo.Data
             }
 
             //添加任务  升级宝石时进行判断
-            if (jewel.ThisJewelType == JewelType.Common)
-            {
-                // The milestone table is indexed by level. A level above the table size throws
-                // KeyNotFoundException. The first gain at each level flips the flag once and saves
-                // it, and later gains at that level skip the save.
-                if (CommonJewelLevelDic[jewel.Level] == false)
-                {
-                    CommonJewelLevelDic[jewel.Level] = true;
-
-                    SaveJewelTaskData();
-                }
-            }
-            else
-            {
-                if (SuperJewelLevelDic[jewel.Level] == false)
-                {
-                    SuperJewelLevelDic[jewel.Level] = true;
-                    SaveJewelTaskData();
-                }
-            }
+            RecordJewelLevel(jewel);
             SaveBagJewel();
             //刷新事件
 
             Singleton<UserDataEventManager>.Instance.OnValueChange(null, null, "JewelChange");
+        }
+
+        /// <summary>
+        /// The milestone table is indexed by level. A level above the table size throws
+        /// KeyNotFoundException. The first gain at each level flips the flag once and saves it, and
+        /// later gains at that level skip the save.
+        /// </summary>
+        private void RecordJewelLevel(JewelBaseInfo jewel)
+        {
+            Dictionary<int, bool> levelDic = jewel.ThisJewelType == JewelType.Common ? CommonJewelLevelDic : SuperJewelLevelDic;
+            if (levelDic[jewel.Level] == false)
+            {
+                levelDic[jewel.Level] = true;
+                SaveJewelTaskData();
+            }
         }
 
         /// <summary>
@@ -749,13 +745,7 @@ namespace IxdeZo.Data
                         // JewelLevelUp. The milestone is recorded as in GainNewJewel. The bag
                         // is only updated in memory; the caller saves it.
                         JewelsBag[jewel.Id + 1]++;
-                        JewelBaseInfo nextJewel = AllJewelList[jewel.Id + 1];
-                        Dictionary<int, bool> levelDic = nextJewel.ThisJewelType == JewelType.Common ? CommonJewelLevelDic : SuperJewelLevelDic;
-                        if (levelDic[nextJewel.Level] == false)
-                        {
-                            levelDic[nextJewel.Level] = true;
-                            SaveJewelTaskData();
-                        }
+                        RecordJewelLevel(AllJewelList[jewel.Id + 1]);
                         JewelsBag[jewel.Id] -= 3;
 
                         return true;
