@@ -49,11 +49,6 @@ namespace IxdeZo.Data
     {
 
         /// <summary>
-        /// Holds the mail whose server reply is being handled.
-        /// </summary>
-        MailData WaitingMail;
-
-        /// <summary>
         /// Mails waiting for the server reply, in the order the requests were sent.
         /// </summary>
         Queue<MailData> WaitingMailQueue = new Queue<MailData>();
@@ -193,11 +188,11 @@ namespace IxdeZo.Data
 
             if (eventName == ServerCmd.receiveMailReward)
             {
-                WaitingMail = WaitingMailQueue.Count > 0 ? WaitingMailQueue.Dequeue() : null;
-                if ((bool)data["isSuccess"] && WaitingMail != null)
+                MailData waitingMail = WaitingMailQueue.Count > 0 ? WaitingMailQueue.Dequeue() : null;
+                if ((bool)data["isSuccess"] && waitingMail != null)
                 {
                     // Rewards are granted only after the server confirms the claim.
-                    ReceiveAMail(WaitingMail);
+                    ReceiveAMail(waitingMail);
                 }
             }
 

@@ -84,7 +84,6 @@ namespace IxdeZo.Data {
             SignUpManagerSaveData loadData = FensaVel.SerializeSingleton<LocalSaveDataManager>.Instance.LoadHeroData<SignUpManagerSaveData>("SignUpManagerSaveData");
             if (loadData != null) {
                 CurrentPrizeListID = loadData.CurrentPrizeListID;
-                SignUpPrizeList.Clear();
                 InitClassData();
                 CurrentSignUpPositionID = loadData.CurrentSignUpPositionID;
                 CurrentTotalSignUpPositionID = loadData.CurrentTotalSignUpPositionID;
@@ -100,7 +99,6 @@ namespace IxdeZo.Data {
             SignUpManagerSaveData loadData = JsonHelper.Deserialize<SignUpManagerSaveData>(saveData["SignUpSaveData"].ToString());
             if (loadData != null) {
                 CurrentPrizeListID = loadData.CurrentPrizeListID;
-                SignUpPrizeList.Clear();
                 InitClassData();
                 CurrentSignUpPositionID = loadData.CurrentSignUpPositionID;
                 CurrentTotalSignUpPositionID = loadData.CurrentTotalSignUpPositionID;
@@ -112,10 +110,11 @@ namespace IxdeZo.Data {
         /// <summary>
         /// Runs from the constructor, and again after a save is loaded or the page changes, so the
         /// table page is chosen by the CurrentPrizeListID value at that moment. Row index is
-        /// i + 30 * CurrentPrizeListID; for example, list 2 and day 5 read row 65. This method only
-        /// appends to the list; callers clear it before rebuilding.
+        /// i + 30 * CurrentPrizeListID; for example, list 2 and day 5 read row 65. The list is
+        /// cleared first and rebuilt from that page.
         /// </summary>
         public override void InitClassData() {
+            SignUpPrizeList.Clear();
 
             for (int i = 0; i < 30; i++) {
                 SignUpPrize tempPrize = new SignUpPrize();
@@ -260,7 +259,6 @@ namespace IxdeZo.Data {
             // which needs the table to hold 6 pages of 30 rows. SignUpPrizeList is rebuilt from
             // the new page.
             CurrentPrizeListID = Random.Range(0, 6);
-            SignUpPrizeList.Clear();
             InitClassData();
             SaveSignUpManagerData();
         }
