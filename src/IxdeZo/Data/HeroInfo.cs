@@ -212,8 +212,8 @@ namespace IxdeZo.Data
                 }
                 // Knight and Mage use magic attack and read the backing field directly. Warrior
                 // and Archer use physical attack.
-                float num2 = this.GetFashionBonus(SLAttri.MagAttack);
-                return (this.finalAttribute.MagAttack * (1f + num2));
+                float magFashionBonus = this.GetFashionBonus(SLAttri.MagAttack);
+                return (this.finalAttribute.MagAttack * (1f + magFashionBonus));
             }
         }
 
@@ -693,12 +693,12 @@ namespace IxdeZo.Data
 
         public void RemoveItem(ItemInfo item, int num)
         {
-            int num2 = this.ItemInfoList[item];
+            int heldNum = this.ItemInfoList[item];
             // When the held count is smaller than the request, nothing changes and only a log line
             // is written.
-            if (num2 >= num)
+            if (heldNum >= num)
             {
-                this.ItemInfoList[item] = num2 - num;
+                this.ItemInfoList[item] = heldNum - num;
                 // Gold is credited through the field, not the Gold property. No Gold change event
                 // is raised and the common data is not saved by this call. The credit is SellPrice
                 // times the removed count.
@@ -880,8 +880,8 @@ namespace IxdeZo.Data
             ArtifactInfo unlockArtifact = Singleton<ArtifactManager>.Instance.GetArtifactByDungeonId(dungeonId);
             // Artifacts are matched by Id, so unlocking one that is already held changes nothing
             // and saves nothing.
-            ArtifactInfo info2 = this.ArtifactList.Find(a => a.Id == unlockArtifact.Id);
-            if (info2 != null)
+            ArtifactInfo heldArtifact = this.ArtifactList.Find(a => a.Id == unlockArtifact.Id);
+            if (heldArtifact != null)
             {
                 return;
             }
@@ -1009,24 +1009,24 @@ namespace IxdeZo.Data
             {
                 info.Melten();
             }
-            foreach (KeyValuePair<EquipPos, RefineInfo> pair2 in this.PosRefineData)
+            foreach (KeyValuePair<EquipPos, RefineInfo> pair in this.PosRefineData)
             {
-                pair2.Value.ResetLevel();
+                pair.Value.ResetLevel();
             }
-            foreach (SkillInfo info2 in this.SkillList)
+            foreach (SkillInfo skill in this.SkillList)
             {
-                info2.Reset();
+                skill.Reset();
             }
             // The backing field is set directly, so no SetCurMaxStage event is raised during
             // rebirth.
             this.curMaxStage = 1;
             this.DungeonPassList.Clear();
             this.ArtifactList.Clear();
-            foreach (int num2 in Singleton<DungeonManager>.Instance.AllDungeonList.Keys)
+            foreach (int dungeonId in Singleton<DungeonManager>.Instance.AllDungeonList.Keys)
             {
                 // Every known dungeon is reset to progress 1, the same starting value
                 // InitClassData uses.
-                this.DungeonPassList.Add(num2, 1);
+                this.DungeonPassList.Add(dungeonId, 1);
             }
             this.CurLevel = 1;
             this.CurExp = 0f;
@@ -1040,15 +1040,15 @@ namespace IxdeZo.Data
             // Items flagged NeedRemain keep their count, and every other item drops to 0. The new
             // dictionary replaces ItemInfoList only after the three forge slots are regenerated.
             Dictionary<ItemInfo, int> dictionary = new Dictionary<ItemInfo, int>();
-            foreach (KeyValuePair<ItemInfo, int> pair3 in this.ItemInfoList)
+            foreach (KeyValuePair<ItemInfo, int> pair in this.ItemInfoList)
             {
-                if (pair3.Key.NeedRemain)
+                if (pair.Key.NeedRemain)
                 {
-                    dictionary.Add(pair3.Key, pair3.Value);
+                    dictionary.Add(pair.Key, pair.Value);
                 }
                 else
                 {
-                    dictionary.Add(pair3.Key, 0);
+                    dictionary.Add(pair.Key, 0);
                 }
             }
             Singleton<EquipManager>.Instance.CreateEquipToMake(1);
@@ -1076,11 +1076,11 @@ namespace IxdeZo.Data
                     list.Add(rate);
                 }
             }
-            using (List<RebornExchangeRate>.Enumerator enumerator2 = list.GetEnumerator())
+            using (List<RebornExchangeRate>.Enumerator enumerator = list.GetEnumerator())
             {
-                while (enumerator2.MoveNext())
+                while (enumerator.MoveNext())
                 {
-                    RebornExchangeRate current = enumerator2.Current;
+                    RebornExchangeRate current = enumerator.Current;
                     // This returns the diamonds of the first row for the current rebirth level
                     // whose GoldNum is at least the current gold. It reads the gold of
                     // User.Me.CurHero, not of this instance. With rows of 1000 and 5000 gold, a
@@ -1209,15 +1209,15 @@ namespace IxdeZo.Data
             // while the rest use this.HeroType.
             this.finalAttribute += Singleton<JewelManager>.Instance.GetJewelAttribute(this.MyJewelList).GetSLAttri(User.Me.CurHero.HeroType);
             this.finalFLAttribute += Singleton<JewelManager>.Instance.GetJewelAttribute(this.MyJewelList);
-            foreach (RefineInfo info2 in this.PosRefineData.Values)
+            foreach (RefineInfo refine in this.PosRefineData.Values)
             {
                 // Refine attributes are added for every position, including positions with no
                 // equipped item.
-                this.finalAttribute += info2.GetCurFinalRefineAttri(this.HeroType);
+                this.finalAttribute += refine.GetCurFinalRefineAttri(this.HeroType);
             }
-            foreach (ArtifactInfo info3 in this.ArtifactList)
+            foreach (ArtifactInfo artifact in this.ArtifactList)
             {
-                this.finalAttribute += info3.GetFinalAttribute();
+                this.finalAttribute += artifact.GetFinalAttribute();
             }
             foreach (KeyValuePair<ObscuredInt, PetInfo> pair in Singleton<PetManager>.Instance.CurrentPetSlot)
             {
@@ -1432,11 +1432,11 @@ namespace IxdeZo.Data
             }
             if ((gsDataList != null) && (gsDataList.Count > 0))
             {
-                using (List<GeniusSlotSaveData>.Enumerator enumerator2 = gsDataList.GetEnumerator())
+                using (List<GeniusSlotSaveData>.Enumerator enumerator = gsDataList.GetEnumerator())
                 {
-                    while (enumerator2.MoveNext())
+                    while (enumerator.MoveNext())
                     {
-                        GeniusSlotSaveData gsData = enumerator2.Current;
+                        GeniusSlotSaveData gsData = enumerator.Current;
                         // When the saved genius id is not in GeniusList, the slot is set to null.
                         this.GeniusSlotInfo[gsData.SlotID] = this.GeniusList.Find(g => (g.Id == gsData.GeniusID));
                     }
@@ -1444,9 +1444,9 @@ namespace IxdeZo.Data
             }
             if ((gfDataList != null) && (gfDataList.Count > 0))
             {
-                foreach (GeniusFragSaveData data2 in gfDataList)
+                foreach (GeniusFragSaveData fragData in gfDataList)
                 {
-                    this.GeniusFragList[data2.GeniusID] = data2.CurNum;
+                    this.GeniusFragList[fragData.GeniusID] = fragData.CurNum;
                 }
             }
 
@@ -1470,30 +1470,30 @@ namespace IxdeZo.Data
         /// </summary>
         public void SaveEquipData(out List<EquipSaveData> epBagSaveData, out List<EquipSaveData> epWearSaveData, out List<EquipSaveData> forgeEquipData, out string forgeCost)
         {
-            List<EquipSaveData> list = new List<EquipSaveData>();
+            List<EquipSaveData> bagList = new List<EquipSaveData>();
             foreach (EquipInfo info in this.BagEquipList)
             {
-                list.Add(info.GetSaveData());
+                bagList.Add(info.GetSaveData());
             }
-            epBagSaveData = list;
-            List<EquipSaveData> list2 = new List<EquipSaveData>();
-            foreach (EquipInfo info2 in this.EquipedList.Values)
+            epBagSaveData = bagList;
+            List<EquipSaveData> wearList = new List<EquipSaveData>();
+            foreach (EquipInfo info in this.EquipedList.Values)
             {
-                if (info2 != null)
+                if (info != null)
                 {
-                    list2.Add(info2.GetSaveData());
+                    wearList.Add(info.GetSaveData());
                 }
             }
-            epWearSaveData = list2;
-            List<EquipSaveData> list3 = new List<EquipSaveData>();
-            foreach (EquipInfo info3 in this.MakeEquipList.Values)
+            epWearSaveData = wearList;
+            List<EquipSaveData> forgeList = new List<EquipSaveData>();
+            foreach (EquipInfo info in this.MakeEquipList.Values)
             {
-                if (info3 != null)
+                if (info != null)
                 {
-                    list3.Add(info3.GetSaveData());
+                    forgeList.Add(info.GetSaveData());
                 }
             }
-            forgeEquipData = list3;
+            forgeEquipData = forgeList;
             StringBuilder builder = new StringBuilder();
             builder.Append(this.MakeEquipMeltCost[1]);
             builder.Append(",");
@@ -1501,9 +1501,9 @@ namespace IxdeZo.Data
             builder.Append(",");
             builder.Append(this.MakeEquipMeltCost[3]);
 
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_BagEquipSaveData", list);
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_WearEquipSaveData", list2);
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_ForgeEquipSaveData", list3);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_BagEquipSaveData", bagList);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_WearEquipSaveData", wearList);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_ForgeEquipSaveData", forgeList);
             // The forge cost goes into PlayerPrefs under the hero key, not through
             // LocalSaveDataManager, and LoadEquipData reads it back from there.
             PlayerPrefs.SetString(this.BaseKey + "_ForgeEquipCostSaveData", builder.ToString());
@@ -1513,25 +1513,25 @@ namespace IxdeZo.Data
 
         public void SaveEquipData()
         {
-            List<EquipSaveData> list = new List<EquipSaveData>();
+            List<EquipSaveData> bagList = new List<EquipSaveData>();
             foreach (EquipInfo info in this.BagEquipList)
             {
-                list.Add(info.GetSaveData());
+                bagList.Add(info.GetSaveData());
             }
-            List<EquipSaveData> list2 = new List<EquipSaveData>();
-            foreach (EquipInfo info2 in this.EquipedList.Values)
+            List<EquipSaveData> wearList = new List<EquipSaveData>();
+            foreach (EquipInfo info in this.EquipedList.Values)
             {
-                if (info2 != null)
+                if (info != null)
                 {
-                    list2.Add(info2.GetSaveData());
+                    wearList.Add(info.GetSaveData());
                 }
             }
-            List<EquipSaveData> list3 = new List<EquipSaveData>();
-            foreach (EquipInfo info3 in this.MakeEquipList.Values)
+            List<EquipSaveData> forgeList = new List<EquipSaveData>();
+            foreach (EquipInfo info in this.MakeEquipList.Values)
             {
-                if (info3 != null)
+                if (info != null)
                 {
-                    list3.Add(info3.GetSaveData());
+                    forgeList.Add(info.GetSaveData());
                 }
             }
             StringBuilder builder = new StringBuilder();
@@ -1541,12 +1541,12 @@ namespace IxdeZo.Data
             builder.Append(",");
             builder.Append(this.MakeEquipMeltCost[3]);
             
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_BagEquipSaveData", list);
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_WearEquipSaveData", list2);
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_ForgeEquipSaveData", list3);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_BagEquipSaveData", bagList);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_WearEquipSaveData", wearList);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_ForgeEquipSaveData", forgeList);
             PlayerPrefs.SetString(this.BaseKey + "_ForgeEquipCostSaveData", builder.ToString());
 
-            Singleton<ServerDataManager>.Instance.SaveHeroEquipData(list, list2, list3, builder.ToString());
+            Singleton<ServerDataManager>.Instance.SaveHeroEquipData(bagList, wearList, forgeList, builder.ToString());
         }
 
         public void LoadEquipData()
@@ -1571,9 +1571,9 @@ namespace IxdeZo.Data
             }
             if ((epWearSaveDataList != null) && (epWearSaveDataList.Count > 0))
             {
-                foreach (EquipSaveData data2 in epWearSaveDataList)
+                foreach (EquipSaveData data in epWearSaveDataList)
                 {
-                    EquipInfo info = new EquipInfo(data2, User.Me.CurHero);
+                    EquipInfo info = new EquipInfo(data, User.Me.CurHero);
                     // Worn items replace entries by position, and positions missing from the data
                     // keep their current value.
                     this.EquipedList[info.EquipPosition] = info;
@@ -1582,12 +1582,12 @@ namespace IxdeZo.Data
             if ((forgeEquipDataList != null) && (forgeEquipDataList.Count > 0))
             {
                 int num = 1;
-                foreach (EquipSaveData data3 in forgeEquipDataList)
+                foreach (EquipSaveData data in forgeEquipDataList)
                 {
-                    EquipInfo info2 = new EquipInfo(data3, User.Me.CurHero);
+                    EquipInfo info = new EquipInfo(data, User.Me.CurHero);
                     // Forge slots are keyed 1, 2, 3… in saved order. Slots without saved data keep
                     // their previous value.
-                    this.MakeEquipList[num] = info2;
+                    this.MakeEquipList[num] = info;
                     num++;
                 }
             }
@@ -1609,11 +1609,11 @@ namespace IxdeZo.Data
                 bagFashionSaveData.Add(info.GetSaveData());
             }
             List<FashionSaveData> faWearSaveData = new List<FashionSaveData>();
-            foreach (FashionInfo info2 in this.BodyFashionList.Values)
+            foreach (FashionInfo info in this.BodyFashionList.Values)
             {
-                if (info2 != null)
+                if (info != null)
                 {
-                    faWearSaveData.Add(info2.GetSaveData());
+                    faWearSaveData.Add(info.GetSaveData());
                 }
             }
             SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_BagFashionSaveData", bagFashionSaveData);
@@ -1658,15 +1658,15 @@ namespace IxdeZo.Data
         public void InitSkillData()
         {
             List<SkillInfo> heroAllSkillList = Singleton<SkillManager>.Instance.GetHeroAllSkillList(this.HeroType);
-            SkillInfo info = heroAllSkillList[0].GetCopy();
-            this.GainSkill(info);
-            this.EquipSkill(1, info);
-            SkillInfo info2 = heroAllSkillList[1].GetCopy();
-            this.GainSkill(info2);
-            this.EquipSkill(2, info2);
-            SkillInfo info3 = heroAllSkillList[2].GetCopy();
-            this.GainSkill(info3);
-            this.EquipSkill(3, info3);
+            SkillInfo firstSkill = heroAllSkillList[0].GetCopy();
+            this.GainSkill(firstSkill);
+            this.EquipSkill(1, firstSkill);
+            SkillInfo secondSkill = heroAllSkillList[1].GetCopy();
+            this.GainSkill(secondSkill);
+            this.EquipSkill(2, secondSkill);
+            SkillInfo thirdSkill = heroAllSkillList[2].GetCopy();
+            this.GainSkill(thirdSkill);
+            this.EquipSkill(3, thirdSkill);
         }
         /// <summary>
         /// This is a local-only save that returns its lists, with no server call.
@@ -1678,20 +1678,20 @@ namespace IxdeZo.Data
             {
                 list.Add(info.GetSaveData());
             }
-            List<SkillSlotSaveData> list2 = new List<SkillSlotSaveData>();
+            List<SkillSlotSaveData> slotList = new List<SkillSlotSaveData>();
             foreach (KeyValuePair<int, SkillInfo> pair in this.SkillSlotInfo)
             {
                 // Only filled slots are written, so loading leaves unlisted slots unchanged.
                 if (pair.Value != null)
                 {
-                    list2.Add(new SkillSlotSaveData(pair.Key, pair.Value.Id));
+                    slotList.Add(new SkillSlotSaveData(pair.Key, pair.Value.Id));
                 }
             }
 
             SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_SkillSaveData", list);
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_SkillSlotSaveData", list2);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_SkillSlotSaveData", slotList);
             outSkillSaveData = list;
-            outssDataList = list2;
+            outssDataList = slotList;
         }
 
         public void SaveSkillData()
@@ -1701,18 +1701,18 @@ namespace IxdeZo.Data
             {
                 list.Add(info.GetSaveData());
             }
-            List<SkillSlotSaveData> list2 = new List<SkillSlotSaveData>();
+            List<SkillSlotSaveData> slotList = new List<SkillSlotSaveData>();
             foreach (KeyValuePair<int, SkillInfo> pair in this.SkillSlotInfo)
             {
                 if (pair.Value != null)
                 {
-                    list2.Add(new SkillSlotSaveData(pair.Key, pair.Value.Id));
+                    slotList.Add(new SkillSlotSaveData(pair.Key, pair.Value.Id));
                 }
             }
 
             SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_SkillSaveData", list);
-            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_SkillSlotSaveData", list2);
-            Singleton<ServerDataManager>.Instance.SaveHeroSkillData(list, list2);
+            SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_SkillSlotSaveData", slotList);
+            Singleton<ServerDataManager>.Instance.SaveHeroSkillData(list, slotList);
         }
 
         public void LoadSkillData()
@@ -1735,11 +1735,11 @@ namespace IxdeZo.Data
             }
             if ((ssDataList != null) && (ssDataList.Count > 0))
             {
-                using (List<SkillSlotSaveData>.Enumerator enumerator2 = ssDataList.GetEnumerator())
+                using (List<SkillSlotSaveData>.Enumerator enumerator = ssDataList.GetEnumerator())
                 {
-                    while (enumerator2.MoveNext())
+                    while (enumerator.MoveNext())
                     {
-                        SkillSlotSaveData ssData = enumerator2.Current;
+                        SkillSlotSaveData ssData = enumerator.Current;
                         SkillInfo s = this.SkillList.Find(sInfo => (sInfo.Id == ssData.SkillID));
                         // When a saved skill id is not found, s is null and Select throws.
                         this.SkillSlotInfo[ssData.SlotID] = s;
@@ -1760,11 +1760,11 @@ namespace IxdeZo.Data
             List<RefineAttriSaveData> saveDataList = new List<RefineAttriSaveData>();
             foreach (RefineInfo info in this.PosRefineData.Values)
             {
-                RefineAttriSaveData data2 = new RefineAttriSaveData();
-                data2.Position = info.EquipPosition.ToString();
-                data2.CurrentLevel = info.CurLevel;
-                data2.CurrentRank = info.CurRank;
-                saveDataList.Add(data2);
+                RefineAttriSaveData data = new RefineAttriSaveData();
+                data.Position = info.EquipPosition.ToString();
+                data.CurrentLevel = info.CurLevel;
+                data.CurrentRank = info.CurRank;
+                saveDataList.Add(data);
             }
 
             SerializeSingleton<LocalSaveDataManager>.Instance.SaveHeroData("_RefineSaveData", saveDataList);
@@ -1841,13 +1841,13 @@ namespace IxdeZo.Data
                 string[] strArray = str.Split(new char[] { ',' });
                 for (int i = 0; i < strArray.Length; i++)
                 {
-                    string[] strArray2 = strArray[i].Split(new char[] { '#' });
-                    int key = int.Parse(strArray2[0]);
-                    int num3 = int.Parse(strArray2[1]);
+                    string[] itemEntry = strArray[i].Split(new char[] { '#' });
+                    int key = int.Parse(itemEntry[0]);
+                    int count = int.Parse(itemEntry[1]);
                     // The saved format is "id#count" entries joined by commas. An id missing from
                     // AllItemDic makes the lookup throw, and an entry without '#' makes the index
                     // throw.
-                    this.ItemInfoList[Singleton<ItemManager>.Instance.AllItemDic[key]] = num3;
+                    this.ItemInfoList[Singleton<ItemManager>.Instance.AllItemDic[key]] = count;
                 }
             }
         }
@@ -2144,12 +2144,12 @@ namespace IxdeZo.Data
             {
                 LitJson.JsonData posRefineData = posRefineDataList[i];
 
-                RefineAttriSaveData data3 = new RefineAttriSaveData();
-                data3.Position = posRefineData["Position"].ToString();
-                data3.CurrentLevel = int.Parse(posRefineData["CurrentLevel"].ToString());
-                data3.CurrentRank = int.Parse(posRefineData["CurrentRank"].ToString());
-                EquipPos key = (EquipPos)Enum.Parse(typeof(EquipPos), data3.Position);
-                this.PosRefineData.Add(key, new RefineInfo(data3));
+                RefineAttriSaveData refineSaveData = new RefineAttriSaveData();
+                refineSaveData.Position = posRefineData["Position"].ToString();
+                refineSaveData.CurrentLevel = int.Parse(posRefineData["CurrentLevel"].ToString());
+                refineSaveData.CurrentRank = int.Parse(posRefineData["CurrentRank"].ToString());
+                EquipPos key = (EquipPos)Enum.Parse(typeof(EquipPos), refineSaveData.Position);
+                this.PosRefineData.Add(key, new RefineInfo(refineSaveData));
             }
 
             LitJson.JsonData itemData = data["heroItemData"];
@@ -2157,10 +2157,10 @@ namespace IxdeZo.Data
             string[] strArray = str.Split(new char[] { ',' });
             for (int i = 0; i < strArray.Length; i++)
             {
-                string[] strArray2 = strArray[i].Split(new char[] { '#' });
-                int key2 = int.Parse(strArray2[0]);
-                int num3 = int.Parse(strArray2[1]);
-                this.ItemInfoList[Singleton<ItemManager>.Instance.AllItemDic[key2]] = num3;
+                string[] itemEntry = strArray[i].Split(new char[] { '#' });
+                int itemId = int.Parse(itemEntry[0]);
+                int count = int.Parse(itemEntry[1]);
+                this.ItemInfoList[Singleton<ItemManager>.Instance.AllItemDic[itemId]] = count;
             }
 
             LitJson.JsonData attriData = data["heroAttriData"];
@@ -2180,18 +2180,18 @@ namespace IxdeZo.Data
             for(int i = 0; i < artifactData.Count; i++)
             {
                 LitJson.JsonData artiData = artifactData[i];
-                ArtifactSaveData data3 = new ArtifactSaveData();
-                data3.Id = int.Parse(artiData["ArtifactId"].ToString());
-                data3.Level = int.Parse(artiData["ArtifactLevel"].ToString());
-                data3.IsActivateAttri1 = bool.Parse(artiData["IsActivateAttri1"].ToString());
-                data3.IsActivateAttri2 = bool.Parse(artiData["IsActivateAttri2"].ToString());
-                data3.IsActivateAttri3 = bool.Parse(artiData["IsActivateAttri3"].ToString());
-                data3.IsActivateAttri4 = bool.Parse(artiData["IsActivateAttri4"].ToString());
-                data3.IsDoubleAttri1 = bool.Parse(artiData["IsDoubleAttri1"].ToString());
-                data3.IsDoubleAttri2 = bool.Parse(artiData["IsDoubleAttri2"].ToString());
-                data3.IsDoubleAttri3 = bool.Parse(artiData["IsDoubleAttri3"].ToString());
-                data3.IsDoubleAttri4 = bool.Parse(artiData["IsDoubleAttri4"].ToString());
-                this.ArtifactList.Add(new ArtifactInfo(data3));
+                ArtifactSaveData artifactSaveData = new ArtifactSaveData();
+                artifactSaveData.Id = int.Parse(artiData["ArtifactId"].ToString());
+                artifactSaveData.Level = int.Parse(artiData["ArtifactLevel"].ToString());
+                artifactSaveData.IsActivateAttri1 = bool.Parse(artiData["IsActivateAttri1"].ToString());
+                artifactSaveData.IsActivateAttri2 = bool.Parse(artiData["IsActivateAttri2"].ToString());
+                artifactSaveData.IsActivateAttri3 = bool.Parse(artiData["IsActivateAttri3"].ToString());
+                artifactSaveData.IsActivateAttri4 = bool.Parse(artiData["IsActivateAttri4"].ToString());
+                artifactSaveData.IsDoubleAttri1 = bool.Parse(artiData["IsDoubleAttri1"].ToString());
+                artifactSaveData.IsDoubleAttri2 = bool.Parse(artiData["IsDoubleAttri2"].ToString());
+                artifactSaveData.IsDoubleAttri3 = bool.Parse(artiData["IsDoubleAttri3"].ToString());
+                artifactSaveData.IsDoubleAttri4 = bool.Parse(artiData["IsDoubleAttri4"].ToString());
+                this.ArtifactList.Add(new ArtifactInfo(artifactSaveData));
             }
 
             LitJson.JsonData dungeonData = data["heroDungeonData"];
@@ -2199,11 +2199,11 @@ namespace IxdeZo.Data
             for(int i = 0; i < dungeonData.Count; i++)
             {
                 LitJson.JsonData duData = dungeonData[i];
-                int key3 = int.Parse(duData["DungeonId"].ToString());
-                int num6 = int.Parse(duData["PassStageId"].ToString());
+                int dungeonId = int.Parse(duData["DungeonId"].ToString());
+                int passStageId = int.Parse(duData["PassStageId"].ToString());
                 // Dungeon progress is merged by id, and ids absent from the server data keep their
                 // current value.
-                this.DungeonPassList[key3] = num6;
+                this.DungeonPassList[dungeonId] = passStageId;
             }
         }
     }
