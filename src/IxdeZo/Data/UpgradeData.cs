@@ -100,12 +100,7 @@ namespace IxdeZo.Data
 				{
 					if (dictionary.ContainsKey(jewelBaseInfo.Id))
 					{
-						Dictionary<int, int> dictionary2 = dictionary;
-						int id;
-						int key;
-						id = (key = jewelBaseInfo.Id);
-						int num2 = dictionary2[key];
-						dictionary2[id] = num2 + 1;
+						dictionary[jewelBaseInfo.Id]++;
 					}
 					else
 					{
@@ -151,39 +146,39 @@ namespace IxdeZo.Data
 			{
 				this.GeniusSlotInfo.Add(i, null);
 			}
-			JsonData rawData = data["GeniusData"];
-			List<GeniusSaveData> list = ServerDataHelper.LoadServerDataList<GeniusSaveData>(rawData, "GeniusData");
-			if (list != null && list.Count > 0)
+			JsonData geniusData = data["GeniusData"];
+			List<GeniusSaveData> geSaveDataList = ServerDataHelper.LoadServerDataList<GeniusSaveData>(geniusData, "GeniusData");
+			if (geSaveDataList != null && geSaveDataList.Count > 0)
 			{
-				list.ForEach(delegate (GeniusSaveData geSaveData)
+				geSaveDataList.ForEach(delegate (GeniusSaveData geSaveData)
 				{
 					this.GeniusList.Add(new GeniusInfo(geSaveData));
 				});
 			}
-			List<GeniusSlotSaveData> list2 = ServerDataHelper.LoadServerDataList<GeniusSlotSaveData>(rawData, "GeniusSlotData");
-			if (list2 != null && list2.Count > 0)
+			List<GeniusSlotSaveData> gsDataList = ServerDataHelper.LoadServerDataList<GeniusSlotSaveData>(geniusData, "GeniusSlotData");
+			if (gsDataList != null && gsDataList.Count > 0)
 			{
 				// When slot data exists, the defaults are dropped, so only the slots the server
 				// lists remain. A duplicate SlotID makes Add throw.
 				this.GeniusSlotInfo.Clear();
-				foreach (GeniusSlotSaveData item in list2)
+				foreach (GeniusSlotSaveData item in gsDataList)
 				{
 					// Find yields null when the talent id is not in GeniusList, leaving that slot
 					// empty.
 					this.GeniusSlotInfo.Add(item.SlotID, this.GeniusList.Find((GeniusInfo t) => t.Id == item.GeniusID));
 				}
 			}
-			JsonData jsonData = data["AttriData"];
-			this.userBaseFLAttribute.Strength = float.Parse(jsonData["Strength"].ToString());
-			this.userBaseFLAttribute.Spirit = float.Parse(jsonData["Spirit"].ToString());
-			this.userBaseFLAttribute.Intelligence = float.Parse(jsonData["Intelligence"].ToString());
-			this.userBaseFLAttribute.Agility = float.Parse(jsonData["Agility"].ToString());
-			this.userBaseFLAttribute.Stamina = float.Parse(jsonData["Stamina"].ToString());
-			this.userBaseFLAttribute.Luck = float.Parse(jsonData["Luck"].ToString());
-			List<EquipSaveData> list3 = ServerDataHelper.LoadServerDataList<EquipSaveData>(data, "EquipData");
-			if (list3 != null && list3.Count > 0)
+			JsonData attriData = data["AttriData"];
+			this.userBaseFLAttribute.Strength = float.Parse(attriData["Strength"].ToString());
+			this.userBaseFLAttribute.Spirit = float.Parse(attriData["Spirit"].ToString());
+			this.userBaseFLAttribute.Intelligence = float.Parse(attriData["Intelligence"].ToString());
+			this.userBaseFLAttribute.Agility = float.Parse(attriData["Agility"].ToString());
+			this.userBaseFLAttribute.Stamina = float.Parse(attriData["Stamina"].ToString());
+			this.userBaseFLAttribute.Luck = float.Parse(attriData["Luck"].ToString());
+			List<EquipSaveData> equipSaveDataList = ServerDataHelper.LoadServerDataList<EquipSaveData>(data, "EquipData");
+			if (equipSaveDataList != null && equipSaveDataList.Count > 0)
 			{
-				foreach (EquipSaveData equipSaveData in list3)
+				foreach (EquipSaveData equipSaveData in equipSaveDataList)
 				{
 					EquipInfo equipInfo = new EquipInfo(equipSaveData, this);
 					// Gear is overwritten per position. Positions missing from the data keep
@@ -192,21 +187,21 @@ namespace IxdeZo.Data
 				}
 			}
 			this.SkillList.Clear();
-			JsonData rawData2 = data["SkillData"];
-			List<SkillSaveData> skillSaveDataList = ServerDataHelper.LoadServerDataList<SkillSaveData>(rawData2, "SkillData");
-			List<SkillSlotSaveData> ssDataList = ServerDataHelper.LoadServerDataList<SkillSlotSaveData>(rawData2, "SkillSlotData");
+			JsonData skillData = data["SkillData"];
+			List<SkillSaveData> skillSaveDataList = ServerDataHelper.LoadServerDataList<SkillSaveData>(skillData, "SkillData");
+			List<SkillSlotSaveData> ssDataList = ServerDataHelper.LoadServerDataList<SkillSlotSaveData>(skillData, "SkillSlotData");
 			this.LoadSkillData(skillSaveDataList, ssDataList);
 			this.PosRefineData.Clear();
-			JsonData jsonData2 = data["RefineData"];
+			JsonData posRefineDataList = data["RefineData"];
 			// Forcing array type lets Count and indexing work on the value read here.
-			jsonData2.SetJsonType(JsonType.Array);
-			for (int j = 0; j < jsonData2.Count; j++)
+			posRefineDataList.SetJsonType(JsonType.Array);
+			for (int j = 0; j < posRefineDataList.Count; j++)
 			{
-				JsonData jsonData3 = jsonData2[j];
+				JsonData posRefineData = posRefineDataList[j];
 				RefineAttriSaveData refineAttriSaveData = new RefineAttriSaveData();
-				refineAttriSaveData.Position = jsonData3["Position"].ToString();
-				refineAttriSaveData.CurrentLevel = int.Parse(jsonData3["CurrentLevel"].ToString());
-				refineAttriSaveData.CurrentRank = int.Parse(jsonData3["CurrentRank"].ToString());
+				refineAttriSaveData.Position = posRefineData["Position"].ToString();
+				refineAttriSaveData.CurrentLevel = int.Parse(posRefineData["CurrentLevel"].ToString());
+				refineAttriSaveData.CurrentRank = int.Parse(posRefineData["CurrentRank"].ToString());
 				EquipPos key = (EquipPos)Enum.Parse(typeof(EquipPos), refineAttriSaveData.Position);
 				// Add throws if two entries name the same equipment position.
 				this.PosRefineData.Add(key, new RefineInfo(refineAttriSaveData));
@@ -214,19 +209,19 @@ namespace IxdeZo.Data
 			List<FashionSaveData> userFashionAllData = ServerDataHelper.LoadServerDataList<FashionSaveData>(data, "FashionData");
 			this.LoadFashionData(null, userFashionAllData);
 			this.ArtifactList.Clear();
-			JsonData jsonData4 = data["ArtifactData"];
-			jsonData4.SetJsonType(JsonType.Array);
-			for (int k = 0; k < jsonData4.Count; k++)
+			JsonData artifactData = data["ArtifactData"];
+			artifactData.SetJsonType(JsonType.Array);
+			for (int k = 0; k < artifactData.Count; k++)
 			{
-				JsonData jsonData5 = jsonData4[k];
+				JsonData artiData = artifactData[k];
 				ArtifactInfo artifactInfo = new ArtifactInfo(new ArtifactSaveData
 				{
-					Id = int.Parse(jsonData5["ArtifactId"].ToString()),
-					Level = int.Parse(jsonData5["ArtifactLevel"].ToString()),
-					IsActivateAttri1 = bool.Parse(jsonData5["IsActivateAttri1"].ToString()),
-					IsActivateAttri2 = bool.Parse(jsonData5["IsActivateAttri2"].ToString()),
-					IsActivateAttri3 = bool.Parse(jsonData5["IsActivateAttri3"].ToString()),
-					IsActivateAttri4 = bool.Parse(jsonData5["IsActivateAttri4"].ToString())
+					Id = int.Parse(artiData["ArtifactId"].ToString()),
+					Level = int.Parse(artiData["ArtifactLevel"].ToString()),
+					IsActivateAttri1 = bool.Parse(artiData["IsActivateAttri1"].ToString()),
+					IsActivateAttri2 = bool.Parse(artiData["IsActivateAttri2"].ToString()),
+					IsActivateAttri3 = bool.Parse(artiData["IsActivateAttri3"].ToString()),
+					IsActivateAttri4 = bool.Parse(artiData["IsActivateAttri4"].ToString())
 				});
 				artifactInfo.SetOwner(this);
 				this.ArtifactList.Add(artifactInfo);
@@ -234,57 +229,57 @@ namespace IxdeZo.Data
 			this.DungeonPassList.Clear();
 			// Every known dungeon starts at stage 1. Server entries below then overwrite only the
 			// dungeons they name.
-			foreach (int key2 in Singleton<DungeonManager>.Instance.AllDungeonList.Keys)
+			foreach (int dungeonId in Singleton<DungeonManager>.Instance.AllDungeonList.Keys)
 			{
-				this.DungeonPassList.Add(key2, 1);
+				this.DungeonPassList.Add(dungeonId, 1);
 			}
-			JsonData jsonData6 = data["HeroDungeonData"];
-			jsonData6.SetJsonType(JsonType.Array);
-			for (int l = 0; l < jsonData6.Count; l++)
+			JsonData dungeonData = data["HeroDungeonData"];
+			dungeonData.SetJsonType(JsonType.Array);
+			for (int l = 0; l < dungeonData.Count; l++)
 			{
-				JsonData jsonData7 = jsonData6[l];
-				int key3 = int.Parse(jsonData7["DungeonId"].ToString());
-				int value = int.Parse(jsonData7["PassStageId"].ToString());
-				this.DungeonPassList[key3] = value;
+				JsonData duData = dungeonData[l];
+				int dungeonId = int.Parse(duData["DungeonId"].ToString());
+				int value = int.Parse(duData["PassStageId"].ToString());
+				this.DungeonPassList[dungeonId] = value;
 			}
-			JsonData jsonData8 = data["HeroPetSlotData"];
+			JsonData petSlotData = data["HeroPetSlotData"];
 			if (this._myPetList == null)
 			{
 				this._myPetList = new List<IPetData>();
 			}
 			List<PetInfo> tempList = new List<PetInfo>();
-			List<PetSaveData> list4 = JsonHelper.JsonToClasses<PetSaveData>(jsonData8.ToString());
+			List<PetSaveData> petSaveDataList = JsonHelper.JsonToClasses<PetSaveData>(petSlotData.ToString());
 			this._myPetList.Clear();
 			// Each rebuild creates fresh PetInfo objects, so teammates do not share pet state.
 			MonoSingleton<LocalData>.Instance.AllPetData.ForEach(delegate (PetData t)
 			{
 				tempList.Add(new PetInfo(t));
 			});
-			foreach (PetSaveData item2 in list4)
+			foreach (PetSaveData petSaveData in petSaveDataList)
 			{
 				// Find returns null when the pet id is not in LocalData, and then ResolveData
 				// throws.
-				PetInfo petInfo = tempList.Find((PetInfo t) => t.PetID == item2.PetId);
-				petInfo.ResolveData(item2);
+				PetInfo petInfo = tempList.Find((PetInfo t) => t.PetID == petSaveData.PetId);
+				petInfo.ResolveData(petSaveData);
 				this._myPetList.Add(petInfo);
 			}
-			JsonData jsonData9 = data["GuildData"];
-			this.GuildHpValue = float.Parse(jsonData9["HPbonusValue"].ToString());
-			this.GuildDamageValue = float.Parse(jsonData9["DMGbonusValue"].ToString());
-			JsonData rawData3 = data["JewelData"];
-			List<EquipJewelSaveData> list5 = JsonHelper.JsonToClasses<EquipJewelSaveData>(rawData3.ToString());
+			JsonData guildData = data["GuildData"];
+			this.GuildHpValue = float.Parse(guildData["HPbonusValue"].ToString());
+			this.GuildDamageValue = float.Parse(guildData["DMGbonusValue"].ToString());
+			JsonData jewelData = data["JewelData"];
+			List<EquipJewelSaveData> jewelSaveDataList = JsonHelper.JsonToClasses<EquipJewelSaveData>(jewelData.ToString());
 			// If the jewel data parses to null, the previous jewel list is kept as is.
-			if (list5 != null)
+			if (jewelSaveDataList != null)
 			{
 				this._myJewelList.Clear();
-				foreach (EquipJewelSaveData equipJewelSaveData in list5)
+				foreach (EquipJewelSaveData equipJewelSaveData in jewelSaveDataList)
 				{
 					EquipPos pos = (EquipPos)Enum.Parse(typeof(EquipPos), equipJewelSaveData.EquipPos);
 					string jewelIDs = equipJewelSaveData.JewelIDs;
-					JsonData jsonData10 = JsonHelper.Deserialize<JsonData>(jewelIDs);
-					if (jsonData10 != null)
+					JsonData jewelIdData = JsonHelper.Deserialize<JsonData>(jewelIDs);
+					if (jewelIdData != null)
 					{
-						foreach (KeyValuePair<string, JsonData> keyValuePair in (System.Collections.IEnumerable)jsonData10)
+						foreach (KeyValuePair<string, JsonData> keyValuePair in (System.Collections.IEnumerable)jewelIdData)
 						{
 							// Empty socket values are skipped.
 							if (!string.IsNullOrEmpty(keyValuePair.Value.ToString()))
