@@ -36,7 +36,7 @@ namespace IxdeZo.Data
 			// is the same as the current hero's HeroType name. Enum.Parse throws if
 			// MatchedHeroType has no member with that name.
 			List<FashionInfo> list = this.FashionInfoList.FindAll((FashionInfo t) => t.FaPosition == pos && t.MatchedType == (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), User.Me.CurHero.HeroType.ToString()));
-			List<RandomObject> list2 = new List<RandomObject>();
+			List<RandomObject> weightedList = new List<RandomObject>();
 			foreach (FashionInfo current in list)
 			{
 				RandomObject randomObject = new RandomObject();
@@ -46,12 +46,12 @@ namespace IxdeZo.Data
 				// random.
 				if (randomObject.Weight != 0)
 				{
-					list2.Add(randomObject);
+					weightedList.Add(randomObject);
 				}
 			}
 			// Draws one id by weight and maps it back to its outfit. If no candidate has a
 			// non-zero weight, the list is empty and the [0] index throws.
-			return this.GetFashionById(RandomHelper.getTList<RandomObject>(list2, 1)[0].Id);
+			return this.GetFashionById(RandomHelper.getTList<RandomObject>(weightedList, 1)[0].Id);
 		}
 
 		public FashionInfo GetFashionCopy(int fashionId)

@@ -139,28 +139,28 @@ namespace IxdeZo.Data
 
 		public void SendFriendRequest(List<FriendInfo> recFriendList)
 		{
-			JsonData jsonData = new JsonData();
-			jsonData.SetJsonType(JsonType.Array);
+			JsonData uuidList = new JsonData();
+			uuidList.SetJsonType(JsonType.Array);
 			for (int i = 0; i < recFriendList.Count; i++)
 			{
 				// Recommendations already marked IsApply are skipped. HandleSendFriendRequest sets
 				// that flag, which stops the same request being sent twice.
 				if (!recFriendList[i].IsApply)
 				{
-					JsonData jsonData2 = new JsonData();
-					jsonData2["HeroUUID"] = recFriendList[i].UUID;
-					jsonData.Add(jsonData2);
+					JsonData friendData = new JsonData();
+					friendData["HeroUUID"] = recFriendList[i].UUID;
+					uuidList.Add(friendData);
 				}
 			}
 			// Nothing is sent when every entry was already applied to, or when the list is empty.
-			if (jsonData.Count == 0)
+			if (uuidList.Count == 0)
 			{
 				return;
 			}
-			JsonData jsonData3 = new JsonData();
-			jsonData3["myUUID"] = User.Me.CurHero.HeroUUID;
-			jsonData3["heroUUIDList"] = jsonData;
-			MonoSingleton<ServerManager>.Instance.Send("sendFriendRequest", jsonData3, "sendFriendRequest");
+			JsonData requestData = new JsonData();
+			requestData["myUUID"] = User.Me.CurHero.HeroUUID;
+			requestData["heroUUIDList"] = uuidList;
+			MonoSingleton<ServerManager>.Instance.Send("sendFriendRequest", requestData, "sendFriendRequest");
 		}
 
 		public void SendFriendRequest(FriendInfo friend)
@@ -238,18 +238,18 @@ namespace IxdeZo.Data
 
 		public void DeleteFriend(List<FriendInfo> friendList)
 		{
-			JsonData jsonData = new JsonData();
-			jsonData.SetJsonType(JsonType.Array);
+			JsonData uuidList = new JsonData();
+			uuidList.SetJsonType(JsonType.Array);
 			for (int i = 0; i < friendList.Count; i++)
 			{
-				JsonData jsonData2 = new JsonData();
-				jsonData2["HeroUUID"] = friendList[i].UUID;
-				jsonData.Add(jsonData2);
+				JsonData friendData = new JsonData();
+				friendData["HeroUUID"] = friendList[i].UUID;
+				uuidList.Add(friendData);
 			}
-			JsonData jsonData3 = new JsonData();
-			jsonData3["myUUID"] = User.Me.CurHero.HeroUUID;
-			jsonData3["heroUUIDList"] = jsonData;
-			MonoSingleton<ServerManager>.Instance.Send("deleteFriend", jsonData3, "deleteFriend");
+			JsonData requestData = new JsonData();
+			requestData["myUUID"] = User.Me.CurHero.HeroUUID;
+			requestData["heroUUIDList"] = uuidList;
+			MonoSingleton<ServerManager>.Instance.Send("deleteFriend", requestData, "deleteFriend");
 		}
 
 		public void SendRefreshRecFriend()

@@ -906,11 +906,11 @@ namespace IxdeZo.Data
         public void LoadJewelTaskData()
         {
             //加载普通宝石信息
-            JsonData data = LocalSaveDataManager.Instance.LoadHeroData<JsonData>("CommonJewelTaskData");
+            JsonData commonData = LocalSaveDataManager.Instance.LoadHeroData<JsonData>("CommonJewelTaskData");
 
-            if (data != null)
+            if (commonData != null)
             {
-                foreach (KeyValuePair<string, JsonData> jst in data)
+                foreach (KeyValuePair<string, JsonData> jst in commonData)
                 {
                     string k = jst.Key;
                     // Keys are stored as strings because JSON object keys are strings. They are
@@ -920,11 +920,11 @@ namespace IxdeZo.Data
                 }
             }
             //加载极品宝石信息
-            JsonData data2 = LocalSaveDataManager.Instance.LoadHeroData<JsonData>("SuperJewelTaskData");
+            JsonData superData = LocalSaveDataManager.Instance.LoadHeroData<JsonData>("SuperJewelTaskData");
 
-            if (data2 != null)
+            if (superData != null)
             {
-                foreach (KeyValuePair<string, JsonData> jst in data2)
+                foreach (KeyValuePair<string, JsonData> jst in superData)
                 {
                     string k = jst.Key;
                     int id = int.Parse(k);

@@ -674,17 +674,17 @@ namespace IxdeZo.Data
                 {
                     return true;
                 }
-                int num2 = 0;
+                int availableSkillNum = 0;
                 foreach (var pet in Singleton<PetManager>.Instance.CurrentPetList)
                 {
                     if (pet.IsPetSkillAvailable)
                     {
-                        num2++;
+                        availableSkillNum++;
                     }
                 }
 
                 // Same all-pets rule for skills; a zero count never matches.
-                if (num2 > 0 && num2 == Singleton<PetManager>.Instance.CurrentPetList.Count)
+                if (availableSkillNum > 0 && availableSkillNum == Singleton<PetManager>.Instance.CurrentPetList.Count)
                 {
                     return true;
                 }
