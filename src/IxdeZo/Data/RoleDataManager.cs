@@ -149,10 +149,13 @@ namespace IxdeZo.Data
 		}
 
         /// <summary>
-        /// Heals by the full effective max HP, which the cap turns into exactly 100%. It then marks
-        /// the role alive again.
+        /// Heals by the full effective max HP from no less than zero, which the cap turns into
+        /// exactly 100%. It then marks the role alive again.
         /// </summary>
         public void RebornAndRestoreAllHP(RoleCpt role){
+            if(role.RoleData.CurHPRatio < 0){
+                role.RoleData.CurHPRatio = 0;
+            }
             RoleHealData healDataRevive = new RoleHealData();
             healDataRevive.HealAmount = role.RoleData.Mydata.MaxHP*role.RoleData.GameModeMaxHPRatio*role.RoleData.CurMaxHPRatio;
             healDataRevive.HealSource = role;
@@ -936,7 +939,7 @@ namespace IxdeZo.Data
                     targetRole.RoleData.SkillDamageRatio += buffData.BuffValue;
                     break;
                 case RoleBuffEffect.LessAtkHurt:
-                    targetRole.RoleData.AtkHurtRatio += buffData.BuffValue;
+                    targetRole.RoleData.AtkHurtRatio -= buffData.BuffValue;
                     break;
                 case RoleBuffEffect.LessSkillHurt:
                     targetRole.RoleData.SkillHurtRatio -= buffData.BuffValue;
@@ -1053,7 +1056,7 @@ namespace IxdeZo.Data
                     targetRole.RoleData.SkillDamageRatio -= buffData.BuffValue;
                     break;
                 case RoleBuffEffect.LessAtkHurt:
-                    targetRole.RoleData.AtkHurtRatio -= buffData.BuffValue;
+                    targetRole.RoleData.AtkHurtRatio += buffData.BuffValue;
                     break;
                 case RoleBuffEffect.LessSkillHurt:
                     targetRole.RoleData.SkillHurtRatio += buffData.BuffValue;
