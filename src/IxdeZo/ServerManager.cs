@@ -185,6 +185,12 @@ namespace IxdeZo
         void OnWebSocketClosed(WebSocket webSocket, UInt16 code, string message)
         {
             Debug.LogError("socket closed : " + message);
+            // The close that Reconnect asked for reopens the socket, as an error during a
+            // reconnect does.
+            if (IsReconnecting)
+            {
+                EDWebSocket.ForceOpen();
+            }
         }
 
         void OnWebSocketError(WebSocket webSocket, System.Exception ex)
@@ -475,8 +481,8 @@ namespace IxdeZo
             Debug.Log("try to reconnect to server");
             this.IsReconnecting = true;
             this.SetWaitObjState(true, true);
-            // Closing only when a URI was given by Connect(string); the error handler then drives
-            // the reopen. A socket already closed raises no event, so it is reopened here.
+            // Closing only when a URI was given by Connect(string); the close or error handler then
+            // drives the reopen. A socket already closed raises no event, so it is reopened here.
             if (CachedDistrictUri != String.Empty)
             {
                 if (EDWebSocket.IsOpen)
