@@ -281,6 +281,7 @@ namespace IxdeZo.Data
 		{
 			JsonData jsonData = new JsonData();
 			jsonData["HeroUUID"] = theFriend.UUID;
+			jsonData["IsRankData"] = false;
 			MonoSingleton<ServerManager>.Instance.Send("getSimpleInfo", jsonData, "getSimpleInfo");
 		}
 
