@@ -464,16 +464,18 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Every primary attribute except Stamina takes phyAttackScale. magAttackScale is not read.
-        /// Stamina takes hpScale.
+        /// Every primary attribute except Stamina takes the attack scale of the monster's damage
+        /// type: phyAttackScale for warriors and archers, magAttackScale for the others, as in
+        /// FLAttribute.GetSLAttri. Stamina takes hpScale.
         /// </summary>
         public void SetAttribute(FLAttribute attri, float hpScale, float phyAttackScale, float magAttackScale, HeroType heroType)
         {
-            flAttribute.SetAttriValue(FLAttri.Strength, attri.Strength * phyAttackScale);
-            flAttribute.SetAttriValue(FLAttri.Agility, attri.Agility * phyAttackScale);
-            flAttribute.SetAttriValue(FLAttri.Spirit, attri.Spirit * phyAttackScale);
-            flAttribute.SetAttriValue(FLAttri.Intelligence, attri.Intelligence * phyAttackScale);
-            flAttribute.SetAttriValue(FLAttri.Luck, attri.Luck * phyAttackScale);
+            float attackScale = (heroType == HeroType.Warrior || heroType == HeroType.Archer) ? phyAttackScale : magAttackScale;
+            flAttribute.SetAttriValue(FLAttri.Strength, attri.Strength * attackScale);
+            flAttribute.SetAttriValue(FLAttri.Agility, attri.Agility * attackScale);
+            flAttribute.SetAttriValue(FLAttri.Spirit, attri.Spirit * attackScale);
+            flAttribute.SetAttriValue(FLAttri.Intelligence, attri.Intelligence * attackScale);
+            flAttribute.SetAttriValue(FLAttri.Luck, attri.Luck * attackScale);
             flAttribute.SetAttriValue(FLAttri.Stamina, attri.Stamina * hpScale);
             HeroType = heroType;
         }
