@@ -244,6 +244,15 @@ namespace IxdeZo.Data
                     Equip = new EquipInfo(data.equipSaveData, User.Me.CurHero);
                     break;
 
+                case CommonRewardType.Fashion:
+                    fashion = FashionManager.Instance.GetFashionById(data.ID).GetCopy();
+                    Value = data.Value;
+                    break;
+                case CommonRewardType.FashionReward:
+                    FashionReward = new FashionRewardClass(data.ID);
+                    Value = data.Value;
+                    break;
+
                 case CommonRewardType.PetFrag :
                 case CommonRewardType.Pet:
                     // A saved ID of 0 maps to pet 1.
@@ -335,6 +344,12 @@ namespace IxdeZo.Data
 
                 case CommonRewardType.Equip:
                     saveData.equipSaveData = Equip.GetSaveData();
+                    break;
+                case CommonRewardType.Fashion:
+                    saveData.ID = fashion.FasionId;
+                    break;
+                case CommonRewardType.FashionReward:
+                    saveData.ID = FashionReward.RewardId;
                     break;
 
                 case CommonRewardType.PetFrag :
