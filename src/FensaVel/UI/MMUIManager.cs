@@ -301,8 +301,8 @@ namespace FensaVel.UI
             }
             else
             {
-                // This calls UIWindowComp before any object exists, so the window must already
-                // have been created once.
+                // The window object is created first, so UIWindowComp exists on the first open too.
+                uiWindowInfo.CreateWindowObject();
                 this.OpenWindow(uiWindowInfo.WindowParentKeyName, uiWindowInfo.UIWindowComp.BuildHashTableForParent(hash));
                 uiWindowInfo.ShowPage(hash);
             }
