@@ -68,6 +68,13 @@ namespace IxdeZo.UI
 				line.GetComponent<GuildBossRankPrizeLine> ().Init (prizes[i], i);
 			}
 		}
+
+		public override void OnDestroy()
+		{
+			base.OnDestroy();
+			UnRegister(Singleton<UserDataEventManager>.Instance);
+		}
+
 		/// <summary>
 		/// 窗口打开时
 		/// </summary>

@@ -141,8 +141,6 @@ namespace IxdeZo.UI
 			if (i % 2 == 1) {
 				bg.SetActive (true);
 			}
-			// Unlike the tooltip switch, "honor" has no case here, so icon visibility and sprites
-			// keep whatever state the prefab or an earlier Init left.
 			switch (data.RewardType1) {
 			case "gold":
 				prize1Icon.SetActive (true);
@@ -165,6 +163,13 @@ namespace IxdeZo.UI
 				jewel1Icon.SetActive (false);
 				prize1Icon.GetComponent<UISprite> ().spriteName = "ding_5_15";
 				prize1K.GetComponent<UISprite> ().spriteName = "kuang_1";
+				break;
+			case "honor":
+				prize1Icon.SetActive (true);
+				item1Icon.SetActive (false);
+				jewel1Icon.SetActive (false);
+				prize1Icon.GetComponent<UISprite> ().spriteName = "ding_5_3";
+				prize1K.GetComponent<UISprite> ().spriteName = "kuang_4";
 				break;
 			case "item":
 				prize1Icon.SetActive (false);
@@ -211,6 +216,13 @@ namespace IxdeZo.UI
 				jewel2Icon.SetActive (false);
 				prize2Icon.GetComponent<UISprite> ().spriteName = "ding_5_15";
 				prize2K.GetComponent<UISprite> ().spriteName = "kuang_1";
+				break;
+			case "honor":
+				prize2Icon.SetActive (true);
+				item2Icon.SetActive (false);
+				jewel2Icon.SetActive (false);
+				prize2Icon.GetComponent<UISprite> ().spriteName = "ding_5_3";
+				prize2K.GetComponent<UISprite> ().spriteName = "kuang_4";
 				break;
 			case "item":
 				prize2Icon.SetActive (false);
